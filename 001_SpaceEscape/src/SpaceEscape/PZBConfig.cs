@@ -1,0 +1,9 @@
+namespace SpaceEscape
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class PZBConfig
+    {
+    }
+}

@@ -1,0 +1,26 @@
+using Microsoft.Xna.Framework;
+using VerticesEngine.Gameplay;
+using VerticesEngine.Physics;
+using VerticesEngine.Utilities.Extensions;
+
+namespace ChaoticWorkshop.SDK.Entities
+{
+    /// <summary>
+    /// Side from which a resizable item grows.
+    /// </summary>
+    public enum ReSizableOrientation
+    {
+        North,
+        South,
+        East,
+        West
+    };
+
+    /// <summary>
+    /// Any placeable item must expose a settable mass for the physics body.
+    /// </summary>
+    public interface SandboxItem
+    {
+        float Mass { get; set; }
+    }
+}

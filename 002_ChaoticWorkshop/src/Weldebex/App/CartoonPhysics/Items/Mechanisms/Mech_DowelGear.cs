@@ -1,0 +1,6 @@
+namespace Weldebex.App.CartoonPhysics.Items.Mechanisms
+{
+    class Mech_DowelGear
+    {
+    }
+}
