@@ -1,6 +1,5 @@
 using System.Collections;
 using Microsoft.Xna.Framework.Graphics;
-using SpaceEscape.Staging;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Plugins;
@@ -38,8 +37,8 @@ namespace SpaceEscape
         /// </summary>
         public IEnumerator LoadContent()
         {
-            SpriteSheets.LoadSpriteSheetForEntities(vxEngine.Game.Content, "spritesheets");
-            SpriteSheets.LoadSpriteSheetForShips(vxEngine.Game.Content, "spritesheets");
+            SpriteSheets.LoadSpriteSheetForEntities(vxEngine.Instance.Game.Content, "spritesheets");
+            SpriteSheets.LoadSpriteSheetForShips(vxEngine.Instance.Game.Content, "spritesheets");
             _contentPackSpriteSheet = SpriteSheets.EntitiesSpriteSheet;
             // Makes this pack's entity sheet the engine-wide main sprite sheet, which
             // ShipUnlockScreen draws from.

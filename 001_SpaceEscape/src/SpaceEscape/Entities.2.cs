@@ -1,10 +1,7 @@
 using Microsoft.Xna.Framework;
 using Vector2 = System.Numerics.Vector2;
 using VerticesEngine;
-using VerticesEngine.PropertyGrid;
 using VerticesEngine.Diagnostics;
-using VerticesEngine.Physics.Collisions;
-using VerticesEngine.ECS.Attributes;
 using VerticesEngine.Utilities;
 using ShipsKeys = SpaceEscape.ShipsKeys;
 

@@ -22,15 +22,15 @@ namespace SpaceEscape
         {
             base.LoadContent();
 
-            vxMenuEntry basicGameMenuEntry = new vxMenuEntry(this, GameModeType.SprintToOrbit.GetDisplayName());
-            vxMenuEntry fighterEscapeMenuEntry = new vxMenuEntry(this, GameModeType.FighterEscape.GetDisplayName());
+            vxMenuEntry basicGameMenuEntry = new vxMenuEntry(this, GamePlayType.MissileRace.GetDisplayName());
+            vxMenuEntry fighterEscapeMenuEntry = new vxMenuEntry(this, GamePlayType.DogFight.GetDisplayName());
             // The tower mode entry is built and wired up but never added to MenuEntries, so it
             // does not appear in the list.
-            vxMenuEntry towerDodgeMenuEntry = new vxMenuEntry(this, GameModeType.TowerEscape.GetDisplayName());
-            vxMenuEntry insaneGameMenuEntry = new vxMenuEntry(this, GameModeType.InsaneMode.GetDisplayName());
+            vxMenuEntry towerDodgeMenuEntry = new vxMenuEntry(this, GamePlayType.TowerEScape.GetDisplayName());
+            vxMenuEntry insaneGameMenuEntry = new vxMenuEntry(this, GamePlayType.Insane.GetDisplayName());
             // The back entry uses the Exit label but is wired to OnCancel, so it only closes this
             // screen.
-            vxMenuEntry backMenuEntry = new vxMenuEntry(this, Menu.Exit);
+            vxMenuEntry backMenuEntry = new vxMenuEntry(this, PZBLocKeys.Menu_Exit);
 
             basicGameMenuEntry.Selected += BasicGameMenuEntry_Selected;
             fighterEscapeMenuEntry.Selected += FighterEscapeMenuEntry_Selected;
@@ -50,21 +50,21 @@ namespace SpaceEscape
         {
             // The display name says Sprint to Orbit but the game type passed is MissileRace. The
             // final true and the network type None mark a local game.
-            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.MissileRace, VerticesEngine.Networking.vxNetworkGameType.None, true));
+            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.MissileRace, vxNetworkGameType.None, true));
         }
         void FighterEscapeMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
         {
-            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.DogFight, VerticesEngine.Networking.vxNetworkGameType.None, true));
+            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.DogFight, vxNetworkGameType.None, true));
         }
 
         void TowerDodgeMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
         {
-            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.TowerEScape, VerticesEngine.Networking.vxNetworkGameType.None, true));
+            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.TowerEScape, vxNetworkGameType.None, true));
         }
 
         void InsaneModeMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
         {
-            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.Insane, VerticesEngine.Networking.vxNetworkGameType.None, true));
+            vxSceneManager.AddScene(new ShipSelectSliderUIScreen(GamePlayType.Insane, vxNetworkGameType.None, true));
         }
     }
 }

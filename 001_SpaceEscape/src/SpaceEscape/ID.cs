@@ -1,11 +1,11 @@
 using Microsoft.Xna.Framework;
+#if ANDROID
 using Plugin.InAppBilling;
+#endif
 using VerticesEngine;
-using VerticesEngine.Controls;
 using VerticesEngine.Profile;
 using VerticesEngine.Stats;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Leaderboards;
 using VerticesEngine.UI.MessageBoxs;
 using static Microsoft.Xna.Framework.MathHelper;
 

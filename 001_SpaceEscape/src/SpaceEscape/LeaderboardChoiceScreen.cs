@@ -10,9 +10,7 @@ using VerticesEngine.Input.Events;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Menus;
 using SpaceEscape.UI;
-using SpaceEscape.UI.Screens;
 using Microsoft.Xna.Framework.Input;
-using SpaceEscape.Screens;
 
 namespace SpaceEscape
 {

@@ -11,10 +11,7 @@ using VerticesEngine.UI.Themes;
 using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.Graphics;
-using VerticesEngine.Environment;
-using VerticesEngine.Physics;
 using VerticesEngine.Input.Events;
-using VerticesEngine.Storage;
 
 namespace SpaceEscape
 {

@@ -13,16 +13,12 @@ using System.Linq;
 using VerticesEngine;
 using VerticesEngine.AppDash;
 using VerticesEngine.Audio;
-using VerticesEngine.Entities;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Monetization;
 using VerticesEngine.Monetization.Ads;
 using VerticesEngine.Net;
 using VerticesEngine.Net.Events;
-using VerticesEngine.Physics;
-using VerticesEngine.Physics.Colliders;
-using VerticesEngine.Physics.Samples.Objects;
 using VerticesEngine.Profile;
 using VerticesEngine.Stats;
 using VerticesEngine.UI;
@@ -874,7 +870,7 @@ namespace SpaceEscape {
 
             } else {
                 var f = vxGUITheme.Fonts.Size16;
-                DrawString(f, "V " + vxEngine.Game.Version, new Vector2(5, Viewport.Bounds.Bottom - f.LineSpacing * vxLayout.ScaleAvg), Color.White, 0.75f);
+                DrawString(f, "V " + vxEngine.Instance.Game.Version, new Vector2(5, Viewport.Bounds.Bottom - f.LineSpacing * vxLayout.ScaleAvg), Color.White, 0.75f);
             }
 
             vxGraphics.SpriteBatch.End();

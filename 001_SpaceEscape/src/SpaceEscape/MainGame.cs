@@ -1,17 +1,14 @@
 using SpaceEscape.Entities;
-using SpaceEscape.Entities.Missiles;
-using SpaceEscape.Entities.Ships;
 using SpaceEscape.Graphics;
-using SpaceEscape.Themes;
 using SpaceEscape.UI;
-using SpaceEscape.UI.GameScreen;
 using SpaceEscape.UI.Init;
-using SpaceEscape.UI.Views;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+#if ANDROID
 using AndroidX.Core.App;
+#endif
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
@@ -20,13 +17,11 @@ using Microsoft.Xna.Framework.Media;
 using VerticesEngine;
 using VerticesEngine.AppDash;
 using VerticesEngine.Audio;
-using VerticesEngine.Entities.System;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Monetization.Ads;
 using VerticesEngine.Monetization.Purchases;
 using VerticesEngine.Particles;
-using VerticesEngine.Platforms;
 using VerticesEngine.Plugins;
 using VerticesEngine.Profile;
 using VerticesEngine.Stats;
@@ -35,7 +30,6 @@ using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.MessageBoxs;
 using VerticesEngine.UI.StartupScreen;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.UI.Views;
 using VerticesEngine.Utilities;
 
 namespace SpaceEscape
@@ -113,11 +107,13 @@ namespace SpaceEscape
         protected override bool IsPermissionsRequestRequired() => false;
 
         protected override vxMessageBox OnShowPermissionRequestMessage()
-            => vxMessageBox.Show("Permissions", $"{Name} Requires permissions to award achievements and leaderboard standings.", vxEnumButtonTypes.Okay);
+            => vxMessageBox.Show("Permissions", $"{Name} Requires permissions to award achievements and leaderboard standings.", vxEnumButtonTypes.OK);
 
         protected override void RequestPermissions()
         {
+#if ANDROID
             ActivityCompat.RequestPermissions(Activity, permissions.ToArray(), 0);
+#endif
         }
 
         protected override vxIContentPack GetMainGameContentPack() => new BaseContentPack();
@@ -211,7 +207,7 @@ namespace SpaceEscape
         {
             base.OnLoadUIAssets();
 
-            SpriteSheets.LoadSpriteSheetForUI(vxEngine.Game.Content, "spritesheets");
+            SpriteSheets.LoadSpriteSheetForUI(vxEngine.Instance.Game.Content, "spritesheets");
 
             vxGUITheme.SpriteSheet = Content.Load<Texture2D>("spritesheets/UI_sheet");
             vxGUITheme.SpriteSheetLoc.BlankLoc = SpriteSheets.GetSpriteInfo(UIKeys.blank).Bounds;
@@ -301,7 +297,7 @@ namespace SpaceEscape
         {
 
             // The analytics client is initialised before the base player profile is created.
-            AppDashManager.Instance.InitClient(vxEngine.Game.GetAppGuid(), "pzb", "YOUR_APPDASH_KEY");
+            AppDashManager.Instance.InitClient(vxEngine.Instance.Game.GetAppGuid(), "pzb", "YOUR_APPDASH_KEY");
             vxAnalytics.Init();
 
 

@@ -213,7 +213,7 @@ namespace SpaceEscape
 
         void ConfirmExitMessageBoxAccepted(object sender, PlayerIndexEventArgs e)
         {
-            vxEngine.Game.Exit();
+            vxEngine.Instance.Game.Exit();
         }
 
         #endregion

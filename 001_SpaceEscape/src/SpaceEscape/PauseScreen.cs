@@ -41,14 +41,14 @@ namespace SpaceEscape
         {
             base.LoadContent();
 
-            resumeGameMenuEntry = new vxMenuEntry(this, Menu.Resume);
+            resumeGameMenuEntry = new vxMenuEntry(this, PZBLocKeys.Menu_Action_Resume);
             howToPlayMenuEntry = new vxMenuEntry(this, "Menu/Tutorials");
-            SettingsMenuEntry = new vxMenuEntry(this, Menu.Settings);
+            SettingsMenuEntry = new vxMenuEntry(this, PZBLocKeys.Menu_Settings);
             // This entry is built but never added to MenuEntries. The review action reaches the
             // player through reviewBtn instead.
             vxMenuEntry reviewMenuEntry;
             reviewMenuEntry = new vxMenuEntry(this, "Menu/Misc/LeaveAReview");
-            quitGameMenuEntry = new vxMenuEntry(this, Menu.Exit);
+            quitGameMenuEntry = new vxMenuEntry(this, PZBLocKeys.Menu_Exit);
 
             // Resume is mapped to OnCancel, so it closes the pause screen just like pressing back.
             resumeGameMenuEntry.Selected += OnCancel;

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using SpaceEscape.UI;
-using SpaceEscape.UI.Views;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,9 +7,7 @@ using System.Xml.Serialization;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Profile;
-using VerticesEngine.UI.Animations;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.UI.Views;
 using VerticesEngine.Utilities;
 using static Microsoft.Xna.Framework.MathHelper;
 

@@ -16,8 +16,6 @@ using VerticesEngine.UI.Themes;
 using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.Graphics;
-using VerticesEngine.Environment;
-using VerticesEngine.Physics;
 using VerticesEngine.Input.Events;
 using VerticesEngine.UI.MessageBoxs;
 using VerticesEngine.Monetization.Ads;
@@ -447,7 +445,7 @@ namespace SpaceEscape
 			VertexBuffer = new DynamicVertexBuffer(vxGraphics.GraphicsDevice, typeof(VertexPositionColor), Vertices.ToArray().Length, BufferUsage.None);
 			VertexBuffer.SetData(Vertices.ToArray());
 
-			IndexBuffer = new DynamicIndexBuffer(vxGraphics.GraphicsDevice, typeof(short), Indices.ToArray().Length, BufferUsage.None);
+			IndexBuffer = new DynamicIndexBuffer(vxGraphics.GraphicsDevice, IndexElementSize.SixteenBits, Indices.ToArray().Length, BufferUsage.None);
 			IndexBuffer.SetData(Indices.ToArray());
 		}
 

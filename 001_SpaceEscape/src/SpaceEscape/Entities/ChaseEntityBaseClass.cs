@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Input;
 using System;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Entities;
 using VerticesEngine.Graphics;
 using SpaceEscape.Graphics;
 using SpaceEscape.Particles;

@@ -1,3 +1,4 @@
+using FarseerPhysics;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using VerticesEngine;

@@ -1,3 +1,4 @@
+using FarseerPhysics;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using System;
@@ -8,7 +9,6 @@ using FarseerPhysics.Dynamics.Contacts;
 using FarseerPhysics.Dynamics;
 using SpaceEscape.Particles;
 using SpaceEscape.Graphics;
-using VerticesEngine.Graphics.SystemRenderers;
 
 namespace SpaceEscape.Entities
 {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using System;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Entities;
 using VerticesEngine.Graphics;
 
 namespace SpaceEscape.Entities

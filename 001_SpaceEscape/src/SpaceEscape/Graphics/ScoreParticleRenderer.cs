@@ -13,12 +13,12 @@ namespace SpaceEscape.Graphics
     /// </summary>
     public class ScoreParticleRenderer : EntitySpriteRenderer
     {
-        Entities.ScoreParticle PairedEntity;
+        ScoreParticle PairedEntity;
 
         protected override void Initialise()
         {
             // Base initialisation is not called here.
-            PairedEntity = (Entities.ScoreParticle)base.PairedEntity;
+            PairedEntity = (ScoreParticle)base.PairedEntity;
 
         }
 

@@ -50,7 +50,7 @@ namespace SpaceEscape.Graphics
             VertexBuffer = new DynamicVertexBuffer(vxGraphics.GraphicsDevice, typeof(VertexPositionColor), Vertices.ToArray().Length, BufferUsage.None);
             VertexBuffer.SetData(Vertices.ToArray());
 
-            IndexBuffer = new DynamicIndexBuffer(vxGraphics.GraphicsDevice, typeof(short), Indices.ToArray().Length, BufferUsage.None);
+            IndexBuffer = new DynamicIndexBuffer(vxGraphics.GraphicsDevice, IndexElementSize.SixteenBits, Indices.ToArray().Length, BufferUsage.None);
             IndexBuffer.SetData(Indices.ToArray());
         }
 

@@ -1,4 +1,3 @@
-using VerticesEngine.ECS;
 
 namespace SpaceEscape.Particles
 {

@@ -1,4 +1,3 @@
-using SpaceEscape.UI.Menus;
 using System;
 using System.Linq;
 using VerticesEngine;
@@ -22,7 +21,7 @@ namespace SpaceEscape.UI
 
         public float Life = 200;
 
-        public AcvhievmentIncNotify(SpaceEscape.UI.LevelScreenBaseClass level, Achievments achievment)
+        public AcvhievmentIncNotify(LevelScreenBaseClass level, Achievments achievment)
         {
             this.level = level;
 

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
 using VerticesEngine;
-using VerticesEngine.AssetManager;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;

@@ -93,7 +93,7 @@ namespace SpaceEscape.UI
 
 
             var btnpos = new Vector2(ArtProvider.FormBounds.Location.X + miner, lblPos.Y);
-            var activity = new vxLeaderboardEntry() { appId = vxEngine.Game.GetAppGuid(), id = VerticesEngine.Profile.vxPlatform.Player.Id, name = VerticesEngine.Profile.vxPlatform.Player.Name, leaderboard = ID.GlobalLeaderboardAltitude, score = level.GetMaxAltitude(), icon = level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), auxscore = level.ScoreHandler.Score, gameMode = level.GamePlayType.ToString().ToLower() };
+            var activity = new vxLeaderboardEntry() { appId = vxEngine.Instance.Game.GetAppGuid(), id = VerticesEngine.Profile.vxPlatform.Player.Id, name = VerticesEngine.Profile.vxPlatform.Player.Name, leaderboard = ID.GlobalLeaderboardAltitude, score = level.GetMaxAltitude(), icon = level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), auxscore = level.ScoreHandler.Score, gameMode = level.GamePlayType.ToString().ToLower() };
             GlobalLeaderBoardsBtn = new vxButtonControl("Profile/GlobalLeaderboards", btnpos);
             GlobalLeaderBoardsBtn.Width = ArtProvider.FormBounds.Width - miner * 2;
             GlobalLeaderBoardsBtn.Height = GetScaledSize(48);

@@ -6,9 +6,7 @@ using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Controls.HighScoreBoard;
 using VerticesEngine.UI.Menus;
-using VerticesEngine.UI.Menus.Components;
 using VerticesEngine.UI.Themes;
 
 namespace SpaceEscape.UI

@@ -1,10 +1,7 @@
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Animations;
 using VerticesEngine.UI;
-using VerticesEngine.UI.Presets;
 using VerticesEngine.Graphics;
-using VerticesEngine.ECS.ECS2D.Components;
 
 namespace SpaceEscape.UI
 {

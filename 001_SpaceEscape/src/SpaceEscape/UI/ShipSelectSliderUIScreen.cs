@@ -55,7 +55,7 @@ namespace SpaceEscape.UI
 
             // Optional ships appear only when the cloud config has the key and it is true; a
             // missing key leaves them out.
-            if(AppDashManager.CloudConfig.TryGetConfig<bool>(ConficKeys.isShipEnabled_Spiker, out var isSpikerEnabled))
+            if(AppDashManager.CloudConfig.TryGetConfig(ConficKeys.isShipEnabled_Spiker, out bool isSpikerEnabled))
             {
                 if(isSpikerEnabled)
                 {
@@ -63,7 +63,7 @@ namespace SpaceEscape.UI
                 }
             }
 
-            if (AppDashManager.CloudConfig.TryGetConfig<bool>(ConficKeys.isShipEnabled_Lifter, out var isLifterEnabled))
+            if (AppDashManager.CloudConfig.TryGetConfig(ConficKeys.isShipEnabled_Lifter, out bool isLifterEnabled))
             {
                 if (isLifterEnabled)
                 {

@@ -326,7 +326,7 @@ namespace SpaceEscape.UI
 
 			// Slide images are numbered from one while SlideIndex counts from zero, so slide 0
 			// loads "txtrs/tutorial/img1" and slide 4 loads "img5".
-			texture = vxEngine.Game.Content.Load<Texture2D>("txtrs/tutorial/img" + (SlideIndex + 1));
+			texture = vxEngine.Instance.Game.Content.Load<Texture2D>("txtrs/tutorial/img" + (SlideIndex + 1));
 
 			// The wrap width is divided by the scale because the text is drawn scaled by ScaleAvg;
 			// at scale 2 a 600 pixel panel wraps at 300 unscaled units so the drawn line fills

@@ -358,7 +358,7 @@ namespace VerticesEngine.AppDash
                 StringContent content = new StringContent(JsonConvert.SerializeObject(
                     new LeaderboardEntry()
                     {
-                        appId = vxEngine.Game.GetAppGuid(),
+                        appId = vxEngine.Instance.Game.GetAppGuid(),
                         score = score,
                         icon = iconKey,
                         auxscore = auxscore,

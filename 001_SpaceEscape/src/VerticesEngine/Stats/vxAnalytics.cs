@@ -12,7 +12,11 @@ namespace VerticesEngine.Stats
         /// </summary>
         public static void Init()
         {
+#if ANDROID
             service = new FirebaseAnalyticsServiceAndroid();
+#else
+            service = new FirebaseAnalyticsServiceGeneric();
+#endif
         }
 
         public static void LogEvent(string eventId)

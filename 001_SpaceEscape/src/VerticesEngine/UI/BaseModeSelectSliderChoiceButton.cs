@@ -2,15 +2,12 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
-using VerticesEngine.Content;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
-using VerticesEngine.Input.Popups;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.Audio;
 using Microsoft.Xna.Framework.Input;
-using VerticesEngine.Physics;
 
 namespace VerticesEngine.UI
 {

@@ -4,8 +4,6 @@ using System.Linq;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.ContentManagement;
-using VerticesEngine.LevelManagement;
-using VerticesEngine.Physics.Collision2D;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;
 using Microsoft.Xna.Framework;

@@ -5,7 +5,6 @@ using VerticesEngine.Graphics;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.Input;
 using Microsoft.Xna.Framework.Input;
-using VerticesEngine.Levels;
 using VerticesEngine.UI.Themes;
 using System.Linq;
 using Microsoft.Xna.Framework.Graphics;
@@ -20,7 +19,7 @@ namespace VerticesEngine.UI
         ShipStats ShipStats;
         int newScore;
         int prevScore;
-        ShipsKeys ships;
+        SpaceEscape.ShipsKeys ships;
         float titleStringLength;
 
         //colors
@@ -28,7 +27,7 @@ namespace VerticesEngine.UI
         protected float reqSecondaryAlpha = 1f;
         SpriteFont titleFont = vxGUITheme.Fonts.Size36;
 
-        public PlayerNotificationControl(ShipsKeys ships, int newScore, int prevScore) : base(Rectangle.Empty)
+        public PlayerNotificationControl(SpaceEscape.ShipsKeys ships, int newScore, int prevScore) : base(Rectangle.Empty)
         {
             this.ships = ships;
             ShipStats = new SpaceEscape.Entities.ShipStats(ships);

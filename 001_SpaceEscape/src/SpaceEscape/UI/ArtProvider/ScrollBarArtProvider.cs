@@ -1,4 +1,3 @@
-using VerticesEngine.Content;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;

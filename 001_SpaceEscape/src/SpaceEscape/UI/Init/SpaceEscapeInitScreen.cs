@@ -4,8 +4,8 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.UI.Controls;
+using VerticesEngine.UI.Themes;
 using VerticesEngine.Graphics;
-using SpaceEscape.UI.Menus;
 using SpaceEscape.UI.ArtProvider;
 using VerticesEngine.AppDash;
 

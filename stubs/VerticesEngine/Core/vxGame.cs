@@ -1,0 +1,160 @@
+// Stand-in for the VerticesEngine game engine: the game base class and its start sequence.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using VerticesEngine.ContentManagement;
+using VerticesEngine.Graphics;
+using VerticesEngine.Input;
+using VerticesEngine.Monetization.Ads;
+using VerticesEngine.Monetization.Purchases;
+using VerticesEngine.Plugins;
+using VerticesEngine.Profile;
+using VerticesEngine.UI;
+using VerticesEngine.UI.MessageBoxs;
+using VerticesEngine.UI.StartupScreen;
+
+namespace VerticesEngine
+{
+    /// <summary>
+    /// Base class of a game. The start runs in this order: graphics and content manager, the
+    /// platform profile, in-app products, GUI theme and UI assets, localised content, the init
+    /// screen, which then loads the main content pack (and registers its types), sets up ads and
+    /// loads the player profile, and finally OnGameStart.
+    /// </summary>
+    public abstract class vxGame : Game
+    {
+        public GraphicsDeviceManager GraphicsDeviceManager { get; }
+        public vxGameConfigurations Config { get; }
+        public vxEngine Engine { get; }
+        public string Name => Config.GameName;
+        public string Version => (GetType().Assembly.GetName().Version ?? new Version(1, 0)).ToString();
+        public vxIContentPack MainContentPack { get; private set; }
+        public bool IsGameStarted { get; private set; }
+
+        protected vxGame()
+        {
+            Config = GetType().GetCustomAttribute<vxGameConfigurations>(true) ?? new vxGameConfigurations();
+            Engine = new vxEngine(this);
+            GraphicsDeviceManager = new GraphicsDeviceManager(this);
+            GraphicsDeviceManager.PreparingDeviceSettings += (s, e) =>
+                e.GraphicsDeviceInformation.PresentationParameters.RenderTargetUsage = Microsoft.Xna.Framework.Graphics.RenderTargetUsage.PreserveContents;
+            Content = new vxContentManager(Services, "Content");
+            IsMouseVisible = true;
+            Window.Title = Name;
+        }
+
+        public virtual string GetAppGuid() => Name;
+        protected virtual string GetDashboardURL() => "";
+        protected virtual string GetEngineLicense() => "";
+
+        protected override void Initialize()
+        {
+            vxLayout.ApplyIdealSize(GraphicsDeviceManager);
+            base.Initialize();
+        }
+
+        protected override void LoadContent()
+        {
+            vxGraphics.Init(GraphicsDevice);
+            vxInternalAssets.Load(GraphicsDevice);
+            vxSettings.Load();
+            vxRenderPipeline.Instance = new vxRenderPipeline();
+            vxPlatform.Player = InitPlayerPlatformProfile();
+            InitInAppProducts();
+            OnLoadUIAssets();
+            LoadLocalisedContent(vxSettings.Language);
+            var init = OnShowInitScreen() ?? new vxInitializationScreen();
+            init.Steps = StartSteps();
+            vxSceneManager.AddScene(init);
+        }
+
+        /// <summary>The steps the init screen walks through, one yield a frame.</summary>
+        IEnumerator StartSteps()
+        {
+            yield return new vxInitStep("Loading Content");
+            MainContentPack = GetMainGameContentPack();
+            if (MainContentPack != null)
+            {
+                MainContentPack.Initialise();
+                var load = MainContentPack.LoadContent();
+                while (load != null && load.MoveNext())
+                    yield return null;
+                vxTypeRegistry.Register(MainContentPack.GetType().Assembly);
+            }
+            yield return new vxInitStep("Initialising Ads");
+            vxAdManager.Provider = OnInitAdProvider();
+            if (IsPermissionsRequestRequired())
+            {
+                OnShowPermissionRequestMessage();
+                RequestPermissions();
+            }
+            yield return new vxInitStep("Loading Profile");
+            var profile = OnLoadPlayerProfile();
+            while (profile != null && profile.MoveNext())
+                yield return null;
+            yield return new vxInitStep("Starting");
+            IsGameStarted = true;
+            OnGameStart();
+        }
+
+        protected virtual vxIPlayerProfile InitPlayerPlatformProfile() => new vxPlayerProfile();
+        protected virtual void InitInAppProducts() { }
+        protected virtual void OnLoadUIAssets() { }
+        protected virtual void LoadLocalisedContent(string regionKey) { }
+        protected virtual vxInitializationScreen OnShowInitScreen() => new vxInitializationScreen();
+        protected virtual vxIContentPack GetMainGameContentPack() => null;
+        protected virtual vxIAdProvider OnInitAdProvider() => new vxAdProvider();
+        protected virtual bool IsPermissionsRequestRequired() => false;
+        protected virtual vxMessageBox OnShowPermissionRequestMessage() => null;
+        protected virtual void RequestPermissions() { }
+        protected virtual IEnumerator OnLoadPlayerProfile() { yield break; }
+
+        /// <summary>Shows the game's first screens; the override passes them to the overload.</summary>
+        protected virtual void OnGameStart() { }
+
+        protected void OnGameStart(params vxBaseScene[] scenes)
+        {
+            foreach (var scene in scenes)
+                vxSceneManager.AddScene(scene);
+        }
+
+        /// <summary>Shows the first screens again, as after the start.</summary>
+        internal void ShowMainMenu() => OnGameStart();
+
+        protected override void Update(GameTime gameTime)
+        {
+            vxTime.Update(gameTime);
+            vxInput.Update(IsActive);
+            vxSceneManager.Update();
+            vxNotificationManager.Update();
+            Monetization.Ads.vxAdManager.Update();
+            base.Update(gameTime);
+        }
+
+        protected override void Draw(GameTime gameTime)
+        {
+            vxGraphics.BeginFrame();
+            vxSceneManager.Draw();
+            vxNotificationManager.Draw();
+            vxInput.DrawCursor();
+            vxGraphics.EndFrame();
+            base.Draw(gameTime);
+        }
+
+        protected override void OnExiting(object sender, ExitingEventArgs args)
+        {
+            vxSettings.Save();
+            base.OnExiting(sender, args);
+        }
+    }
+
+    /// <summary>A step of the start sequence shown by the init screen.</summary>
+    public class vxInitStep
+    {
+        public string Status { get; }
+        public vxInitStep(string status) { Status = status; }
+    }
+}

@@ -1,0 +1,30 @@
+// Stand-in for the VerticesEngine game engine: content packs and diagnostics.
+using System.Collections;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace VerticesEngine.Plugins
+{
+    public enum vxContentPackType { Base, DLC, Mod }
+
+    /// <summary>A game's content: loaded as a coroutine by the start sequence, its assembly scanned for registrations.</summary>
+    public interface vxIContentPack
+    {
+        string Name { get; }
+        string Description { get; }
+        string ID { get; }
+        Texture2D MainSpriteSheet { get; }
+        bool IsLoaded { get; }
+        vxContentPackType ContentPackType { get; }
+        void Initialise();
+        IEnumerator LoadContent();
+    }
+}
+
+namespace VerticesEngine.Diagnostics
+{
+    public static class vxDebug
+    {
+        public static void LogNet(object message) => vxConsole.WriteNetworkLine(message);
+        public static void LogNet(object message, string tag) => vxConsole.WriteNetworkLine("[" + tag + "] " + message);
+    }
+}

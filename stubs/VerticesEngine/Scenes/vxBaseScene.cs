@@ -1,0 +1,112 @@
+// Stand-in for the VerticesEngine game engine: the base of every screen and scene.
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using VerticesEngine.Graphics;
+using VerticesEngine.UI;
+
+namespace VerticesEngine
+{
+    public enum ScreenState { TransitionOn, Active, TransitionOff, Hidden }
+
+    /// <summary>
+    /// A screen on the scene manager's stack, with transitions on and off, a GUI manager and the
+    /// load, update and draw calls.
+    /// </summary>
+    public abstract class vxBaseScene
+    {
+        public bool IsPopup { get; set; }
+        public TimeSpan TransitionOnTime { get; set; } = TimeSpan.FromSeconds(0.25);
+        public TimeSpan TransitionOffTime { get; set; } = TimeSpan.FromSeconds(0.25);
+        public float TransitionPosition { get; protected set; } = 1;
+        public float TransitionAlpha => 1f - TransitionPosition;
+        public ScreenState ScreenState { get; protected set; } = ScreenState.TransitionOn;
+        public bool IsExiting { get; protected internal set; }
+        public bool IsActive => !otherScreenHasFocus && (ScreenState == ScreenState.TransitionOn || ScreenState == ScreenState.Active);
+        public PlayerIndex? ControllingPlayer { get; internal set; }
+        public bool IsContentLoaded { get; internal set; }
+        public vxGUIManager UIManager { get; protected set; } = new vxGUIManager();
+
+        protected bool otherScreenHasFocus;
+        protected bool coveredByOtherScreen;
+        private bool isFirstUpdate = true;
+
+        public static Viewport Viewport => vxGraphics.GraphicsDevice.Viewport;
+        public GraphicsDevice GraphicsDevice => vxGraphics.GraphicsDevice;
+        public vxSpriteBatch SpriteBatch => vxGraphics.SpriteBatch;
+
+        public virtual void LoadContent() { }
+
+        public virtual void UnloadContent()
+        {
+            UIManager.Clear();
+        }
+
+        internal void UpdateScreen(bool otherScreenHasFocus, bool coveredByOtherScreen)
+        {
+            this.otherScreenHasFocus = otherScreenHasFocus;
+            this.coveredByOtherScreen = coveredByOtherScreen;
+            if (IsExiting)
+            {
+                ScreenState = ScreenState.TransitionOff;
+                if (!UpdateTransition(TransitionOffTime, 1))
+                    vxSceneManager.RemoveScene(this);
+            }
+            else if (coveredByOtherScreen)
+            {
+                ScreenState = UpdateTransition(TransitionOffTime, 1) ? ScreenState.TransitionOff : ScreenState.Hidden;
+            }
+            else
+            {
+                ScreenState = UpdateTransition(TransitionOnTime, -1) ? ScreenState.TransitionOn : ScreenState.Active;
+            }
+            if (isFirstUpdate)
+            {
+                isFirstUpdate = false;
+                OnFirstUpdate();
+            }
+            Update();
+        }
+
+        bool UpdateTransition(TimeSpan time, int direction)
+        {
+            float delta = time == TimeSpan.Zero ? 1 : (float)(vxTime.ElapsedTime.TotalMilliseconds / time.TotalMilliseconds);
+            TransitionPosition += delta * direction;
+            if ((direction < 0 && TransitionPosition <= 0) || (direction > 0 && TransitionPosition >= 1))
+            {
+                TransitionPosition = MathHelper.Clamp(TransitionPosition, 0, 1);
+                return false;
+            }
+            return true;
+        }
+
+        protected virtual void OnFirstUpdate() { }
+
+        /// <summary>Called every frame while the scene is on the stack.</summary>
+        protected virtual void Update()
+        {
+            UIManager.Update();
+        }
+
+        internal void HandleInputInternal() => HandleInput();
+
+        /// <summary>Called for the top scene that has the focus.</summary>
+        protected virtual void HandleInput() { }
+
+        public virtual void Draw()
+        {
+            UIManager.Draw();
+        }
+
+        /// <summary>Starts the transition off; the scene is removed once it ends.</summary>
+        public virtual void ExitScreen()
+        {
+            if (TransitionOffTime == TimeSpan.Zero)
+                vxSceneManager.RemoveScene(this);
+            else
+                IsExiting = true;
+        }
+
+        public int GetScaledSize(float size) => vxLayout.GetScaledSize(size);
+    }
+}

@@ -1,0 +1,340 @@
+// Stand-in for the VerticesEngine game engine: the GUI theme, its fonts and the art providers.
+using System;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using VerticesEngine.Graphics;
+using VerticesEngine.Screens.Async;
+using VerticesEngine.UI.Controls;
+using VerticesEngine.UI.Dialogs;
+using VerticesEngine.UI.Menus;
+using VerticesEngine.UI.MessageBoxs;
+
+namespace VerticesEngine.UI
+{
+    public enum vxEnumTextHorizontalJustification { Left, Center, Right }
+}
+
+namespace VerticesEngine.UI.Themes
+{
+    /// <summary>A colour for the normal state and one for the hovered state; Color is the current one.</summary>
+    public class vxColourTheme
+    {
+        public Color NormalColour { get; set; }
+        public Color HoverColour { get; set; }
+        public Color DisabledColour { get; set; }
+        public Color Color { get; private set; }
+
+        public vxColourTheme(Color normal) : this(normal, normal) { }
+
+        public vxColourTheme(Color normal, Color hover) : this(normal, hover, normal * 0.5f) { }
+
+        public vxColourTheme(Color normal, Color hover, Color disabled)
+        {
+            NormalColour = normal;
+            HoverColour = hover;
+            DisabledColour = disabled;
+            Color = normal;
+        }
+
+        public void SetState(bool hasFocus, bool isEnabled = true) => Color = !isEnabled ? DisabledColour : hasFocus ? HoverColour : NormalColour;
+    }
+
+    public class vxGUIControlTheme
+    {
+        public vxColourTheme Background { get; set; }
+        public vxColourTheme Text { get; set; }
+        public vxColourTheme Border { get; set; }
+
+        public vxGUIControlTheme(vxColourTheme background) : this(background, new vxColourTheme(Color.White)) { }
+
+        public vxGUIControlTheme(vxColourTheme background, vxColourTheme text) : this(background, text, new vxColourTheme(Color.Black)) { }
+
+        public vxGUIControlTheme(vxColourTheme background, vxColourTheme text, vxColourTheme border)
+        {
+            Background = background;
+            Text = text;
+            Border = border;
+        }
+
+        /// <summary>Takes the colours for the control's state.</summary>
+        public void SetState(vxGUIControlBaseClass control)
+        {
+            Background.SetState(control.HasFocus, control.IsEnabled);
+            Text.SetState(control.HasFocus, control.IsEnabled);
+            Border.SetState(control.HasFocus, control.IsEnabled);
+        }
+    }
+
+    /// <summary>The fonts of a language: "{root}/{language}/font_{language}_{size}".</summary>
+    public class vxFontPack
+    {
+        public SpriteFont Size8 { get; }
+        public SpriteFont Size10 { get; }
+        public SpriteFont Size12 { get; }
+        public SpriteFont Size14 { get; }
+        public SpriteFont Size16 { get; }
+        public SpriteFont Size20 { get; }
+        public SpriteFont Size24 { get; }
+        public SpriteFont Size36 { get; }
+        public SpriteFont Size48 { get; }
+        public SpriteFont Font => Size16;
+        public SpriteFont FontSmall => Size12;
+        public SpriteFont FontTiny => Size10;
+        public SpriteFont FontTitle => Size24;
+
+        public vxFontPack(string rootPath, string language)
+        {
+            SpriteFont Load(int size) => vxEngine.Instance.Game.Content.Load<SpriteFont>($"{rootPath}/{language}/font_{language}_{size}");
+            Size8 = Load(8);
+            Size10 = Load(10);
+            Size12 = Load(12);
+            Size14 = Load(14);
+            Size16 = Load(16);
+            Size20 = Load(20);
+            Size24 = Load(24);
+            Size36 = Load(36);
+            Size48 = Load(48);
+        }
+    }
+
+    /// <summary>Sprite sheet regions of the theme's parts.</summary>
+    public class vxSpriteSheetLocations
+    {
+        public Rectangle BlankLoc = new Rectangle(0, 0, 1, 1);
+        public Rectangle ArrowBtnFwd = new Rectangle(0, 0, 64, 64);
+        public Rectangle ArrowBtnBack = new Rectangle(0, 0, 64, 64);
+        public Rectangle ToggleOn = new Rectangle(0, 0, 32, 32);
+        public Rectangle ToggleOff = new Rectangle(0, 0, 32, 32);
+    }
+
+    /// <summary>The theme: fonts, sprite sheet and the art provider for each kind of control.</summary>
+    public static class vxGUITheme
+    {
+        public static string FontRootPath { get; set; } = "fonts";
+        static vxFontPack fonts;
+        public static vxFontPack Fonts
+        {
+            get => fonts ?? (fonts = new vxFontPack(FontRootPath, vxSettings.Language));
+            set => fonts = value;
+        }
+
+        static Texture2D spriteSheet;
+        public static Texture2D SpriteSheet
+        {
+            get => spriteSheet ?? vxInternalAssets.Textures.Blank;
+            set => spriteSheet = value;
+        }
+
+        public static vxSpriteSheetLocations SpriteSheetLoc { get; } = new vxSpriteSheetLocations();
+
+        /// <summary>The theme's GUI sounds, played by key.</summary>
+        public static class SoundEffects
+        {
+            public const string MenuHover = "MenuHover";
+            public const string MenuConfirm = "MenuConfirm";
+        }
+
+        public static vxButtonArtProvider ArtProviderForButtons { get; set; } = new vxButtonArtProvider();
+        public static vxMenuScreenArtProvider ArtProviderForMenuScreen { get; set; } = new vxMenuScreenArtProvider();
+        public static vxMenuItemArtProvider ArtProviderForMenuScreenItems { get; set; } = new vxMenuItemArtProvider();
+        public static vxMessageBoxArtProvider ArtProviderForMessageBoxes { get; set; } = new vxMessageBoxArtProvider();
+        public static vxDialogArtProvider ArtProviderForDialogs { get; set; } = new vxDialogArtProvider();
+        public static vxScrollBarArtProvider ArtProviderForScrollBars { get; set; } = new vxScrollBarArtProvider();
+        public static vxLoadingScreenRenderer LoadingScreenRenderer { get; set; } = new vxLoadingScreenRenderer();
+    }
+
+    /// <summary>Common parts of the art providers, which draw a kind of control.</summary>
+    public abstract class vxArtProviderBase
+    {
+        public vxGUIControlTheme Theme { get; set; } = new vxGUIControlTheme(new vxColourTheme(Color.DimGray, Color.DarkOrange), new vxColourTheme(Color.White));
+        public Vector2 Padding { get; set; } = new Vector2(8);
+        public Vector4 Margin { get; set; }
+        public float Alpha { get; set; } = 1;
+        public float Opacity { get; set; } = 1;
+        public int DefaultWidth { get; set; } = 200;
+        public int DefaultHeight { get; set; } = 32;
+        public Rectangle SpriteSheetRegion { get; set; }
+        public virtual SpriteFont Font => GetFont();
+        public virtual SpriteFont GetFont() => vxGUITheme.Fonts.Size16;
+        public Texture2D DefaultTexture => vxInternalAssets.Textures.Blank;
+        public vxSpriteBatch SpriteBatch => vxGraphics.SpriteBatch;
+        public static Viewport Viewport => vxGraphics.GraphicsDevice.Viewport;
+
+        public virtual void Draw(object guiItem) { }
+
+        protected void DrawBox(Rectangle bounds, Color color) => SpriteBatch.Draw(DefaultTexture, bounds, color);
+
+        protected void DrawCentredText(string text, Rectangle bounds, Color color)
+        {
+            var size = Font.MeasureString(text ?? "");
+            SpriteBatch.DrawString(Font, text ?? "", bounds.Center.ToVector2(), color, 0, size / 2, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+        }
+    }
+
+    public class vxButtonArtProvider : vxArtProviderBase
+    {
+        public override void Draw(object guiItem) => DrawUIControl((vxButtonControl)guiItem);
+
+        protected virtual void DrawUIControl(vxButtonControl button)
+        {
+            Theme.SetState(button);
+            DrawBox(button.Bounds, Theme.Background.Color * Opacity * button.Alpha);
+            DrawCentredText(button.Text, button.Bounds, Theme.Text.Color * Opacity * button.Alpha);
+        }
+    }
+
+    /// <summary>Draws a menu's title and lays its entries out in a column.</summary>
+    public class vxMenuScreenArtProvider : vxArtProviderBase
+    {
+        public vxEnumTextHorizontalJustification TextJustification { get; set; } = vxEnumTextHorizontalJustification.Center;
+        public Rectangle TitleSpriteSheetRegion { get; set; }
+        public bool IsTitleTextShadowVisible { get; set; }
+        public bool IsTitleBackgroundVisible { get; set; } = true;
+        public float TitleShadowAlpha { get; set; } = 0.5f;
+        public Vector2 TitlePadding { get; set; } = new Vector2(16);
+        public Vector2 TitleShadowPadding { get; set; } = new Vector2(2);
+        public Vector2 MenuStartPosition { get; set; }
+        public Vector2 TitlePosition { get; set; }
+        public Rectangle TitleBoundingRectangle { get; set; }
+
+        public virtual void SetTitlePosition(vxMenuBaseScreen menuScreen)
+        {
+            TitlePosition = new Vector2(Viewport.Width / 2, 100 * vxLayout.ScaleAvg);
+        }
+
+        /// <summary>Places the entries one below the other from MenuStartPosition.</summary>
+        protected virtual void UpdateMenuEntryLocations(vxMenuBaseScreen menuScreen)
+        {
+            var position = MenuStartPosition;
+            foreach (var entry in menuScreen.MenuEntries)
+            {
+                entry.UpdateSize();
+                float x = TextJustification == vxEnumTextHorizontalJustification.Center ? position.X - entry.Width / 2
+                    : TextJustification == vxEnumTextHorizontalJustification.Right ? position.X - entry.Width : position.X;
+                // Entries slide in from the side while the screen transitions.
+                x += (float)Math.Pow(menuScreen.TransitionPosition, 2) * 256 * (menuScreen.ScreenState == ScreenState.TransitionOn ? -1 : 1);
+                entry.Position = new Vector2(x, position.Y);
+                position.Y += entry.Height + Margin.Y;
+            }
+        }
+
+        internal void LayOut(vxMenuBaseScreen menuScreen)
+        {
+            if (MenuStartPosition == Vector2.Zero)
+                MenuStartPosition = new Vector2(Viewport.Width / 2, Viewport.Height / 3);
+            SetTitlePosition(menuScreen);
+            UpdateMenuEntryLocations(menuScreen);
+        }
+
+        public override void Draw(object guiItem)
+        {
+            var menuScreen = (vxMenuBaseScreen)guiItem;
+            LayOut(menuScreen);
+            var size = Font.MeasureString(menuScreen.MenuTitle) * vxLayout.ScaleAvg;
+            SpriteBatch.DrawString(Font, menuScreen.MenuTitle, TitlePosition - size / 2, Color.White * menuScreen.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 0);
+        }
+    }
+
+    public class vxMenuItemArtProvider : vxArtProviderBase
+    {
+        public override void Draw(object guiItem)
+        {
+            var entry = (vxMenuEntry)guiItem;
+            Theme.SetState(entry);
+            DrawBox(entry.Bounds, Theme.Background.Color * entry.ParentScreen.TransitionAlpha);
+            DrawCentredText(entry.Text, entry.Bounds, Theme.Text.Color * entry.ParentScreen.TransitionAlpha);
+        }
+    }
+
+    /// <summary>Lays out a dialog: the form, its content area (GUIBounds) and title.</summary>
+    public class vxDialogArtProvider : vxArtProviderBase
+    {
+        public Color TitleTextColour { get; set; } = Color.White;
+        public Vector2 PosOffset { get; set; }
+        public bool DoTitleTextShadow { get; set; }
+        public float TitleShadowAlpha { get; set; } = 0.5f;
+        public Vector2 TitleShadowPadding { get; set; } = new Vector2(2);
+        public Vector2 TitlePadding { get; set; } = new Vector2(8);
+        public Rectangle TitleSpriteSheetRegion { get; set; }
+        public float TitleAlpha { get; set; } = 1;
+        public Vector2 TitleTextSize { get; set; }
+        public Rectangle TitleBounds;
+        public Vector2 TitlePosition;
+        public Rectangle GUIBounds;
+        public Rectangle FormBounds;
+
+        /// <summary>Computes the form from the screen: a centred area with a margin.</summary>
+        public virtual void SetBounds()
+        {
+            TitleTextSize = Font.MeasureString("A") * vxLayout.ScaleAvg;
+            int marginX = Viewport.Width / 10, marginY = Viewport.Height / 10;
+            GUIBounds = new Rectangle(marginX, marginY + (int)TitleTextSize.Y * 2, Viewport.Width - marginX * 2, Viewport.Height - marginY * 2 - (int)TitleTextSize.Y * 4);
+            FormBounds = GUIBounds.GetBorder(8);
+            TitlePosition = new Vector2(FormBounds.X, FormBounds.Y - TitleTextSize.Y - TitlePadding.Y * 2);
+            TitleBounds = new Rectangle((int)TitlePosition.X, (int)TitlePosition.Y, FormBounds.Width, (int)(TitleTextSize.Y + TitlePadding.Y * 2));
+        }
+
+        public override void Draw(object guiItem)
+        {
+            var dialog = (vxDialogBase)guiItem;
+            DrawBox(FormBounds, Color.Black * 0.75f * dialog.TransitionAlpha);
+            DrawBox(TitleBounds, Color.DarkOrange * dialog.TransitionAlpha);
+            SpriteBatch.DrawString(Font, dialog.Title, TitlePosition + TitlePadding, TitleTextColour * dialog.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+        }
+    }
+
+    /// <summary>Lays out a message box around its text.</summary>
+    public class vxMessageBoxArtProvider : vxArtProviderBase
+    {
+        public Color TitleTextColour { get; set; } = Color.White;
+        public Color TitleBackgroundColour { get; set; } = Color.DarkOrange;
+        public bool DoTitleTextShadow { get; set; }
+        public float TitleShadowAlpha { get; set; } = 0.5f;
+        public Vector2 TitleShadowPadding { get; set; } = new Vector2(2);
+        public Vector2 TitlePadding { get; set; } = new Vector2(8);
+        public Rectangle TitleSpriteSheetRegion { get; set; }
+        public float TitleAlpha { get; set; } = 1;
+        public Vector2 TitleTextSize { get; set; }
+        public Vector2 TextSize { get; set; }
+        public Vector2 TextPosition { get; set; }
+        public int ButtonBuffer { get; set; } = 16;
+        public Rectangle TitleBounds;
+        public Vector2 TitlePosition;
+        public Rectangle FormBounds;
+
+        public Vector2 GetTextSize(string text) => Font.MeasureString(text ?? "");
+
+        public virtual void SetBounds() { }
+
+        /// <summary>Sizes the box around the message, title above and buttons below it.</summary>
+        internal void LayOut(vxMessageBox box)
+        {
+            TextSize = GetTextSize(box.Message) * vxLayout.ScaleAvg;
+            TitleTextSize = GetTextSize(box.Title) * vxLayout.ScaleAvg;
+            TextPosition = (Viewport.Bounds.Size.ToVector2() - TextSize) / 2;
+            FormBounds = new Rectangle((int)(TextPosition.X - Padding.X), (int)(TextPosition.Y - Padding.Y),
+                (int)(Math.Max(TextSize.X, DefaultWidth * 2) + Padding.X * 2), (int)(TextSize.Y + Padding.Y * 3 + box.OKButton.Height + ButtonBuffer));
+            TitleBounds = new Rectangle(FormBounds.X, (int)(FormBounds.Y - TitleTextSize.Y - TitlePadding.Y * 2), FormBounds.Width, (int)(TitleTextSize.Y + TitlePadding.Y * 2));
+            TitlePosition = TitleBounds.Location.ToVector2() + TitlePadding;
+        }
+
+        public override void Draw(object guiItem)
+        {
+            var box = (vxMessageBox)guiItem;
+            DrawBox(FormBounds, Color.Black * 0.8f * box.TransitionAlpha);
+            DrawBox(TitleBounds, TitleBackgroundColour * box.TransitionAlpha);
+            SpriteBatch.DrawString(Font, box.Title, TitlePosition, TitleTextColour * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+            SpriteBatch.DrawString(Font, box.Message, TextPosition, Color.White * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+        }
+    }
+
+    public class vxScrollBarArtProvider : vxArtProviderBase
+    {
+        public override void Draw(object guiItem)
+        {
+            var bar = (vxScrollBar)guiItem;
+            Theme.SetState(bar);
+            DrawBox(bar.Bounds, Theme.Background.Color * Opacity * Alpha);
+        }
+    }
+}
