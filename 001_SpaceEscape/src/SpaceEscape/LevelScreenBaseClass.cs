@@ -188,7 +188,7 @@ namespace SpaceEscape {
             }
         }
 
-        protected override void InitialiseCameras() {
+        public override void InitialiseCameras() {
             base.InitialiseCameras();
             for (int i = 0; i < Cameras.Count; i++) {
             }
@@ -367,7 +367,7 @@ namespace SpaceEscape {
                 return _mainCamera;
             }
         }
-        protected override void UpdateScene() {
+        public override void UpdateScene() {
             // The max altitude is recorded before the base update, so it reflects the ship's
             // position from the previous frame.
             _maxAltitude = Math.Max(_maxAltitude, (int)LocalPlayerShip.Altitude);

@@ -104,12 +104,12 @@ namespace SpaceEscape
             return base.OnInitAdProvider();
         }
 
-        protected override bool IsPermissionsRequestRequired() => false;
+        public override bool IsPermissionsRequestRequired() => false;
 
-        protected override vxMessageBox OnShowPermissionRequestMessage()
+        public override vxMessageBox OnShowPermissionRequestMessage()
             => vxMessageBox.Show("Permissions", $"{Name} Requires permissions to award achievements and leaderboard standings.", vxEnumButtonTypes.OK);
 
-        protected override void RequestPermissions()
+        public override void RequestPermissions()
         {
 #if ANDROID
             ActivityCompat.RequestPermissions(Activity, permissions.ToArray(), 0);

@@ -104,7 +104,7 @@ namespace SpaceEscape
             vxInput.IsCursorVisible = vxInput.InputType == InputType.FreeCursor;
             }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
         }

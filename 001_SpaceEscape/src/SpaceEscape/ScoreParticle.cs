@@ -84,7 +84,7 @@ namespace SpaceEscape
 
             return base.OnParticleDespawned();
         }
-        protected override void OnFirstUpdate()
+        public override void OnFirstUpdate()
         {
             base.OnFirstUpdate();
 
@@ -101,7 +101,7 @@ namespace SpaceEscape
 
 
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

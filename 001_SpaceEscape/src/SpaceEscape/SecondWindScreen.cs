@@ -155,7 +155,7 @@ namespace SpaceEscape
 		/// <summary>
 		/// Updates the scene
 		/// </summary>
-		protected override void Update()
+		public override void Update()
         {
             base.Update();
 

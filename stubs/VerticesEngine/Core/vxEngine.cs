@@ -44,7 +44,7 @@ namespace VerticesEngine
     }
 
     /// <summary>The running engine: holds the game, the platform facts and the current scene.</summary>
-    public class vxEngine
+    public partial class vxEngine
     {
         public static vxEngine Instance { get; private set; }
 

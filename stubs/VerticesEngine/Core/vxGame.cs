@@ -24,14 +24,14 @@ namespace VerticesEngine
     /// screen, which then loads the main content pack (and registers its types), sets up ads and
     /// loads the player profile, and finally OnGameStart.
     /// </summary>
-    public abstract class vxGame : Game
+    public abstract partial class vxGame : Game
     {
         public GraphicsDeviceManager GraphicsDeviceManager { get; }
         public vxGameConfigurations Config { get; }
         public vxEngine Engine { get; }
         public string Name => Config.GameName;
         public string Version => (GetType().Assembly.GetName().Version ?? new Version(1, 0)).ToString();
-        public vxIContentPack MainContentPack { get; private set; }
+        public object MainContentPack { get; private set; }
         public bool IsGameStarted { get; private set; }
 
         protected vxGame()
@@ -76,14 +76,15 @@ namespace VerticesEngine
         {
             yield return new vxInitStep("Loading Content");
             MainContentPack = GetMainGameContentPack();
-            if (MainContentPack != null)
+            if (MainContentPack is vxIContentPack contentPack)
             {
-                MainContentPack.Initialise();
-                var load = MainContentPack.LoadContent();
+                contentPack.Initialise();
+                var load = contentPack.LoadContent();
                 while (load != null && load.MoveNext())
                     yield return null;
-                vxTypeRegistry.Register(MainContentPack.GetType().Assembly);
             }
+            if (MainContentPack != null)
+                vxTypeRegistry.Register(MainContentPack.GetType().Assembly);
             yield return new vxInitStep("Initialising Ads");
             vxAdManager.Provider = OnInitAdProvider();
             if (IsPermissionsRequestRequired())
@@ -105,11 +106,12 @@ namespace VerticesEngine
         protected virtual void OnLoadUIAssets() { }
         protected virtual void LoadLocalisedContent(string regionKey) { }
         protected virtual vxInitializationScreen OnShowInitScreen() => new vxInitializationScreen();
-        protected virtual vxIContentPack GetMainGameContentPack() => null;
+        /// <summary>The game's main content pack: a vxIContentPack (loaded as a coroutine) or a vxIPlugin.</summary>
+        protected virtual object GetMainGameContentPack() => null;
         protected virtual vxIAdProvider OnInitAdProvider() => new vxAdProvider();
-        protected virtual bool IsPermissionsRequestRequired() => false;
-        protected virtual vxMessageBox OnShowPermissionRequestMessage() => null;
-        protected virtual void RequestPermissions() { }
+        public virtual bool IsPermissionsRequestRequired() => false;
+        public virtual vxMessageBox OnShowPermissionRequestMessage() => null;
+        public virtual void RequestPermissions() { }
         protected virtual IEnumerator OnLoadPlayerProfile() { yield break; }
 
         /// <summary>Shows the game's first screens; the override passes them to the overload.</summary>

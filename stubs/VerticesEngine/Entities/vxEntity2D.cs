@@ -12,7 +12,7 @@ namespace VerticesEngine
     /// A 2D entity in a scene. Its position and rotation follow its physics body when it has one
     /// (the body lives in simulation units, the entity in display units).
     /// </summary>
-    public class vxEntity2D : vxGameObject
+    public partial class vxEntity2D : vxGameObject
     {
         public vxGameplayScene2D Scene { get; }
         public vxGameplayScene2D CurrentScene => Scene;
@@ -111,7 +111,7 @@ namespace VerticesEngine
                     renderer.Draw(camera, renderpass);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             _position = Position;
         }

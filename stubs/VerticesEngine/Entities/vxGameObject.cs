@@ -9,7 +9,7 @@ namespace VerticesEngine
     /// Base of everything in a scene: an id, an enabled state with its events, components and
     /// disposal.
     /// </summary>
-    public class vxGameObject : IDisposable
+    public partial class vxGameObject : IDisposable
     {
         static long nextId;
 
@@ -84,13 +84,13 @@ namespace VerticesEngine
                 component.UpdateInternal();
         }
 
-        protected virtual void OnFirstUpdate() { }
-        protected virtual void Update() { }
+        public virtual void OnFirstUpdate() { }
+        public virtual void Update() { }
 
         /// <summary>Disposes the object at the end of the frame.</summary>
         public void MarkForDisposal() => IsMarkedForDisposal = true;
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             if (IsDisposed)
                 return;
@@ -104,7 +104,7 @@ namespace VerticesEngine
     }
 
     /// <summary>A part attached to an object, such as its renderer.</summary>
-    public class vxComponent
+    public partial class vxComponent
     {
         public vxGameObject PairedEntity { get; private set; }
         public bool IsEnabled { get; private set; } = true;

@@ -23,7 +23,7 @@ namespace VerticesEngine.Particles
     }
 
     /// <summary>A pooled 2D particle: alive from its spawn until it sets IsAlive to false.</summary>
-    public class vxParticle2D : vxEntity2D, vxIParticle
+    public partial class vxParticle2D : vxEntity2D, vxIParticle
     {
         public int Index { get; }
         bool isAlive;

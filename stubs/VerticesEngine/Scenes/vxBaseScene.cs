@@ -13,7 +13,7 @@ namespace VerticesEngine
     /// A screen on the scene manager's stack, with transitions on and off, a GUI manager and the
     /// load, update and draw calls.
     /// </summary>
-    public abstract class vxBaseScene
+    public abstract partial class vxBaseScene
     {
         public bool IsPopup { get; set; }
         public TimeSpan TransitionOnTime { get; set; } = TimeSpan.FromSeconds(0.25);
@@ -83,7 +83,7 @@ namespace VerticesEngine
         protected virtual void OnFirstUpdate() { }
 
         /// <summary>Called every frame while the scene is on the stack.</summary>
-        protected virtual void Update()
+        public virtual void Update()
         {
             UIManager.Update();
         }

@@ -16,7 +16,7 @@ namespace VerticesEngine
     /// A scene with entities, cameras and a particle system. It pauses while a pausable scene
     /// loses the focus to a screen above it.
     /// </summary>
-    public abstract class vxGameplaySceneBase : vxBaseScene
+    public abstract partial class vxGameplaySceneBase : vxBaseScene
     {
         public vxStartGameMode SandboxStartGameType { get; protected set; }
         public string FilePath { get; protected set; }
@@ -47,12 +47,12 @@ namespace VerticesEngine
             ParticleSystem = new vxParticleSystem(this);
         }
 
-        protected virtual void InitialiseCameras() { }
+        public virtual void InitialiseCameras() { }
 
         internal void AddEntity(vxGameObject entity) => Entities.Add(entity);
         internal void RemoveEntity(vxGameObject entity) => Entities.Remove(entity);
 
-        protected override void Update()
+        public override void Update()
         {
             PauseAlpha = IsPaused && IsSceneDimmedOnCover ? Math.Min(PauseAlpha + 1f / 32, 1) : Math.Max(PauseAlpha - 1f / 32, 0);
             if (!IsPaused)
@@ -61,7 +61,7 @@ namespace VerticesEngine
         }
 
         /// <summary>One frame of the running scene: entities, particles and cameras.</summary>
-        protected virtual void UpdateScene()
+        public virtual void UpdateScene()
         {
             foreach (var entity in Entities.ToArray())
                 if (!entity.IsDisposed && entity.IsEnabled)
@@ -122,20 +122,20 @@ namespace VerticesEngine
     }
 
     /// <summary>A 2D gameplay scene: a physics world, a 2D camera and its entities.</summary>
-    public class vxGameplayScene2D : vxGameplaySceneBase
+    public partial class vxGameplayScene2D : vxGameplaySceneBase
     {
         public World PhysicsSimulation { get; } = new World(new Vector2(0, 9.81f));
 
         public vxGameplayScene2D(vxStartGameMode startGameMode = vxStartGameMode.WhenPossible, string filePath = "")
             : base(startGameMode, filePath) { }
 
-        protected override void InitialiseCameras()
+        public override void InitialiseCameras()
         {
             Cameras.Add(new vxCamera2D(vxGraphics.GraphicsDevice.Viewport));
             base.InitialiseCameras();
         }
 
-        protected override void UpdateScene()
+        public override void UpdateScene()
         {
             PhysicsSimulation.Step(Math.Min(vxTime.DeltaTime, 1f / 30));
             base.UpdateScene();

@@ -1,5 +1,6 @@
 // Stand-in for the VerticesEngine game engine: the stack of scenes.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
@@ -17,6 +18,9 @@ namespace VerticesEngine
         static readonly List<vxBaseScene> scenes = new List<vxBaseScene>();
         static readonly List<vxBaseScene> scenesToUpdate = new List<vxBaseScene>();
 
+        static readonly ConcurrentQueue<(vxBaseScene, PlayerIndex?)> pending = new ConcurrentQueue<(vxBaseScene, PlayerIndex?)>();
+        static int gameThreadId = Environment.CurrentManagedThreadId;
+
         public static Color LoadingScreenTextColor = Color.White;
 
         /// <summary>A copy of the stack, bottom first.</summary>
@@ -26,8 +30,14 @@ namespace VerticesEngine
         public static vxGameplaySceneBase CurrentScene =>
             scenes.OfType<vxGameplaySceneBase>().LastOrDefault(s => !s.IsExiting) ?? scenes.OfType<vxGameplaySceneBase>().LastOrDefault();
 
+        /// <summary>Adds a scene on top; a scene added from another thread (a web callback) joins at the next frame.</summary>
         public static void AddScene(vxBaseScene scene, PlayerIndex? controllingPlayer = null)
         {
+            if (Environment.CurrentManagedThreadId != gameThreadId)
+            {
+                pending.Enqueue((scene, controllingPlayer));
+                return;
+            }
             scene.ControllingPlayer = controllingPlayer;
             scene.IsExiting = false;
             scenes.Add(scene);
@@ -64,6 +74,9 @@ namespace VerticesEngine
 
         internal static void Update()
         {
+            gameThreadId = Environment.CurrentManagedThreadId;
+            while (pending.TryDequeue(out var added))
+                AddScene(added.Item1, added.Item2);
             scenesToUpdate.Clear();
             scenesToUpdate.AddRange(scenes);
             bool otherSceneHasFocus = !vxEngine.Instance.Game.IsActive && !vxInput.IsHeadless;

@@ -12,7 +12,7 @@ using VerticesEngine.UI.Themes;
 namespace VerticesEngine.UI.Controls
 {
     /// <summary>A button with (localised) text, drawn by the theme's button art provider.</summary>
-    public class vxButtonControl : vxGUIControlBaseClass
+    public partial class vxButtonControl : vxGUIControlBaseClass
     {
         public static int DefaultWidth => vxGUITheme.ArtProviderForButtons.DefaultWidth;
         public static int DefaultHeight => vxGUITheme.ArtProviderForButtons.DefaultHeight;
@@ -54,7 +54,7 @@ namespace VerticesEngine.UI.Controls
     }
 
     /// <summary>A rectangle of the screen that is drawn and can be clicked.</summary>
-    public class vxPanel : vxGUIControlBaseClass
+    public partial class vxPanel : vxGUIControlBaseClass
     {
         public List<vxGUIControlBaseClass> Items { get; } = new List<vxGUIControlBaseClass>();
 
@@ -75,7 +75,7 @@ namespace VerticesEngine.UI.Controls
     }
 
     /// <summary>The bar of a scroll panel.</summary>
-    public class vxScrollBar : vxGUIControlBaseClass
+    public partial class vxScrollBar : vxGUIControlBaseClass
     {
         public vxScrollPanel ParentPanel { get; }
         public vxScrollBar(vxScrollPanel parent, Rectangle bounds) : base(bounds) { ParentPanel = parent; }
@@ -93,7 +93,7 @@ namespace VerticesEngine.UI.Controls
     }
 
     /// <summary>A column of items that scrolls with the mouse wheel, a drag or the arrow keys.</summary>
-    public class vxScrollPanel : vxPanel
+    public partial class vxScrollPanel : vxPanel
     {
         public vxScrollBar ScrollBar { get; }
         public float ScrollOffset { get; set; }
@@ -135,7 +135,7 @@ namespace VerticesEngine.UI.Controls
 
         public void Clear() => Items.Clear();
 
-        protected override void Update()
+        public override void Update()
         {
             int wheel = vxInput.MouseState.ScrollWheelValue;
             if (HasFocus)
@@ -210,7 +210,8 @@ namespace VerticesEngine
 
         public static void Add(vxNotification notification)
         {
-            Notifications.Add(notification);
+            lock (Notifications)
+                Notifications.Add(notification);
             vxConsole.WriteLine("Notification: " + notification.Text);
         }
 
@@ -218,20 +219,27 @@ namespace VerticesEngine
 
         internal static void Update()
         {
-            foreach (var notification in Notifications)
-                notification.Life -= vxTime.DeltaTime;
-            Notifications.RemoveAll(n => n.Life <= 0);
+            lock (Notifications)
+            {
+                foreach (var notification in Notifications)
+                    notification.Life -= vxTime.DeltaTime;
+                Notifications.RemoveAll(n => n.Life <= 0);
+            }
         }
 
         internal static void Draw()
         {
-            if (Notifications.Count == 0)
-                return;
+            lock (Notifications)
+                if (Notifications.Count == 0)
+                    return;
             var font = UI.Themes.vxGUITheme.Fonts.Size16;
             var batch = Graphics.vxGraphics.SpriteBatch;
             batch.Begin();
             float y = Configs.IsOnBottom ? vxScreen.Height - 8 : 8;
-            foreach (var notification in Notifications.ToArray())
+            vxNotification[] shown;
+            lock (Notifications)
+                shown = Notifications.ToArray();
+            foreach (var notification in shown)
             {
                 var size = font.MeasureString(notification.Text) * vxLayout.ScaleAvg + new Vector2(16);
                 if (Configs.IsOnBottom) y -= size.Y;

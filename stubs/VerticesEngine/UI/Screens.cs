@@ -21,7 +21,7 @@ namespace VerticesEngine
 namespace VerticesEngine.UI.Menus
 {
     /// <summary>An entry of a menu; Selected is raised when it is chosen.</summary>
-    public class vxMenuEntry : vxGUIControlBaseClass
+    public partial class vxMenuEntry : vxGUIControlBaseClass
     {
         public vxMenuBaseScreen ParentScreen { get; }
         public Texture2D Texture { get; set; }
@@ -61,7 +61,7 @@ namespace VerticesEngine.UI.Menus
     /// A menu: its title and entries, chosen with the arrows and Enter or the mouse; Escape
     /// calls OnCancel, which leaves the menu.
     /// </summary>
-    public class vxMenuBaseScreen : vxBaseScene
+    public partial class vxMenuBaseScreen : vxBaseScene
     {
         public string MenuTitle { get; set; }
         public List<vxMenuEntry> MenuEntries { get; } = new List<vxMenuEntry>();
@@ -118,7 +118,7 @@ namespace VerticesEngine.UI.Menus
         /// <summary>For hooking to an entry's Selected event.</summary>
         public void OnCancel(object sender, PlayerIndexEventArgs e) => OnCancel(e.PlayerIndex);
 
-        protected override void Update()
+        public override void Update()
         {
             UIManager.Alpha = TransitionAlpha;
             UIManager.Update(!otherScreenHasFocus);
@@ -141,7 +141,7 @@ namespace VerticesEngine.UI.Menus
 namespace VerticesEngine.UI.Dialogs
 {
     /// <summary>An item of a scroll panel: a clickable row.</summary>
-    public class vxScrollPanelItem : vxButtonControl
+    public partial class vxScrollPanelItem : vxButtonControl
     {
         public Texture2D ButtonImage { get; set; }
 
@@ -168,7 +168,7 @@ namespace VerticesEngine.UI.Dialogs
     /// A dialog: a form laid out by the theme's dialog art provider, its own GUI manager, and
     /// OK / Cancel / Apply buttons along the bottom.
     /// </summary>
-    public class vxDialogBase : vxBaseScene
+    public partial class vxDialogBase : vxBaseScene
     {
         public string Title { get; set; }
         public vxEnumButtonTypes ButtonTypes { get; }
@@ -236,7 +236,7 @@ namespace VerticesEngine.UI.Dialogs
                 OnCancelButtonClicked(this, new vxGuiItemClickEventArgs(CancelButton));
         }
 
-        protected override void Update()
+        public override void Update()
         {
             InternalGUIManager.Alpha = TransitionAlpha;
             InternalGUIManager.Update(!otherScreenHasFocus && !IsExiting);
@@ -261,7 +261,7 @@ namespace VerticesEngine.UI.Dialogs
 namespace VerticesEngine.UI.MessageBoxs
 {
     /// <summary>A message box: text, a title and OK (and Cancel) buttons; Accepted on OK or Enter.</summary>
-    public class vxMessageBox : vxBaseScene
+    public partial class vxMessageBox : vxBaseScene
     {
         public string Message { get; set; }
         public string Title { get; set; }
@@ -326,7 +326,7 @@ namespace VerticesEngine.UI.MessageBoxs
                 Cancel();
         }
 
-        protected override void Update()
+        public override void Update()
         {
             ArtProvider.LayOut(this);
             if (!IsCustomButtonPosition)

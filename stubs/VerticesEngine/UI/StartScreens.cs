@@ -37,7 +37,7 @@ namespace VerticesEngine.UI.StartupScreen
             TransitionOffTime = TimeSpan.FromSeconds(0.5);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             if (IsDone || IsExiting || Steps == null)
@@ -117,7 +117,7 @@ namespace VerticesEngine.Screens.Async
             vxSceneManager.AddScene(new vxLoadingScreen(load));
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             if (isLoaded || vxSceneManager.GetScenes().Any(s => s != this))

@@ -25,7 +25,7 @@ namespace VerticesEngine.UI
     /// A GUI control: bounds, text, focus under the cursor, and a Clicked event raised when the
     /// main input is released over it.
     /// </summary>
-    public class vxGUIControlBaseClass
+    public partial class vxGUIControlBaseClass
     {
         Rectangle bounds;
         public Rectangle Bounds
@@ -124,7 +124,7 @@ namespace VerticesEngine.UI
         }
 
         /// <summary>Called every frame; the default handles the input.</summary>
-        protected virtual void Update()
+        public virtual void Update()
         {
             HandleInput();
         }
@@ -144,7 +144,7 @@ namespace VerticesEngine.UI
     }
 
     /// <summary>The controls of a screen: updated each frame and drawn in one sprite batch.</summary>
-    public class vxGUIManager
+    public partial class vxGUIManager
     {
         public List<vxGUIControlBaseClass> Items { get; } = new List<vxGUIControlBaseClass>();
         public float Alpha { get; set; } = 1;

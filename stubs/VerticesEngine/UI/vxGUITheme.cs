@@ -108,7 +108,7 @@ namespace VerticesEngine.UI.Themes
     }
 
     /// <summary>The theme: fonts, sprite sheet and the art provider for each kind of control.</summary>
-    public static class vxGUITheme
+    public static partial class vxGUITheme
     {
         public static string FontRootPath { get; set; } = "fonts";
         static vxFontPack fonts;
@@ -144,7 +144,7 @@ namespace VerticesEngine.UI.Themes
     }
 
     /// <summary>Common parts of the art providers, which draw a kind of control.</summary>
-    public abstract class vxArtProviderBase
+    public abstract partial class vxArtProviderBase
     {
         public vxGUIControlTheme Theme { get; set; } = new vxGUIControlTheme(new vxColourTheme(Color.DimGray, Color.DarkOrange), new vxColourTheme(Color.White));
         public Vector2 Padding { get; set; } = new Vector2(8);

@@ -62,7 +62,7 @@ namespace SpaceEscape.Entities
 		/// Fires bursts only after staying roughly aimed at the target for more than 30 frames, and
 		/// then every fifth frame.
 		/// </summary>
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 

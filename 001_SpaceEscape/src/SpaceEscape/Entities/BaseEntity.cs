@@ -44,7 +44,7 @@ namespace SpaceEscape.Entities
         {
             return false;
         }
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             CheckDispose();

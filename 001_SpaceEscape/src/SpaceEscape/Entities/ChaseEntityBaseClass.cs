@@ -204,7 +204,7 @@ namespace SpaceEscape.Entities
             }
         }
         int i;
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

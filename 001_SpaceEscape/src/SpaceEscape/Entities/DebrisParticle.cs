@@ -26,7 +26,7 @@ namespace SpaceEscape.Entities
 			PhysicCollider.UserData = this;
 		}
 		
-		protected override void OnFirstUpdate()
+		public override void OnFirstUpdate()
 		{
 			base.OnFirstUpdate();
 			// Moves opposite to dir, scaled by the player ship's speed factor; dir and Speed must
@@ -52,7 +52,7 @@ namespace SpaceEscape.Entities
 			Scale = Speed * 2;
 		}
 
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 

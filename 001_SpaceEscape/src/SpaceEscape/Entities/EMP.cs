@@ -42,7 +42,7 @@ namespace SpaceEscape.Entities
             Level.OnEMPBlase(this);
         }
 
-        protected override void OnFirstUpdate()
+        public override void OnFirstUpdate()
         {
             base.OnFirstUpdate();
           
@@ -53,7 +53,7 @@ namespace SpaceEscape.Entities
         }
 
         int i;
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

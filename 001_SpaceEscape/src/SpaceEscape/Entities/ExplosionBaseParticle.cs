@@ -49,7 +49,7 @@ namespace SpaceEscape.Entities
 
         int i;
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             i++;

@@ -104,7 +104,7 @@ namespace SpaceEscape.Entities
             vxAudioManager.PlaySound(this, effectKey, (dist), (rndPitch), true);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

@@ -47,7 +47,7 @@ namespace SpaceEscape.Entities
 
 		}
 
-		protected override void OnFirstUpdate()
+		public override void OnFirstUpdate()
 		{
 			base.OnFirstUpdate();
 			// Velocity is set on the first update rather than in the constructor, so the launch
@@ -56,7 +56,7 @@ namespace SpaceEscape.Entities
 			PhysicCollider.IgnoreGravity = false;
 			
 		}
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 			

@@ -17,7 +17,7 @@ namespace SpaceEscape.Entities
             Alpha_Req = 1.5f;
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

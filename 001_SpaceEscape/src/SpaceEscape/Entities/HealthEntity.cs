@@ -27,7 +27,7 @@ namespace SpaceEscape.Entities
             PhysicCollider.UserData = this;
         }
 
-        protected override void OnFirstUpdate()
+        public override void OnFirstUpdate()
         {
             base.OnFirstUpdate();
 
@@ -35,7 +35,7 @@ namespace SpaceEscape.Entities
         }
 
         int i;
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

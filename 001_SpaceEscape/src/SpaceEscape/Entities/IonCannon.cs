@@ -49,7 +49,7 @@ namespace SpaceEscape.Entities
 			HasExploded = false;
 			IsTrackIsEnabled = true;
 		}
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 

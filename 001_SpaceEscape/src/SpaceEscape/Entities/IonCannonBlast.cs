@@ -102,7 +102,7 @@ namespace SpaceEscape.Entities
 			return ionCannonBlastSpriteRenderer;
 		}
 		
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 

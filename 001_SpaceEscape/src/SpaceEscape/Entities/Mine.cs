@@ -37,7 +37,7 @@ namespace SpaceEscape.Entities
         float TapPress = 1;
 
         Rectangle SprtShtLocUnder = new Rectangle(128, 192, 63, 63);
-        protected override void Update()
+        public override void Update()
         {
 
             base.Update();

@@ -44,7 +44,7 @@ namespace SpaceEscape.Entities
             base.OnDisposed();
             activeCount--;
         }
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             Vector2 direction = LocalPlayerShip.Position - Position;

@@ -32,7 +32,7 @@ namespace SpaceEscape.Entities
 			Scale = 2f;
 		}
 
-		protected override void Update()
+		public override void Update()
 		{
 			base.Update();
 			count++;

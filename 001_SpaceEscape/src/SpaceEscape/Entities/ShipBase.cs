@@ -413,14 +413,14 @@ namespace SpaceEscape.Entities
         { get { return ((-Position.Y)) / 2; } }
 
 
-        protected override void OnFirstUpdate()
+        public override void OnFirstUpdate()
         {
             base.OnFirstUpdate();
             vxAudioManager.PlaySound(this, SoundEffectKey.Hyperdrive, 1, 0, false);
 
         }
         public bool CanStart;
-        protected override void Update()
+        public override void Update()
         {
             // Update UI elements that flash on hit
             _healthHitSmooth = vxMathHelper.Smooth(_healthHitSmooth, 0, 8);

@@ -63,7 +63,7 @@ namespace SpaceEscape.Entities
             trailRenderer.Transparancy = 0;
 
         }
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

@@ -81,7 +81,7 @@ namespace SpaceEscape.Entities
             Level.DoBlast(_position);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

@@ -86,7 +86,7 @@ namespace SpaceEscape.Particles
         }
 
         int updateCount;
-        protected override void Update()
+        public override void Update()
         {
             if (IsAlive)
             {

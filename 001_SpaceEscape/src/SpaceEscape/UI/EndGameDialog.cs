@@ -226,7 +226,7 @@ namespace SpaceEscape.UI
             CheckToShowReview();
 #endif
         }
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             var miner = vxLayout.GetScaledSize(25);

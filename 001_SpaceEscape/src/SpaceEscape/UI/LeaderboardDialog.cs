@@ -265,7 +265,7 @@ namespace SpaceEscape.UI
             OnCancel(PlayerIndex.One);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
             if (vxInput.IsNewButtonPressed(Microsoft.Xna.Framework.Input.Buttons.A) ||

@@ -118,7 +118,7 @@ namespace SpaceEscape.UI
 
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 

@@ -387,7 +387,7 @@ namespace SpaceEscape.UI
 			vxSceneManager.AddScene(new TutorialBaseScreen(SlideIndex - 1));
 		}
 
-		protected override void Update()
+		public override void Update()
 		{
 			// The buttons fade with the screen because their alpha follows the transition alpha
 			// every frame.

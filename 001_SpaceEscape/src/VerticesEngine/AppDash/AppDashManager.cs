@@ -153,7 +153,7 @@ namespace VerticesEngine.AppDash
             // Builds the only HttpClient. Every network call below uses it, so InitClient must run
             // first or they fail on a null client.
             client = new HttpClient();
-            client.BaseAddress = new Uri(m_serverURL);
+            client.BaseAddress = new Uri(Environment.GetEnvironmentVariable("APPDASH_URL") ?? m_serverURL);
             // The api key rides on every request as a default header, so it is set once here
             // rather than per call.
             client.DefaultRequestHeaders.Add("apikey", apiKey);

@@ -86,7 +86,7 @@ namespace VerticesEngine.UI
             sliderControl.AddChoice(this);
         }
 
-        protected override void Update()
+        public override void Update()
         {
             base.Update();
 
