@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using VerticesEngine;
 using Xunit;
 
@@ -8,9 +13,16 @@ using Xunit;
 
 namespace SpaceEscape.Tests
 {
-    /// <summary>Boots MainGame through its real start, in a fresh data folder, and drives it frame by frame.</summary>
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<GameRunner> { }
+
+    /// <summary>
+    /// Boots MainGame once through its real start, in a fresh data folder and against the game-server
+    /// stand-in, and drives it frame by frame; the tests share it, as a player shares one running game.
+    /// </summary>
     public sealed class GameRunner : IDisposable
     {
+        public GameServer Server { get; } = new GameServer();
         public MainGame Game { get; }
         public string DataRoot { get; }
 
@@ -18,11 +30,16 @@ namespace SpaceEscape.Tests
         {
             DataRoot = Path.Combine(Path.GetTempPath(), "se-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("VX_DATA_ROOT", DataRoot);
+            // AppDashManager.InitClient reads it at the start of the game.
+            Environment.SetEnvironmentVariable("APPDASH_URL", Server.Url);
             Game = new MainGame();
+            Assert.True(RunUntil(() => Top<MainMenuScreen>() != null));
         }
 
         public void Frames(int count)
         {
+            // The game's own loop has no synchronization context: what the game awaits resumes on the thread pool.
+            SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < count; i++)
                 Game.RunOneFrame();
         }
@@ -30,6 +47,7 @@ namespace SpaceEscape.Tests
         /// <summary>Runs frames until the condition holds (at most the limit), and returns whether it did.</summary>
         public bool RunUntil(Func<bool> condition, int limit = 600)
         {
+            SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < limit && !condition(); i++)
                 Game.RunOneFrame();
             return condition();
@@ -40,7 +58,58 @@ namespace SpaceEscape.Tests
         public void Dispose()
         {
             Game.Dispose();
+            Server.Dispose();
             try { Directory.Delete(DataRoot, true); } catch (IOException) { }
         }
     }
+
+    /// <summary>Runs the game-server stand-in (stubs/GameServices) on a free loopback port.</summary>
+    public sealed class GameServer : IDisposable
+    {
+        readonly Process process = new Process();
+        readonly string dataFolder = Path.Combine(Path.GetTempPath(), "gs-tests-" + Guid.NewGuid().ToString("N"));
+        readonly ConcurrentQueue<string> output = new ConcurrentQueue<string>();
+        public string Url { get; }
+
+        public GameServer()
+        {
+            Url = FreeLoopbackUrl();
+
+            // The README's start, from tests/SpaceEscape.Tests/bin/<configuration>/net10.0 up to the root.
+            string project = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/GameServices"));
+            process.StartInfo = new ProcessStartInfo("dotnet") { RedirectStandardOutput = true };
+            foreach (var arg in new[] { "run", "--project", project, "--", "--urls", Url, "--data", dataFolder })
+                process.StartInfo.ArgumentList.Add(arg);
+            process.OutputDataReceived += (sender, e) => { if (e.Data != null) output.Enqueue(e.Data); };
+            process.Start();
+            process.BeginOutputReadLine();
+            for (int i = 0; i < 1200 && !Logged("listening on") && !process.HasExited; i++)
+                Thread.Sleep(100);
+            Assert.True(Logged("listening on"), "the stand-in did not start: " + project);
+        }
+
+        /// <summary>An address on this machine where nothing listens.</summary>
+        public static string FreeLoopbackUrl()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            string url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/";
+            listener.Stop();
+            return url;
+        }
+
+        public bool Logged(string text) => output.Any(line => line.Contains(text));
+
+        public void Dispose()
+        {
+            if (!process.HasExited)
+            {
+                process.Kill(true);
+                process.WaitForExit();
+            }
+            process.Dispose();
+            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
+        }
+    }
+
 }

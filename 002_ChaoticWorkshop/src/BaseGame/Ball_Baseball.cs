@@ -4,7 +4,6 @@ using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -1,6 +1,4 @@
-using ChaoticWorkshop.BaseGame.Animations;
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
@@ -12,7 +10,6 @@ using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Particles;
 using VerticesEngine.Utilities;
-using vxContent = VerticesEngine.ContentManagement.vxContent;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using FarseerPhysics;
 

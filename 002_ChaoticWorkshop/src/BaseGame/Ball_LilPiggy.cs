@@ -1,7 +1,8 @@
+#if ANDROID
 using Android.Graphics;
+#endif
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Scenes;
 using ChaoticWorkshop.SDK.UI;
 using ChaoticWorkshop.SDK.UI.Controls;
 using FarseerPhysics.Dynamics;
@@ -11,12 +12,10 @@ using System.Xml.Serialization;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.ImportExport;
 using VerticesEngine.Input;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.UI.UIComponents;
 using VerticesEngine.Utilities;
 using FarseerIO = FarseerPhysics.ConvertUnits;
 

@@ -3,7 +3,6 @@ using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
-using TheChaoticWorkshop.SceneAssets.Sprites;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
 using ChaoticWorkshop.SDK;

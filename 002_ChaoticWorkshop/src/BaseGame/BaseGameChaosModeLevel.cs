@@ -6,16 +6,12 @@ using VerticesEngine;
 using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.UI;
-using VerticesEngine.GameObjects;
 using VerticesEngine.Screens.Async;
 using VerticesEngine.Utilities;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.UI.Themes;
-using ProgressBars;
-using VerticesEngine.Utilities.Linq;
 using Microsoft.Xna.Framework.Input;
-using ChaoticWorkshop.Discord;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -58,7 +54,7 @@ namespace ChaoticWorkshop.BaseGame
                 // The flag is cleared before the tutorial is added so it is shown only once, even
                 // though UpdateScene runs every frame.
                 ChaoticProfile.PlayerProfile.ShowChaoticModeTutorial = false;
-                vxSceneManager.AddScene(new LevelTutorialScreen(), PlayerIndex.One);
+                vxSceneManager.AddScene(new LevelTutorialScreen(0), PlayerIndex.One);
             }
 
             

@@ -3,7 +3,6 @@ using ChaoticWorkshop.SDK.UI;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Events;
 using VerticesEngine.Screens.Async;
-using ChaoticWorkshop.Discord;
 using VerticesEngine;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;

@@ -11,7 +11,6 @@ using ChaoticWorkshop.BaseGame.UI;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.Physics;
 using VerticesEngine.Plugins;
 using VerticesEngine.Utilities;
 

@@ -6,7 +6,6 @@ using VerticesEngine.Diagnostics;
 using VerticesEngine.Input.Events;
 using VerticesEngine.Screens.Async;
 using VerticesEngine.Utilities;
-using ChaoticWorkshop.SDK.Serializer.SandBoxV2_A_0;
 using FarseerPhysics;
 using FarseerPhysics.Collision;
 using FarseerPhysics.Collision.Shapes;

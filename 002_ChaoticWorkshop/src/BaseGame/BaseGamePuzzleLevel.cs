@@ -4,16 +4,12 @@ using VerticesEngine;
 using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.UI;
-using VerticesEngine.GameObjects;
 using VerticesEngine.Screens.Async;
 using VerticesEngine.Utilities;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.UI.Themes;
-using ProgressBars;
-using VerticesEngine.Utilities.Linq;
 using Microsoft.Xna.Framework.Input;
-using ChaoticWorkshop.Discord;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -56,7 +52,7 @@ namespace ChaoticWorkshop.BaseGame
                 // Cleared before adding the tutorial so it appears once and is not added again on
                 // later frames.
                 ChaoticProfile.PlayerProfile.ShowPuzzleModeTutorial = false;
-                vxSceneManager.AddScene(new LevelTutorialScreen(), PlayerIndex.One);
+                vxSceneManager.AddScene(new LevelTutorialScreen(0), PlayerIndex.One);
             }
 
             base.UpdateScene();

@@ -10,6 +10,7 @@ using VerticesEngine.UI.Events;
 using VerticesEngine.Screens.Async;
 using VerticesEngine.Input;
 using VerticesEngine.UI.Themes;
+using VerticesEngine.Graphics;
 
 
 namespace ChaoticWorkshop.BaseGame

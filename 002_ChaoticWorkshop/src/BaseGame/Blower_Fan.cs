@@ -7,7 +7,6 @@ using FarseerPhysics;
 using VerticesEngine.Particles;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using VerticesEngine.Graphics.Animation;
 using Microsoft.Xna.Framework.Audio;
 using VerticesEngine.Audio;

@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics;
 using FarseerPhysics.Controllers;

@@ -1,26 +1,19 @@
 using System;
 using System.Collections.Generic;
 using VerticesEngine.Audio;
-using VerticesEngine.Details;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Input.Events;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Countdowns;
 using VerticesEngine.UI.Dialogs;
 using VerticesEngine.UI.MessageBoxs;
 using VerticesEngine.UI.Menus;
-using VerticesEngine.UI.Overlays;
-using VerticesEngine.UI.Screens;
 using ChaoticWorkshop.SDK.UI;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.Utilities;
 using VerticesEngine;
-using VerticesEngine.Settings;
 using VerticesEngine.Localization;
-using VerticesEngine.Content;
-using VerticesEngine.States;
 using VerticesEngine.Monetization.Purchases;
 using VerticesEngine.Community;
 using VerticesEngine.Plugins;
@@ -33,16 +26,25 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Monetization.Ads;
 
+#if ANDROID
 using Android.Content;
+#endif
+#if ANDROID
 using Android.App;
+#endif
+#if ANDROID
 using Android.Support.V4.Content;
+#endif
+#if ANDROID
 using Android.Support.V4.App;
+#endif
+#if ANDROID
 using Android.Content.PM;
+#endif
 using VerticesEngine.Diagnostics;
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
 using ChaoticWorkshop.BaseGame;
-using ChaoticWorkshop.SDK.Environment;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -52,7 +54,7 @@ namespace ChaoticWorkshop.BaseGame
 	/// </summary>
 	[vxGameConfigurations(
 		GameName = "The Chaotic Workshop",
-		GameType = vxGameEnviromentType.Game2D,
+		GameType = vxGameEnviromentType.TwoD,
 		ConfigOptions =
 		vxGameConfigFlags.UseGameContentPack |
 		 vxGameConfigFlags.EnableMods |
@@ -87,14 +89,14 @@ namespace ChaoticWorkshop.BaseGame
 		public CartoonSandboxGame()
 		{
 			// Ideal Screen Size
-			vxGraphics.IdealScreenSize = new Point(1920, 1080);
+			vxLayout.IdealScreenSize = new Point(1920, 1080);
 		}
 
 		/// <summary>
 		/// The app ID is returned as a fixed string and has to match the package the store and ads
 		/// know this build by.
 		/// </summary>
-		protected override string GetAppID()
+		public override string GetAppGuid()
 		{
 			return "com.zentero.chaoticworkshoplite";
 		}
@@ -116,6 +118,7 @@ namespace ChaoticWorkshop.BaseGame
 		{
 			permissions.Clear();
 
+#if ANDROID
 			// Setup list of permissions
 			permissions.Add(Android.Manifest.Permission.WriteExternalStorage);
 			permissions.Add(Android.Manifest.Permission.ReadExternalStorage);
@@ -137,6 +140,7 @@ namespace ChaoticWorkshop.BaseGame
 					vxConsole.WriteLine("Granted!");
 
 			}
+#endif
 
 			// All permissions granted, no need for permission request
 			return false;
@@ -156,7 +160,9 @@ namespace ChaoticWorkshop.BaseGame
 		/// </summary>
 		public override void RequestPermissions()
 		{
+#if ANDROID
 			ActivityCompat.RequestPermissions(Microsoft.Xna.Framework.Game.Activity, permissions.ToArray(), 0);
+#endif
 		}
 
 		/// <summary>
@@ -364,7 +370,7 @@ namespace ChaoticWorkshop.BaseGame
 			base.InitOverlays();
 
 			// Initialise the ad manager.
-			vxAdManager.InitIniterstialelAd(ID.AdIDInterstitial);
+			vxAdManager.InitInterstitialAd(ID.AdIDInterstitial);
 		}
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
@@ -11,6 +10,7 @@ using FarseerPhysics.Factories;
 using FarseerPhysics.Common.Decomposition;
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.UI;
+using FarseerPhysics;
  
 namespace ChaoticWorkshop.BaseGame
 {

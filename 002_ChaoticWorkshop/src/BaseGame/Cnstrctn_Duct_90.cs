@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using ChaoticWorkshop.SDK;
 using VerticesEngine;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Graphics;
 using VerticesEngine.ContentManagement;
 using ChaoticWorkshop.SDK.Entities;
@@ -78,7 +77,7 @@ namespace ChaoticWorkshop.BaseGame
 		{
 			// Contacts only count while the simulation is running, so dragging items in edit mode
 			// does not fade the duct.
-			if (CurrentLevel.SimulationStatus == SandboxSimulationStatus.Running)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				CollidingBodiesCount++;
 				Alpha_Req = 0.50f;

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using ChaoticWorkshop.SDK;
 using VerticesEngine;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Graphics;
 using VerticesEngine.ContentManagement;
 using ChaoticWorkshop.SDK.Entities;
@@ -61,7 +60,7 @@ namespace ChaoticWorkshop.BaseGame
 		/// </summary>
 		bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == SandboxSimulationStatus.Running)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				CollidingBodiesCount++;
 				Alpha_Req = 0.50f;
@@ -117,7 +116,7 @@ namespace ChaoticWorkshop.BaseGame
     /// </summary>
     public class Cnstrctn_Duct_Edge : BaseGameSandboxItem
     {
-		private BaseGameSandboxItem Parent;
+		protected BaseGameSandboxItem Parent;
 
         public Cnstrctn_Duct_Edge(BaseGameSandboxItem Parent, ChaoticBaseLevelScene level, Vector2 position) : base(level, ItemTypes.Item_None, position, true)
         {

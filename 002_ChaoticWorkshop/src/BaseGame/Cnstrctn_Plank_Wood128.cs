@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.Misc;
 using ChaoticWorkshop.SDK.Particles;
 using FarseerPhysics;
 using FarseerPhysics.Factories;

@@ -1,6 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Misc;
 using ChaoticWorkshop.SDK.Particles;
 using FarseerPhysics;
 using FarseerPhysics.Factories;

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using ChaoticWorkshop.SDK;
 using VerticesEngine;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Graphics;
 using VerticesEngine.ContentManagement;
 using ChaoticWorkshop.SDK.Entities;

@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
@@ -13,6 +12,7 @@ using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.UI;
 using FarseerPhysics.Dynamics.Joints;
 using ChaoticWorkshop.SDK.Entities;
+using FarseerPhysics;
 
 
 namespace ChaoticWorkshop.BaseGame

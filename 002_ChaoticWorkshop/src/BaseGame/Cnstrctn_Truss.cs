@@ -1,6 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Misc;
 using FarseerPhysics;
 using FarseerPhysics.Common;
 using FarseerPhysics.Dynamics;

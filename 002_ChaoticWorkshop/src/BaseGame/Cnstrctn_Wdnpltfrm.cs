@@ -1,5 +1,5 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
+using static ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using ChaoticWorkshop.SDK.Particles;
 using FarseerPhysics;

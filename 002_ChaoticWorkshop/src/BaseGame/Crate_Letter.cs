@@ -1,12 +1,10 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using ChaoticWorkshop.SDK.Entities;
 using System;
 using VerticesEngine;
-using ChaoticWorkshop.BaseGame.Animations;
 using VerticesEngine.Utilities;
 using ChaoticWorkshop.SDK.Audio;
 using VerticesEngine.Audio;
@@ -14,6 +12,7 @@ using FarseerPhysics.Dynamics.Contacts;
 using FarseerPhysics;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.UI.Themes;
+using VerticesEngine.Graphics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -30,9 +29,8 @@ namespace ChaoticWorkshop.BaseGame
 
         private string Number2String(int number, bool isCaps)
         {
-            // The number 1 maps to 'A' (or 'a'), and 26 maps to 'Z'; 0 gives the character just
-            // before 'A'.
-            char c = (char)((isCaps ? 65 : 97) + (number - 1));
+            // The number 0 maps to 'A' (or 'a'), and 25 maps to 'Z'.
+            char c = (char)((isCaps ? 65 : 97) + number);
             return c.ToString();
         }
 
@@ -63,7 +61,7 @@ namespace ChaoticWorkshop.BaseGame
             // Both handlers run on every contact, and each increments the bounce count.
             PhysicCollider.OnCollision += OnEntityCollision;
 
-            // The random value is passed to the mapping that treats 1 as 'A'.
+            // The random value is passed to the mapping that treats 0 as 'A'.
             letter = Number2String((int)vxRandom.GetRandomValue(0, 25), true);
             colourBorderSource = new Rectangle(1285, 383, 64, 64);
         }

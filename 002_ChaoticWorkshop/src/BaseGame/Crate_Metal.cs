@@ -53,7 +53,7 @@ namespace ChaoticWorkshop.BaseGame {
         }
 
         public override bool OnEntityCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact) {
-            if (CurrentLevel.SimulationStatus == SDK.ChaoticCore.SimulationStatus.Running) {
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running) {
                 Body B = fixtureB.Body;
 
                 ChaoticBaseSandboxEntity Item2 = ChaoticBaseSandboxEntity.GetItem(B);

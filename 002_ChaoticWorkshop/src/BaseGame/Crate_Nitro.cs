@@ -3,7 +3,6 @@ using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
-using TheChaoticWorkshop.SceneAssets.Sprites;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
 using ChaoticWorkshop.SDK;
@@ -67,11 +66,11 @@ namespace ChaoticWorkshop.BaseGame
             base.Update();
 
             // i counts simulation frames since start and is reset in OnSimulationStart.
-            if (SimulationStatus == FarseerPhysics.SimulationStatus.On)
+            if (SimulationStatus == SimulationStatus.Running)
                 i++;
             // Acceleration above 21 detonates, but only after 30 simulation frames, so settling on
             // the first frames does not blow the crate.
-            if (Acceleration.Length() > 21 && ItemPhysicalState != ItemPhysicalState.Broken && SimulationStatus == FarseerPhysics.SimulationStatus.On && i > 30)
+            if (Acceleration.Length() > 21 && ItemPhysicalState != ItemPhysicalState.Broken && SimulationStatus == SimulationStatus.Running && i > 30)
             {
                 vxConsole.WriteLine("BOOOM");
                 // Turning to a sensor lets other bodies pass through during the explosion;

@@ -20,10 +20,8 @@ using ChaoticWorkshop.SDK.Entities;
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Events;
 using ChaoticWorkshop.SDK.UI;
-using ChaoticWorkshop.UI.Tabs;
 
 using Microsoft.Xna.Framework.Media;
-using ChaoticWorkshop.UI.Tabs.Toolbox;
 
 
 namespace ChaoticWorkshop.BaseGame

@@ -21,7 +21,7 @@ namespace ChaoticWorkshop.BaseGame {
 
             PhysicCollider.OnCollision += OnEntityCollision;
 
-            ExplosionFallOff = 5;
+            EffectiveRadius = 5;
 
             // The wick is its own entity; it heats and lights separately from the stick.
             wick = new Dynamite_Wick(this, level, PhysicsSimulation, Position);
@@ -120,5 +120,4 @@ namespace ChaoticWorkshop.BaseGame {
             base.Draw(camera, renderpass);
         }
     }
-    public enum WickStatus { NotLit, Lit, Finished }
 }

@@ -1,7 +1,6 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Audio;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Misc;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Dynamics.Contacts;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
@@ -15,6 +14,7 @@ using FarseerPhysics.Common.Decomposition;
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.UI;
 using ChaoticWorkshop.SDK.Entities;
+using FarseerPhysics;
  
 namespace ChaoticWorkshop.BaseGame
 {
@@ -63,7 +63,7 @@ namespace ChaoticWorkshop.BaseGame
         bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
         {
             // Static bodies are never pulled, and contacts while editing are ignored.
-            if (CurrentLevel.SimulationStatus == SimulationStates.Running && fixtureB.Body.BodyType != BodyType.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 // Non-metal entities stay under normal gravity and are never added to the list.
                 if (IsFixtureValid(fixtureB) && ((ChaoticBaseSandboxEntity)fixtureB.Body.UserData).ItemMaterial == ItemMaterialType.Metal)
@@ -80,7 +80,7 @@ namespace ChaoticWorkshop.BaseGame
 
         private void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
-            if (CurrentLevel.SimulationStatus == SimulationStates.Running && fixtureB.Body.BodyType != BodyType.Static)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 if (IsFixtureValid(fixtureB) && ((ChaoticBaseSandboxEntity)fixtureB.Body.UserData).ItemMaterial == ItemMaterialType.Metal)
                 {
@@ -144,7 +144,7 @@ namespace ChaoticWorkshop.BaseGame
 
             // Each frame the sensor follows the magnet while on and running, and is parked away
             // otherwise.
-            if ((SimulationStatus == SimulationStates.Running && IsOn))
+            if ((SimulationStatus == SimulationStatus.Running && IsOn))
             {
                 detector.Position = PhysicCollider.Position;
                 detector.Rotation = PhysicCollider.Rotation;

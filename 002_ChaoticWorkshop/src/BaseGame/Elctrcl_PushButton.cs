@@ -1,6 +1,5 @@
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
@@ -12,6 +11,7 @@ using FarseerPhysics.Common.Decomposition;
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.UI;
 using ChaoticWorkshop.SDK.Entities;
+using FarseerPhysics;
  
 namespace ChaoticWorkshop.BaseGame
 {
@@ -43,7 +43,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             // Contacts while editing are ignored, so placing items on the button never switches
             // anything.
-            if (CurrentLevel.SimulationStatus == SimulationStates.Running)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 IsOn = !IsOn;
 

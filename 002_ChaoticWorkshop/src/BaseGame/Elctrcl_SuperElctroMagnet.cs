@@ -1,12 +1,11 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using System.Collections.Generic;
 using System;
-using ChaoticWorkshop.BaseGame.Animations;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {

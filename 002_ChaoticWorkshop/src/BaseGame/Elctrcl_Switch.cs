@@ -1,7 +1,6 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Audio;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Misc;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Dynamics.Contacts;
@@ -34,11 +33,11 @@ namespace ChaoticWorkshop.BaseGame
 
 		private bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == SimulationState.Running)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				ChaoticBaseSandboxEntity item = ChaoticBaseSandboxEntity.GetItem(fixtureB.Body);
 				// Only solid, collidable, non-sensor items can flip the switch.
-				if(item != null && item.ItemPhysicalState == PhysicalState.Solid && item.IsCollidable && !item.IsSensor)
+				if(item != null && item.ItemPhysicalState == ItemPhysicalState.Normal && item.IsCollidable && !item.IsSensor)
 				{
 					// A lower Y, meaning the item is above the switch in screen coordinates, turns
 					// the switch on.
@@ -66,7 +65,7 @@ namespace ChaoticWorkshop.BaseGame
 							}
 						}
 					}
-					vxAudioManager.PlaySound(this, IsOn ? GeneralSoundEffects.Switch1 : GeneralSoundEffects.Switch2, .25f);
+					vxAudioManager.PlaySound(this, IsOn ? GeneralSoundEffects.SwitchOn : GeneralSoundEffects.SwitchOff, .25f);
 				}
 			}
 			return true;

@@ -4,7 +4,6 @@ using VerticesEngine;
 using Microsoft.Xna.Framework.Graphics;
 using ChaoticWorkshop.SDK;
 using VerticesEngine.Screens;
-using VerticesEngine.Screens.Menus;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics;
@@ -46,12 +45,12 @@ namespace ChaoticWorkshop.BaseGame
 		}
 
 		/// <summary>
-		/// Toggling only happens when SimulationStatus is NotRunning. Only solid, non-sensor
+		/// Toggling only happens when SimulationStatus is Stopped. Only solid, non-sensor
 		/// sandbox entities count as hits, and true is always returned so the contact goes ahead.
 		/// </summary>
 		private bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == SimulationStatus.NotRunning)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Stopped)
 			{
 
 

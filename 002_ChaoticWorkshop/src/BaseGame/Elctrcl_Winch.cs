@@ -85,7 +85,7 @@ namespace ChaoticWorkshop.BaseGame
 
             // Each update takes 0.05 off the maximum rope length while the winch is on, and stops
             // once the length is no longer above 2.
-            if (SimulationStatus == vxSimulationStatus.On
+            if (SimulationStatus == SimulationStatus.Running
                 && ropeJoint != null && IsOn &&
                 ropeJoint.MaxLength > 2f)
             {

@@ -1,6 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Audio;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
@@ -11,6 +10,7 @@ using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Particles;
 using VerticesEngine.Utilities;
+using FarseerPhysics;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 
 namespace ChaoticWorkshop.BaseGame
@@ -32,7 +32,7 @@ namespace ChaoticWorkshop.BaseGame
         bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
         {
             // Touches only toggle the button while the simulation is running, not while editing.
-            if (CurrentLevel.SimulationStatus == BaseSceneSimulationStatus.Running)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 ChaoticBaseSandboxEntity entity2 = ChaoticBaseSandboxEntity.GetItem(fixtureB.Body);
 

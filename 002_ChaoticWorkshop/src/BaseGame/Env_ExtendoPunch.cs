@@ -13,9 +13,7 @@ using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using VerticesEngine.Graphics.Animation;
-using VerticesEngine.Physics;
 using VerticesEngine.Utilities;
-using vxSimulationStatus = VerticesEngine.vxSimulationStatus;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -101,7 +99,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             // Only non-static bodies are queued, and only while the simulation is running. The
             // UserData is cast to ChaoticBaseSandboxEntity.
-            if (IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == vxSimulationStatus.On && fixtureB.Body.BodyType != BodyType.Static)
+            if (IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
             {
                 // A body touching in more than one contact is added once per contact, so it is
                 // pushed that many times in the next Update.

@@ -99,7 +99,7 @@ namespace ChaoticWorkshop.BaseGame
             if (IsFixtureValid(fixtureB))
             {
                 // Only moving bodies are pushed, and only while the simulation runs.
-                if (CurrentLevel.SimulationStatus == SimulationStatus.Started & fixtureB.Body.BodyType != BodyType.Static)
+                if (CurrentLevel.SimulationStatus == SimulationStatus.Running & fixtureB.Body.BodyType != BodyType.Static)
                 {
                     // UserData may not be a vxEntity2D; the as cast then gives null, and Update
                     // skips it.

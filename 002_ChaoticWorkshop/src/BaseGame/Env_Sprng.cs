@@ -76,7 +76,7 @@ namespace ChaoticWorkshop.BaseGame
             {
                 // A body that collides on more than one fixture is added more than once and is
                 // pushed once per entry.
-                if (CurrentLevel.SimulationStatus == SimulationStatus.Started & fixtureB.Body.BodyType != BodyType.Static) entities.Add(fixtureB.Body.UserData as vxEntity2D);
+                if (CurrentLevel.SimulationStatus == SimulationStatus.Running & fixtureB.Body.BodyType != BodyType.Static) entities.Add(fixtureB.Body.UserData as vxEntity2D);
             }
             return true;
         }
@@ -84,7 +84,7 @@ namespace ChaoticWorkshop.BaseGame
         void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
         {
             // Removes a single entry per separation, to match the additions above.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Started & fixtureB.Body.BodyType != BodyType.Static) entities.Remove(fixtureB.Body.UserData as vxEntity2D);
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running & fixtureB.Body.BodyType != BodyType.Static) entities.Remove(fixtureB.Body.UserData as vxEntity2D);
         }
 
         public override void Update()

@@ -1,5 +1,4 @@
-using ChaoticWorkshop.BaseGame.Animations;
-using ChaoticWorkshop.SDK.ChaoticCore;
+using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
@@ -7,6 +6,7 @@ using VerticesEngine.Input;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -47,7 +47,7 @@ namespace ChaoticWorkshop.BaseGame
 
         public override void Update()
         {
-            if (CurrentLevel.SimulationStatus == BaseSceneSimulationStatus.Running)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
 
 

@@ -7,7 +7,6 @@ using FarseerPhysics.Common.Decomposition;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
-using TheChaoticWorkshop.SceneAssets.Sprites;
 using FarseerPhysics.Factories;
 using ChaoticWorkshop.SDK;
 using VerticesEngine.Audio;
@@ -58,7 +57,7 @@ namespace ChaoticWorkshop.BaseGame
 
             // count only resets after passing 200 while the simulation runs; outside simulation it
             // keeps climbing, so the glow pulse below keeps cycling either way.
-            if (CurrentLevel.SimulationStatus == FarseerPhysics.SimulationStatus.On && count > 200)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && count > 200)
             {
                 count = 0;
             }

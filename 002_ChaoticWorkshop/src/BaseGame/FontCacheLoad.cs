@@ -15,7 +15,7 @@ namespace ChaoticWorkshop.BaseGame
     /// </summary>
     public class FontCacheLoad : vxMessageBox
     {
-        public FontCacheLoad() : base("", "Font Cache", vxEnumButtonTypes.Ok)
+        public FontCacheLoad() : base("", "Font Cache", vxEnumButtonTypes.OK)
         {
             TransitionOnTime = TimeSpan.FromSeconds(0.2f);
             TransitionOffTime = TimeSpan.FromSeconds(0.2f);

@@ -2,8 +2,6 @@ using VerticesEngine;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.Graphics;
 using VerticesEngine.Graphics.Animation;
-using VerticesEngine.Mathematics;
-using VerticesEngine.Templates;
 using VerticesEngine.Utilities;
 using ChaoticWorkshop.SDK;
 
@@ -16,9 +14,6 @@ using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
 using VerticesEngine.Input;
-using ChaoticWorkshop.SDK.GUI;
-using ChaoticWorkshop.SDK.Specifications;
-using ChaoticWorkshop.SDK.InputDevices;
 using ChaoticWorkshop.SDK.Entities;
 
 namespace ChaoticWorkshop.BaseGame

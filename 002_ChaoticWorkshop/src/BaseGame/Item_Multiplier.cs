@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using VerticesEngine;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -9,7 +9,7 @@ using VerticesEngine.Audio;
 using VerticesEngine.Input;
 using VerticesEngine.Utilities;
 using ChaoticWorkshop.SDK;
-using ItemTypes = ChaoticWorkshop.SDK.ItemTypes;
+using ItemTypes = ChaoticWorkshop.BaseGame.ItemTypes;
 
 namespace ChaoticWorkshop.BaseGame
 {

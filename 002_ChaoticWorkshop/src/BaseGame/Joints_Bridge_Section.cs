@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework;
 using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
-using VerticesEngine.Physics;
 using System;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Common;

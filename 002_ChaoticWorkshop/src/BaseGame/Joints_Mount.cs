@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -1,5 +1,5 @@
 using System;
-using ChaoticWorkshop.SDK.ChaoticCore;
+using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics.Factories;
@@ -7,6 +7,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -93,7 +94,7 @@ namespace ChaoticWorkshop.BaseGame
             {
                 if (Entrance.Exits.Contains(Exit))
                 {
-                    Entrance.Remove(Exit);
+                    Entrance.Exits.Remove(Exit);
                 }
             }
             base.Dispose();

@@ -9,6 +9,7 @@ using VerticesEngine.Utilities;
 using VerticesEngine.Graphics;
 using ChaoticWorkshop.SDK.UI;
 using ChaoticWorkshop.SDK;
+using FarseerPhysics;
  
 namespace ChaoticWorkshop.BaseGame
 {
@@ -191,7 +192,7 @@ namespace ChaoticWorkshop.BaseGame
 
 
 
-                if (CurrentLevel.SimulationStatus == SimulationStates.Running)
+                if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
                 {
                     JointColor = Color.DarkBlue;
                 }

@@ -6,7 +6,6 @@ using FarseerPhysics.Dynamics.Joints;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Utilities;
 
 namespace ChaoticWorkshop.BaseGame

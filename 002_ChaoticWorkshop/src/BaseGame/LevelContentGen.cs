@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics;
 using Microsoft.Xna.Framework;
@@ -7,7 +6,6 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using VerticesEngine;
 using VerticesEngine.Diagnostics;
-using VerticesEngine.Diagnostics.Console;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Screens.Async;
@@ -49,7 +47,7 @@ namespace ChaoticWorkshop.BaseGame
             switch (this.LevelContentGenType)
             {
                 case LevelContentGenType.Intro:
-                    FilePath = "Content/Level Files/Intros/Intro" + levelNumber + ".sbx";
+                    FilePath = "Content/Levels/Intros/Intro" + levelNumber + ".sbx";
                     break;
                 case LevelContentGenType.Puzzle:
                     FilePath = "Content/Levels/Puzzle/" + chapter + "/" + levelfile;

@@ -1,7 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Items;
-using ChaoticWorkshop.SDK.Scenes;
 using ChaoticWorkshop.SDK.UI;
 using ChaoticWorkshop.SDK.UI.Controls;
 using FarseerPhysics.Dynamics;
@@ -11,10 +9,8 @@ using System;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.ImportExport;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Events;
-using VerticesEngine.UI.UIComponents;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.Input;
 using VerticesEngine.UI;

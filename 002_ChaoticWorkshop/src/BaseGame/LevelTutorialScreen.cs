@@ -2,7 +2,6 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.UI.Events;
-using ChaoticWorkshop.SDK.Misc;
 using ChaoticWorkshop.SDK;
 
 namespace ChaoticWorkshop.BaseGame

@@ -9,7 +9,6 @@ using VerticesEngine.Monetization.Purchases;
 using VerticesEngine.Screens.Async;
 using VerticesEngine.Screens;
 using ChaoticWorkshop.SDK;
-using VerticesEngine.Builds;
 using static ChaoticWorkshop.SDK.InAppProductTypes;
 using VerticesEngine.UI;
 using VerticesEngine.Graphics;

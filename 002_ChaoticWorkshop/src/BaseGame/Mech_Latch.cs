@@ -10,13 +10,10 @@ using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
-using VerticesEngine.Content;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.Graphics;
 using VerticesEngine.Graphics.Animation;
-using VerticesEngine.Graphics.Interfaces;
 using VerticesEngine.Input;
-using VerticesEngine.Utilities.CameraUtils;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
-using VerticesEngine.Settings;
 using VerticesEngine.Utilities;
 
 namespace ChaoticWorkshop.BaseGame

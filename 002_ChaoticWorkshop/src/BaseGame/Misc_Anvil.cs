@@ -3,7 +3,6 @@ using System.Linq;
 
 using Microsoft.Xna.Framework;
 using VerticesEngine;
-using VerticesEngine.Physics;
 
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
@@ -13,7 +12,9 @@ using VerticesEngine.Utilities;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Common.Decomposition;
 using ChaoticWorkshop.SDK;
+using ChaoticWorkshop.SDK.Entities;
 using ChaoticWorkshop.SDK.UI;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {

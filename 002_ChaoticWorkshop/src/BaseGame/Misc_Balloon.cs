@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics.Dynamics;
-using ChaoticWorkshop.SDK.Rope;
 using FarseerPhysics.Factories;
 
 using VerticesEngine;

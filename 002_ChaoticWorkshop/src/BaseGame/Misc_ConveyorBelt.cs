@@ -110,7 +110,7 @@ namespace ChaoticWorkshop.BaseGame
 
         bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
         {
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Started)
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 // The tangent speed is only applied once the simulation has started; collisions
                 // while editing leave the contact as it is.

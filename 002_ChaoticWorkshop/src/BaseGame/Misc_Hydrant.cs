@@ -9,7 +9,6 @@ using FarseerPhysics.Dynamics.Joints;
 using FarseerPhysics.Dynamics;
 using VerticesEngine.Utilities;
 using FarseerPhysics.Factories;
-using VerticesEngine.Physics;
 using Microsoft.Xna.Framework.Audio;
 using FarseerPhysics.Dynamics.Contacts;
 using FarseerIO = FarseerPhysics.ConvertUnits;

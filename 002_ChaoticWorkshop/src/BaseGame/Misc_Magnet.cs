@@ -1,6 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Misc;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Factories;
@@ -42,7 +41,7 @@ namespace ChaoticWorkshop.BaseGame
 		{			
 			// Only non-static bodies are collected, and only while the simulation runs. Gravity is
 			// switched off for them while they stay inside.
-			if(IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == SimulationState.Running && fixtureB.Body.BodyType != BodyType.Static)
+			if(IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
 			{
 				// The same entity can be added more than once if it makes repeated contacts.
 				entities.Add((ChaoticBaseSandboxEntity)fixtureB.Body.UserData);
@@ -53,7 +52,7 @@ namespace ChaoticWorkshop.BaseGame
 
 		private void HandleOnSeparation(Fixture fixtureA, Fixture fixtureB)
 		{
-			if (IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == SimulationState.Running && fixtureB.Body.BodyType != BodyType.Static)
+			if (IsFixtureValid(fixtureB) && CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static)
 			{
 				entities.Remove((ChaoticBaseSandboxEntity)fixtureB.Body.UserData);
 				fixtureB.Body.IgnoreGravity = false;
@@ -74,7 +73,7 @@ namespace ChaoticWorkshop.BaseGame
 					entities[i].PhysicCollider.ApplyForce(1000 * Direction);
 				}
 			}
-			if (SimulationStatus == SimulationState.Running)
+			if (SimulationStatus == SimulationStatus.Running)
 			{
 				// While running, the detector sits detectorOffset display units behind the magnet,
 				// against Direction.

@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics;
@@ -39,7 +38,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             base.Update();
 
-            if (SimulationStatus == ChaoticSimStatus.Running)
+            if (SimulationStatus == SimulationStatus.Running)
             {
                 if (IsOn)
                 {

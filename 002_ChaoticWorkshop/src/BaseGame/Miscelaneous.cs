@@ -7,7 +7,6 @@ using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -47,7 +46,7 @@ namespace ChaoticWorkshop.BaseGame
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 AdditionalTextureAlpha = 1;
-                CurrentLevel.SpawnParticle(ParticleTypes.Score, this);
+                CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.Score, this);
             }
             return true;
         }
@@ -117,7 +116,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             PlaySound(false);
             mount.OnContact();
-            CurrentLevel.SpawnParticle(ParticleTypes.Score, this);
+            CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.Score, this);
             return base.OnEntityCollision(fixtureA, fixtureB, contact);
         }
 
@@ -285,7 +284,7 @@ namespace ChaoticWorkshop.BaseGame
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
             {
                 AdditionalTextureAlpha = 1;
-                CurrentLevel.SpawnParticle(ParticleTypes.Score, this);
+                CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.Score, this);
             }
             return true;
         }

@@ -12,7 +12,6 @@ using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using ChaoticWorkshop.SDK.Static;
 using VerticesEngine.Particles;
-using VerticesEngine.Physics.Farseer.Dynamics;
 using VerticesEngine.Utilities;
 
 namespace ChaoticWorkshop.BaseGame

@@ -1,14 +1,10 @@
 using VerticesEngine;
-using VerticesEngine.Physics.Farseer;
-using VerticesEngine.Physics.Farseer.Dynamics;
 using ChaoticWorkshop.SDK;
 using Microsoft.Xna.Framework;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
 using VerticesEngine.Graphics;
 using FarseerPhysics.Dynamics.Contacts;
-using ChoticWorkshopSDK.Entities;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -39,7 +35,7 @@ namespace ChaoticWorkshop.BaseGame
             if (entity != null)
             {
                 // Touching the cola itself or a broken item does not fire it.
-                if (entity.ItemType != ItemTypes.Prjtl_FireExtngshr.ToString() && entity.ItemPhysicalState != ChaoticWorkshop.SDK.Entities.ItemPhysicalState.Broken)
+                if (entity.ItemType != ItemTypes.Prjtl_Cola.ToString() && entity.ItemPhysicalState != ChaoticWorkshop.SDK.Entities.ItemPhysicalState.Broken)
                 {
                     IsTriggered = true;
                 }

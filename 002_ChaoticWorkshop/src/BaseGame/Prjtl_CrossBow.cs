@@ -38,7 +38,7 @@ namespace ChaoticWorkshop.BaseGame
             // The arrow is driven from here because it is not updated on its own. An arrow created
             // this frame gets its first update on the next frame.
             arrow?.Update();
-            if (SimulationStatus == SimulationStatusType.Began && IsOn)
+            if (SimulationStatus == SimulationStatus.Running && IsOn)
             {
                 Count++;
 

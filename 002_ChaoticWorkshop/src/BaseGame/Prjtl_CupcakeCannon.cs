@@ -1,7 +1,5 @@
 using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Static;
-using ChoticWorkshopSDK.Entities;
 using FarseerPhysics;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Dynamics.Contacts;
@@ -11,8 +9,6 @@ using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using VerticesEngine.Particles;
-using VerticesEngine.Physics;
-using VerticesEngine.Physics.Farseer.Dynamics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -46,7 +42,7 @@ namespace ChaoticWorkshop.BaseGame
                 {
                     ballCount++;
                     timeCount = 0;
-                    CurrentLevel.SpawnParticle(BaseGameParticles.Cupcake, this);
+                    CurrentLevel.ParticleSystem.SpawnParticle(BaseGameParticles.Cupcake, this);
                     BounceCount++;
                     // BounceCount % 3 only yields 0, 1 or 2, so the modulo drives which fire sound
                     // plays.

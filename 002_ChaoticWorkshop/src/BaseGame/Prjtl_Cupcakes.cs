@@ -3,19 +3,15 @@ using FarseerPhysics.Dynamics.Contacts;
 using FarseerPhysics.Dynamics;
 using VerticesEngine;
 using VerticesEngine.Particles;
-using VerticesEngine.ParticleSystems;
 using VerticesEngine.Graphics.Animation;
 using VerticesEngine.Graphics;
 using VerticesEngine.Utilities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using ChaoticWorkshop.SDK;
-using VerticesEngine.Physics;
 using FarseerPhysics.Factories;
 using FarseerPhysics;
-using VerticesEngine.Physics.Farseer.Dynamics;
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Static;
 using FarseerPhysics.Dynamics.Joints;
 
 namespace ChaoticWorkshop.BaseGame

@@ -11,7 +11,6 @@ using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using VerticesEngine.Particles;
-using VerticesEngine.Physics;
 using VerticesEngine.UI;
 using VerticesEngine.Utilities;
 using FarseerIO = FarseerPhysics.ConvertUnits;

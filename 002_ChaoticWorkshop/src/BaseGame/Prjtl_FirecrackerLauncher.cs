@@ -1,8 +1,6 @@
 using VerticesEngine;
 using ChaoticWorkshop.SDK;
 using Microsoft.Xna.Framework;
-using VerticesEngine.Physics;
-using VerticesEngine.Physics.Farseer.Dynamics;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics.Contacts;
@@ -10,15 +8,11 @@ using VerticesEngine.Input;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine.Graphics.Animation;
 using VerticesEngine.Graphics;
-using VerticesEngine.Input.MouseUtils;
 using FarseerPhysics.Dynamics;
 using VerticesEngine.Audio;
 using Microsoft.Xna.Framework.Audio;
 using VerticesEngine.Particles;
 using ChaoticWorkshop.SDK.Entities;
-using ChoticWorkshopSDK.Entities;
-using VerticesEngine.Physics.Farseer;
-using ChaoticWorkshop.SDK.Static;
 using VerticesEngine.Diagnostics;
 
 namespace ChaoticWorkshop.BaseGame

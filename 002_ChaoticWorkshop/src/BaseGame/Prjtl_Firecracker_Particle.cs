@@ -2,8 +2,6 @@ using System;
 using VerticesEngine;
 using ChaoticWorkshop.SDK;
 using Microsoft.Xna.Framework;
-using VerticesEngine.Physics;
-using VerticesEngine.Physics.Farseer.Dynamics;
 using FarseerPhysics;
 using FarseerPhysics.Factories;
 using FarseerPhysics.Dynamics.Contacts;
@@ -11,13 +9,11 @@ using VerticesEngine.Input;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine.Graphics.Animation;
 using VerticesEngine.Graphics;
-using VerticesEngine.Input.MouseUtils;
 using FarseerPhysics.Dynamics;
 using VerticesEngine.Audio;
 using Microsoft.Xna.Framework.Audio;
 using VerticesEngine.Particles;
 using ChaoticWorkshop.SDK.Entities;
-using ChoticWorkshopSDK.Entities;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -69,7 +65,7 @@ namespace ChaoticWorkshop.BaseGame
                 smokeParticleCounter++;
                 if (smokeParticleCounter % 6 == 0)
                 {
-                    CurrentLevel.SpawnParticle(ParticleTypes.Smoke, this);
+                    CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.Smoke, this);
                 }
 
                 snd_spray.Volume = vxAudioManager.SoundEffectVolume * CurrentScene.TransitionAlpha;

@@ -36,7 +36,7 @@ namespace ChaoticWorkshop.BaseGame
             // The plane is updated only from here; a plane created this frame first updates on the
             // next one.
             arrow?.Update();
-            if (SimulationStatus == SimulationStatusType.Began && IsOn)
+            if (SimulationStatus == SimulationStatus.Running && IsOn)
             {
                 Count++;
 

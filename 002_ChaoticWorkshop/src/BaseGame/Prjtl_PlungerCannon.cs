@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK;
-using ChaoticWorkshop.SDK.ChaoticCore;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics;
 using FarseerPhysics.Controllers;
@@ -53,7 +52,7 @@ namespace ChaoticWorkshop.BaseGame
             if (Plunger !=null)
             Plunger.Update();
 
-            if (SimulationStatus == ChaoticSimStatus.Running)
+            if (SimulationStatus == SimulationStatus.Running)
             {
                 if (IsOn)
                 {

@@ -4,9 +4,7 @@ using FarseerPhysics.Dynamics.Joints;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Physics;
 using VerticesEngine.UI;
-using vxIO = VerticesEngine.vxInputManager;
 using FarseerIO = FarseerPhysics.ConvertUnits;
 using VerticesEngine.Input;
 using FarseerPhysics.Factories;
@@ -113,7 +111,7 @@ namespace ChaoticWorkshop.BaseGame
         int limit = 30;
 
         public Prjtl_Spear(Prjtl_SpearGun SpearGun, ChaoticBaseLevelScene level, Vector2 position)
-            : base(level, new Rectangle(592, 801, 72, 16))
+            : base(level, new Rectangle(592, 801, 72, 16), 0)
         {
             this.SpearGun = SpearGun;
             UsesSpriteSheet = true;

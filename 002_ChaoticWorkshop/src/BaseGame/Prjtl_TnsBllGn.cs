@@ -6,13 +6,11 @@ using VerticesEngine.Graphics.Animation;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Input;
-using ChaoticWorkshop.BaseGame.Content;
 using FarseerPhysics.Dynamics;
 using VerticesEngine.Screens;
 using VerticesEngine.Graphics;
 using VerticesEngine.Audio;
 using System;
-using ChaoticWorkshop.SDK.Utilities;
 using ChaoticWorkshop.SDK.Audio;
 
 namespace ChaoticWorkshop.BaseGame

@@ -11,6 +11,7 @@ using VerticesEngine.Utilities;
 using Microsoft.Xna.Framework.Audio;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics.Animation;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -157,7 +158,7 @@ namespace ChaoticWorkshop.BaseGame
             Trigger.Position = Position + GetRotatedVector(Rotation-MathHelper.PiOver2) * 40;
             Trigger.Rotation = Rotation;
 
-            if(CurrentLevel.SimulationStatus == vxSimulationStatus.Started && Trigger.IsTriggered)
+            if(CurrentLevel.SimulationStatus == SimulationStatus.Running && Trigger.IsTriggered)
             {
                 count++;
 

@@ -6,7 +6,6 @@ using FarseerPhysics.Controllers;
 using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine;
 using VerticesEngine.Diagnostics;
 using System;

@@ -8,7 +8,6 @@ using System;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.Physics;
 using VerticesEngine.Utilities;
 using FarseerIO = FarseerPhysics.ConvertUnits;
 

@@ -79,7 +79,7 @@ namespace ChaoticWorkshop.BaseGame {
 
                 CastRay(start, end);
 
-                if (lastHitItem != null && SimulationStatus == SDK.ChaoticCore.SimulationStatus.Running) {
+                if (lastHitItem != null && SimulationStatus == SDK.SimulationStatus.Running) {
                     lastHitItem.Temperature++;
                 }
             }
@@ -141,7 +141,7 @@ namespace ChaoticWorkshop.BaseGame {
 
                 Vector2 localE = finalHitPoint - postLensPos;
 
-                Vector2 newEnd = Vector2.UnitX.Rotate(-localE.Y / 4);
+                Vector2 newEnd = Vector2.Rotate(Vector2.UnitX, -localE.Y / 4);
 
                 Lines.Add(new lines(ConvertUnits.ToDisplayUnits(hitPoint), ConvertUnits.ToDisplayUnits(hitPoint - (4 * hitNormal)), Color.DeepSkyBlue));
 

@@ -120,7 +120,7 @@ namespace ChaoticWorkshop.BaseGame
                 if (count % 5 == 0)
                 {
                     off *= -1;
-                    CurrentLevel.SpawnParticle(ParticleTypes.Smoke, this);
+                    CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.Smoke, this);
                 }
             }
             if (this.CurrentLevel.SimulationStatus != SimulationStatus.Running && isParticle)

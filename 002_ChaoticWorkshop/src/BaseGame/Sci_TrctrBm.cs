@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using VerticesEngine;
 using VerticesEngine.Graphics.Animation;
 using ChaoticWorkshop.SDK;
-using VerticesEngine.Mathematics;
 using ChaoticWorkshop.SDK.Audio;
 using VerticesEngine.Audio;
 

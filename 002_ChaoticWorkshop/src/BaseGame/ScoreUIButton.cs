@@ -7,6 +7,7 @@ using System.Linq;
 using VerticesEngine;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Themes;
+using VerticesEngine.Graphics;
 
 namespace ChaoticWorkshop.BaseGame
 {

@@ -156,7 +156,7 @@ namespace ChaoticWorkshop.BaseGame
 
                        
 
-                        Vector2 refr = Vector2.UnitX.Rotate(n);
+                        Vector2 refr = Vector2.Rotate(Vector2.UnitX, n);
 
 
                         Lines.Add(new lines(ConvertUnits.ToDisplayUnits(hitPoint), ConvertUnits.ToDisplayUnits(hitPoint - 4 * hitNormal), Color.DeepSkyBlue));

@@ -8,7 +8,9 @@ using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Newtonsoft.Json;
+#if ANDROID
 using Plugin.CurrentActivity;
+#endif
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
@@ -69,8 +71,8 @@ namespace ChaoticWorkshop.BaseGame
 
             // Offsets scale by 32 into pixels: back wheel at (-20.8, 20.8), front at (24.8, 20.8)
             // from the centre.
-            wheel1 = OnWheelCreation(level, position + new Vector2(-WheelOffset.X, WheelOffset.Y) * 32, WheelPosition.Back);
-            wheel2 = OnWheelCreation(level, position + new Vector2(WheelOffset.X + 0.125f, WheelOffset.Y) * 32, WheelPosition.Front);
+            wheel1 = OnWheelCreation(level, position + new Vector2(-WheelOffset.X, WheelOffset.Y) * 32, BaseGame.WheelPosition.Back);
+            wheel2 = OnWheelCreation(level, position + new Vector2(WheelOffset.X + 0.125f, WheelOffset.Y) * 32, BaseGame.WheelPosition.Front);
 
             // Suspension travels along the chassis' local vertical.
             var axis = new Vector2(0, 1);

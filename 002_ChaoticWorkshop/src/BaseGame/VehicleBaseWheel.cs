@@ -8,7 +8,9 @@ using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Newtonsoft.Json;
+#if ANDROID
 using Plugin.CurrentActivity;
+#endif
 using VerticesEngine;
 using VerticesEngine.Graphics;
 

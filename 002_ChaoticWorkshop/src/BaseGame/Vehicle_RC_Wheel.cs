@@ -7,7 +7,9 @@ using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Newtonsoft.Json;
+#if ANDROID
 using Plugin.CurrentActivity;
+#endif
 using VerticesEngine;
 using VerticesEngine.Graphics;
 

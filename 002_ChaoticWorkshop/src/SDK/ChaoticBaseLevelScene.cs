@@ -21,7 +21,6 @@ namespace ChaoticWorkshop.SDK
     using VerticesEngine.Graphics;
     using VerticesEngine.Input;
     using VerticesEngine.Input.Events;
-    using VerticesEngine.Mathematics;
     using VerticesEngine.Monetization;
     using VerticesEngine.Monetization.Ads;
     using VerticesEngine.Monetization.Purchases;
@@ -491,7 +490,7 @@ namespace ChaoticWorkshop.SDK
             // The interstitial ad is loaded only for players without the ad-free purchase, and
             // never for the background scene.
             if (!vxInAppProductManager.Instance.GetProduct(InAppProductTypes.GoAddFree).IsPurchased && !IsStartBackground)
-                vxAdManager.LoadIniterstialelAd();
+                vxAdManager.LoadInterstitialAd();
             Accelerometer.Initialize();
 
             if (LevelNumber != 0)
@@ -588,7 +587,7 @@ namespace ChaoticWorkshop.SDK
                     vxSettings.ReviewCounter % 2 == 0)
             {
                 vxConsole.WriteLine(" == >> SHOWING INTERSTITIAL AD");
-                vxAdManager.ShowInitersialAd();
+                vxAdManager.ShowInterstitial();
             }
 
 
@@ -665,7 +664,7 @@ namespace ChaoticWorkshop.SDK
                 switch (LoadResult.FileLoadErrorType)
                 {
                     case vxSandboxFileLoadError.FileNotFound:
-                        vxMessageBox.Show("File Could Not Be Found...", "File Not Found", vxEnumButtonTypes.Ok);
+                        vxMessageBox.Show("File Could Not Be Found...", "File Not Found", vxEnumButtonTypes.OK);
                         break;
                     case vxSandboxFileLoadError.MissingContent:
                         string Msg = "You're missing the following content for\n" +
@@ -2064,7 +2063,7 @@ namespace ChaoticWorkshop.SDK
                 vxMessageBox.Show(
                             "Error Loading File",
                             "There was an issue loading file\n'" + FilePath + "'",
-                            vxEnumButtonTypes.Ok);
+                            vxEnumButtonTypes.OK);
                 vxConsole.WriteException(this, ex);
                 return new vxSandboxFileLoadResult(FilePath);
             }

@@ -3,12 +3,10 @@ using VerticesEngine;
 using VerticesEngine.ContentManagement;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.Plugins;
-using VerticesEngine.Scenes;
 using VerticesEngine.Serilization;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Events;
 using VerticesEngine.UI.Menus;
-using VerticesEngine.UI.vxLayoutManager;
 using VerticesEngine.Utilities;
 
 namespace ChaoticWorkshop.SDK

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Particles;
 using VerticesEngine.UI.Themes;
 
@@ -51,7 +50,7 @@ namespace ChaoticWorkshop.SDK
             Scale = 1;
             // Because of the operator order, index % 3 applies to the product, then it is halved,
             // giving a small random tilt.
-            reqRotation = (-0.5f + vxRandom.GetRandomValue()) * (float)System.Math.PI / 2 * index % 3 / 2;
+            reqRotation = (-0.5f + vxRandom.GetRandomValue()) * (float)System.Math.PI / 2 * Index % 3 / 2;
             // A failed cast or missing criteria is only logged, so spawning still goes ahead with
             // the previous score values.
             try

@@ -46,7 +46,7 @@ namespace ChaoticWorkshop.SDK
 
             // Outside editing the count comes from the level; while editing, whatever was last
             // assigned to ItemCount is shown.
-            if (level.SimulationStatus != ChaoticBaseLevelScene.SimulationStatuses.Editing)
+            if (level.SimulationStatus != SimulationStatus.Editing)
             {
                 ItemCount = level.SandboxItems.Count;
 

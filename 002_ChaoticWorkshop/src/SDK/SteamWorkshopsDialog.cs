@@ -9,7 +9,6 @@ using VerticesEngine.Profile;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Events;
-using VerticesEngine.UI.Managers;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.Utilities;
 
@@ -30,7 +29,7 @@ namespace ChaoticWorkshop.SDK
 
         Texture2D SteamWorkshopLogo;
 
-        public SteamWorkshopsDialog() : base("Steam Workshop", vxEnumButtonTypes.OkButton) { }
+        public SteamWorkshopsDialog() : base("Steam Workshop", vxEnumButtonTypes.OK) { }
 
         int TitleFontHeight => vxInternalAssets.Fonts.ViewerFont.LineSpacing;
 
@@ -137,7 +136,7 @@ namespace ChaoticWorkshop.SDK
             InternalGUIManager.Add(searchTextBox);
             searchTextBox.Height = vxLayout.GetScaledHeight(Font.LineSpacing * 3 / 2);
 
-            GetLabel("Search:", new Vector2(left + TitleFontHeight, runningHeight));
+            GetLabel("Search:", new Vector2(left + TitleFontHeight, runningHeight), 1000, true);
 
 
             vxComboBox searchDropDown = new vxComboBox(Engine, "Published", new Vector2(left + MainBounds.Width / 4, runningHeight));
@@ -161,7 +160,7 @@ namespace ChaoticWorkshop.SDK
 
             InternalGUIManager.Add(searchDropDown);
 
-            GetLabel("Criteria: ", new Vector2(left + TitleFontHeight, runningHeight));
+            GetLabel("Criteria: ", new Vector2(left + TitleFontHeight, runningHeight), 1000, true);
 
             vxComboBox searchTypeDropDown = new vxComboBox(Engine, WorkshopItemType.Blueprints.ToString(), new Vector2(left + MainBounds.Width / 4, runningHeight));
             searchTypeDropDown.Height = vxLayout.GetScaledHeight(Font.LineSpacing);
@@ -173,7 +172,7 @@ namespace ChaoticWorkshop.SDK
 
             InternalGUIManager.Add(searchTypeDropDown);
 
-            GetLabel("Type: ", new Vector2(left + TitleFontHeight, runningHeight));
+            GetLabel("Type: ", new Vector2(left + TitleFontHeight, runningHeight), 1000, true);
 
             vxButtonControl buttonSearch = new vxButtonControl(Engine, "Search", new Vector2(MainBounds.Center.X, MainBounds.Bottom));
             buttonSearch.Height = vxLayout.GetScaledHeight(buttonSearch.Height);

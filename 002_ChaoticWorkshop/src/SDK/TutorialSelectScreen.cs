@@ -1,14 +1,24 @@
+#if ANDROID
 using Plugin.CurrentActivity;
+#endif
+#if ANDROID
 using Android.App;
+#endif
+#if ANDROID
 using Android.Content;
+#endif
 using VerticesEngine;
 using VerticesEngine.Input;
 using VerticesEngine.Utilities;
 using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.Controls;
+#if ANDROID
 using Android.Content.Res;
+#endif
 using Newtonsoft.Json;
+#if ANDROID
 using Android.Views;
+#endif
 
 namespace  ChaoticWorkshop.SDK {
 

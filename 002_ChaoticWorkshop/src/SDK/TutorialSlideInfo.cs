@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Layout;
 using VerticesEngine.Diagnostics;
 
 namespace ChaoticWorkshop.SDK

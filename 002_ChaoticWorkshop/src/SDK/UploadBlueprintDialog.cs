@@ -20,7 +20,7 @@ namespace ChaoticWorkshop.SDK
     {
         ChaoticBaseLevelScene Level;
 
-        public UploadBlueprintDialog(ChaoticBaseLevelScene Level) : base("Upload Blueprint", vxEnumButtonTypes.CancelAndOkButton)
+        public UploadBlueprintDialog(ChaoticBaseLevelScene Level) : base("Upload Blueprint", vxEnumButtonTypes.OKCancel)
         {
             this.Level = Level;
         }

@@ -9,14 +9,15 @@ using VerticesEngine.UI.Events;
 using VerticesEngine.Utilities;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
-using ChaoticWorkshop.Drawing;
 using VerticesEngine.Graphics;
 using System.Threading;
+#if ANDROID
 using Android.Text;
+#endif
 
 namespace ChaoticWorkshop.SDK
 {
-	public class UploadWorkerDialogGeneral : vxMessageBox
+	public class UploadWorkerDialog : vxMessageBox
 	{
         private BackgroundWorker uploadWorker;
         private ChaoticBaseLevelScene Level;
@@ -25,7 +26,7 @@ namespace ChaoticWorkshop.SDK
 
         private static string userID = "000000000000000000000";
 
-        public UploadWorkerDialogGeneral(ChaoticBaseLevelScene Level) : base("Publishing File", "Publishing File", vxEnumButtonTypes.Ok)
+        public UploadWorkerDialog(ChaoticBaseLevelScene Level) : base("Publishing File", "Publishing File", vxEnumButtonTypes.OK)
 		{
             this.Level = Level;
             uploadWorker = new BackgroundWorker

@@ -7,7 +7,7 @@ using Microsoft.Xna.Framework.Content;
 namespace VerticesEngine.Audio
 {
     /// <summary>Sound effects loaded under game keys (any enum value or string) and played at the settings' volume.</summary>
-    public static class vxAudioManager
+    public static partial class vxAudioManager
     {
         static readonly Dictionary<string, SoundEffect> effects = new Dictionary<string, SoundEffect>();
 
@@ -32,6 +32,8 @@ namespace VerticesEngine.Audio
 
         static SoundEffect Get(object key)
         {
+            if (key is SoundEffect given)
+                return given;
             if (!effects.TryGetValue(Key(key), out var effect))
                 effects[Key(key)] = effect = new SoundEffect(new byte[2205 * 2], 22050, AudioChannels.Mono);
             return effect;
@@ -41,7 +43,7 @@ namespace VerticesEngine.Audio
         public static SoundEffectInstance CreateInstance(object key) => Get(key).CreateInstance();
 
         /// <summary>Plays the sound for an emitter; pitch is -1..1.</summary>
-        public static SoundEffectInstance PlaySound(object emitter, object key, float volume = 1, float pitch = 0, bool isPositional = false)
+        public static SoundEffectInstance PlaySound(object emitter, object key, float volume = 1, float pitch = 0, bool allowMonoSounds = false)
         {
             return PlaySoundNow(key, volume * SoundEffectVolume, pitch);
         }

@@ -6,31 +6,29 @@ using VerticesEngine.Graphics;
 namespace VerticesEngine
 {
     public enum vxPlatformHardwareType { Desktop, Mobile, Phone, Portable, Console, TV, Web }
-    public enum vxPlatformOS { Windows, OSX, Linux, Android, iOS }
+    public enum vxPlatformOS { Windows, macOS, Linux, Android, iOS }
     public enum vxPlatformType { ItchIO, Steam, Android, iOS, Desktop }
     public enum vxReleasePlatformType { Desktop, Linux }
     public enum vxGameEnviromentType { TwoD, ThreeD }
-    public enum vxOrientationType { Landscape, Portrait }
+    public enum vxOrientationType { HORIZONTAL, Portrait }
     public enum vxStartGameMode { WhenPossible, Blank, File, Editor, GamePlay, New, Normal, FromFile, StartFromBeginning, Sandbox, Play, Playing, StartLevel, Grid, Criteria }
     public enum vxEnumEntityController { None, Local, Remote, AI }
     public enum vxEnumNetworkPlayerRole { Client, Host }
     public enum vxNetworkGameType { None, Local, Online }
     public enum vxHorizontalJustification { Left, Center, Right }
-    public enum vxVerticalJustification { Top, Middle, Bottom }
+    public enum vxVerticalJustification { Top, Center, Bottom }
 
     [Flags]
     public enum vxGameConfigFlags
     {
         None = 0,
-        AudioSettings = 1,
-        ControlsSettings = 2,
-        GraphicsSettings = 4,
-        LanguageSettings = 8,
-        PlayerProfileSupport = 16,
-        LeaderboardsSupport = 32,
-        AchievementsSupport = 64,
-        AllOrientations = 128,
-        All = 255
+        AllOrientations = 1,
+        UseGameContentPack = 2,
+        EnableMods = 4,
+        DisableTiltedPlayerProfile = 8,
+        DisableLoadingScreenLogo = 16,
+        DisableGlobalMouseCursor = 32,
+        All = 63
     }
 
     /// <summary>Game-wide configuration read by vxGame from its class.</summary>
@@ -49,7 +47,7 @@ namespace VerticesEngine
         public static vxEngine Instance { get; private set; }
 
         public static vxPlatformHardwareType PlatformType => vxPlatformHardwareType.Desktop;
-        public static vxPlatformOS PlatformOS => OperatingSystem.IsWindows() ? vxPlatformOS.Windows : OperatingSystem.IsMacOS() ? vxPlatformOS.OSX : vxPlatformOS.Linux;
+        public static vxPlatformOS PlatformOS => OperatingSystem.IsWindows() ? vxPlatformOS.Windows : OperatingSystem.IsMacOS() ? vxPlatformOS.macOS : vxPlatformOS.Linux;
         public static vxReleasePlatformType ReleasePlatformType => vxReleasePlatformType.Desktop;
 
         public vxGame Game { get; }

@@ -1,10 +1,12 @@
 // Stand-in for the VerticesEngine game engine: the game base class and its start sequence.
 using System;
+using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Microsoft.Xna.Framework;
+using VerticesEngine.Audio;
 using VerticesEngine.ContentManagement;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
@@ -37,6 +39,8 @@ namespace VerticesEngine
         protected vxGame()
         {
             Config = GetType().GetCustomAttribute<vxGameConfigurations>(true) ?? new vxGameConfigurations();
+            // The games name their shipped files (levels, configs) relative to their own folder.
+            Directory.SetCurrentDirectory(AppContext.BaseDirectory);
             Engine = new vxEngine(this);
             GraphicsDeviceManager = new GraphicsDeviceManager(this);
             GraphicsDeviceManager.PreparingDeviceSettings += (s, e) =>
@@ -61,10 +65,12 @@ namespace VerticesEngine
             vxGraphics.Init(GraphicsDevice);
             vxInternalAssets.Load(GraphicsDevice);
             vxSettings.Load();
-            vxRenderPipeline.Instance = new vxRenderPipeline();
+            vxRenderPipeline.Instance = new vxRenderer();
             vxPlatform.Player = InitPlayerPlatformProfile();
             InitInAppProducts();
             OnLoadUIAssets();
+            LoadGUITheme();
+            vxLocalizer.Load(CreateDefaultLangaugePack());
             LoadLocalisedContent(vxSettings.Language);
             var init = OnShowInitScreen() ?? new vxInitializationScreen();
             init.Steps = StartSteps();
@@ -75,6 +81,7 @@ namespace VerticesEngine
         IEnumerator StartSteps()
         {
             yield return new vxInitStep("Loading Content");
+            LoadGlobalContent();
             MainContentPack = GetMainGameContentPack();
             if (MainContentPack is vxIContentPack contentPack)
             {
@@ -83,21 +90,37 @@ namespace VerticesEngine
                 while (load != null && load.MoveNext())
                     yield return null;
             }
+            else if (MainContentPack is vxIPlugin plugin)
+            {
+                plugin.LoadContent();
+                vxPluginManager.Add(plugin);
+            }
             if (MainContentPack != null)
-                vxTypeRegistry.Register(MainContentPack.GetType().Assembly);
+                vxTypeRegistry.Register(MainContentPack.GetType().Assembly, MainContentPack);
+            vxAudioManager.Music.PlayCurrentSong();
             yield return new vxInitStep("Initialising Ads");
             vxAdManager.Provider = OnInitAdProvider();
+            OnAdManagerInit();
+            InitOverlays();
             if (IsPermissionsRequestRequired())
             {
                 OnShowPermissionRequestMessage();
                 RequestPermissions();
             }
             yield return new vxInitStep("Loading Profile");
+            LoadPlayerProfile();
             var profile = OnLoadPlayerProfile();
             while (profile != null && profile.MoveNext())
                 yield return null;
             yield return new vxInitStep("Starting");
             IsGameStarted = true;
+            if (vxSettings.LastVersion != Version)
+            {
+                if (vxSettings.LastVersion != "")
+                    OnShowUpdateInfoScreen();
+                vxSettings.LastVersion = Version;
+                vxSettings.Save();
+            }
             OnGameStart();
         }
 

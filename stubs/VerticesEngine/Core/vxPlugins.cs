@@ -22,8 +22,19 @@ namespace VerticesEngine.Plugins
 
 namespace VerticesEngine.Diagnostics
 {
-    public static class vxDebug
+    /// <summary>The debug console's output.</summary>
+    public class vxDebugCommandUI
     {
+        public void Echo(object line) => vxConsole.Echo(line);
+    }
+
+    public static partial class vxDebug
+    {
+        public static vxDebugCommandUI CommandUI { get; } = new vxDebugCommandUI();
+
+        /// <summary>Logs a debug line between two world points (the stand-in draws no debug overlay).</summary>
+        public static void DrawLine(Microsoft.Xna.Framework.Vector2 start, Microsoft.Xna.Framework.Vector2 end, Microsoft.Xna.Framework.Color colour) { }
+
         public static void LogNet(object message) => vxConsole.WriteNetworkLine(message);
         public static void LogNet(object message, string tag) => vxConsole.WriteNetworkLine("[" + tag + "] " + message);
     }

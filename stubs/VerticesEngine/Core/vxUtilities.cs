@@ -15,17 +15,17 @@ namespace VerticesEngine
     public static class vxTime
     {
         public static float DeltaTime { get; private set; } = 1f / 60;
-        public static TimeSpan ElapsedTime { get; private set; } = TimeSpan.FromSeconds(1 / 60.0);
+        /// <summary>Seconds since the last frame.</summary>
+        public static float ElapsedTime => DeltaTime;
         public static float TotalGameTime { get; private set; }
-        public static TimeSpan TotalElapsedTime { get; private set; }
+        /// <summary>Seconds since the start.</summary>
+        public static float TotalElapsedTime => TotalGameTime;
         public static long FrameCount { get; private set; }
 
         internal static void Update(GameTime gameTime)
         {
-            ElapsedTime = gameTime.ElapsedGameTime;
-            DeltaTime = (float)ElapsedTime.TotalSeconds;
-            TotalElapsedTime = gameTime.TotalGameTime;
-            TotalGameTime = (float)TotalElapsedTime.TotalSeconds;
+            DeltaTime = (float)gameTime.ElapsedGameTime.TotalSeconds;
+            TotalGameTime = (float)gameTime.TotalGameTime.TotalSeconds;
             FrameCount++;
         }
     }
@@ -60,7 +60,7 @@ namespace VerticesEngine
         /// <summary>Sine of an angle given in degrees.</summary>
         public static float Sin(float degrees) => (float)Math.Sin(MathHelper.ToRadians(degrees));
         public static float RadToDeg(float radians) => MathHelper.ToDegrees(radians);
-        public static Vector2 RoundVector(Vector2 v, float step) => new Vector2((float)Math.Round(v.X / step) * step, (float)Math.Round(v.Y / step) * step);
+        public static Vector2 RoundVector2(Vector2 v, float step) => new Vector2((float)Math.Round(v.X / step) * step, (float)Math.Round(v.Y / step) * step);
     }
 
     /// <summary>The engine's console: lines are kept and written to standard output.</summary>
@@ -77,7 +77,9 @@ namespace VerticesEngine
         }
 
         public static void Echo(object line) => WriteLine(line);
-        public static void WriteToScreen(object line) => WriteLine(line);
+        /// <summary>The per-frame lines of the on-screen debug overlay, which the stand-in keeps out of the log.</summary>
+        public static void WriteToScreen(object line) { }
+        public static void WriteToScreen(object sender, object line) { }
         public static void WriteIODebug(object line) => WriteLine(line);
         public static void WriteNetworkLine(object line) => WriteLine(line);
         public static void WriteError(object line) => WriteLine("ERROR: " + line);
@@ -99,21 +101,12 @@ namespace VerticesEngine
     /// <summary>Text for localisation keys, from loaded language data; the key itself when there is no entry.</summary>
     public static class vxLocalizer
     {
-        public static string Language { get; set; } = "en";
-        static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
+        /// <summary>The loaded language.</summary>
+        public static Localization.vxLanguagePack Language { get; private set; } = new Localization.vxLanguagePack("English", "en");
 
-        public static void Load(IDictionary<string, string> entries)
-        {
-            foreach (var entry in entries)
-                texts[entry.Key] = entry.Value;
-        }
+        public static void Load(Localization.vxLanguagePack languagePack) => Language = languagePack;
 
-        public static string GetText(string key)
-        {
-            if (key == null)
-                return "";
-            return texts.TryGetValue(key, out var text) ? text : key;
-        }
+        public static string GetText(string key) => key == null ? "" : Language[key];
     }
 
     /// <summary>Engine settings, saved as JSON under the settings folder.</summary>
@@ -124,6 +117,7 @@ namespace VerticesEngine
         public static float MusicVolume { get; set; } = 1;
         public static float SoundEffectVolume { get; set; } = 1;
         public static bool IsFullScreen { get; set; }
+        public static string LastVersion { get; set; } = "";
 
         class Data
         {
@@ -131,6 +125,7 @@ namespace VerticesEngine
             public string Language = "en";
             public float MusicVolume = 1, SoundEffectVolume = 1;
             public bool IsFullScreen;
+            public string LastVersion = "";
         }
 
         static string FilePath => Path.Combine(vxIO.PathToSettings, "settings.json");
@@ -141,7 +136,7 @@ namespace VerticesEngine
             File.WriteAllText(FilePath, JsonConvert.SerializeObject(new Data
             {
                 ReviewCounter = ReviewCounter, Language = Language, MusicVolume = MusicVolume,
-                SoundEffectVolume = SoundEffectVolume, IsFullScreen = IsFullScreen
+                SoundEffectVolume = SoundEffectVolume, IsFullScreen = IsFullScreen, LastVersion = LastVersion
             }, Formatting.Indented));
         }
 
@@ -155,6 +150,7 @@ namespace VerticesEngine
             MusicVolume = data.MusicVolume;
             SoundEffectVolume = data.SoundEffectVolume;
             IsFullScreen = data.IsFullScreen;
+            LastVersion = data.LastVersion ?? "";
         }
     }
 
@@ -165,30 +161,56 @@ namespace Microsoft.Xna.Framework
     using System.IO;
     using Microsoft.Xna.Framework.Graphics;
 
-    /// <summary>The engine's extension helpers on MonoGame types (in MonoGame's namespace, so every file sees them).</summary>
+    /// <summary>The engine's extensions of MonoGame's rectangles, time spans and textures (in MonoGame's namespace, so every file sees them).</summary>
+    public static class vxXnaExtensions
+    {
+        /// <summary>The rectangle grown by the border on every side (a negative border shrinks it).</summary>
+        public static Rectangle GetBorder(this Rectangle rect, int border) => GetBorder(rect, border, border);
+        public static Rectangle GetBorder(this Rectangle rect, Point border) => GetBorder(rect, border.X, border.Y);
+        public static Rectangle GetBorder(this Rectangle rect, Vector2 border) => GetBorder(rect, (int)border.X, (int)border.Y);
+        public static Rectangle GetBorder(this Rectangle rect, int x, int y) => new Rectangle(rect.X - x, rect.Y - y, rect.Width + 2 * x, rect.Height + 2 * y);
+
+        /// <summary>The rectangle moved by the offset.</summary>
+        public static Rectangle GetOffset(this Rectangle rect, int offset) => GetOffset(rect, offset, offset);
+        public static Rectangle GetOffset(this Rectangle rect, Point offset) => GetOffset(rect, offset.X, offset.Y);
+        public static Rectangle GetOffset(this Rectangle rect, Vector2 offset) => GetOffset(rect, (int)offset.X, (int)offset.Y);
+        public static Rectangle GetOffset(this Rectangle rect, int x, int y) => new Rectangle(rect.X + x, rect.Y + y, rect.Width, rect.Height);
+
+        /// <summary>"m:ss" for the time span.</summary>
+        public static string GetMinuteTimespanString(this TimeSpan time) => $"{(int)time.TotalMinutes}:{time.Seconds:00}";
+
+        /// <summary>"m:ss.f" for the time span.</summary>
+        public static string GetShortenedTimespanString(this TimeSpan time) => $"{(int)time.TotalMinutes}:{time.Seconds:00}.{time.Milliseconds / 100}";
+
+        /// <summary>Writes the texture as a PNG file.</summary>
+        public static void SaveToDisk(this Texture2D texture, string path) => VerticesEngine.vxExtensions.SaveToDisk(texture, path, VerticesEngine.vxExtensions.ImageType.PNG);
+    }
+}
+
+namespace VerticesEngine
+{
+    using System.IO;
+    using System.Globalization;
+    using Microsoft.Xna.Framework.Graphics;
+
+    /// <summary>The engine's helpers on text, fonts, vectors and textures.</summary>
     public static class vxExtensions
     {
         public enum ImageType { PNG, JPG }
 
         public static bool IsEven(int value) => value % 2 == 0;
 
-        /// <summary>Writes the texture as an image file.</summary>
-        public static void SaveToDisk(this Texture2D texture, string path, ImageType imageType = ImageType.PNG)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            using (var stream = File.Create(path))
-            {
-                if (imageType == ImageType.JPG)
-                    texture.SaveAsJpeg(stream, texture.Width, texture.Height);
-                else
-                    texture.SaveAsPng(stream, texture.Width, texture.Height);
-            }
-        }
+        public static T CastAs<T>(this object value) where T : class => (T)value;
 
-        /// <summary>The rectangle grown by the border on every side (a negative border shrinks it).</summary>
-        public static Rectangle GetBorder(this Rectangle rect, int border) => GetBorder(rect, border, border);
-        public static Rectangle GetBorder(this Rectangle rect, Point border) => GetBorder(rect, border.X, border.Y);
-        public static Rectangle GetBorder(this Rectangle rect, int x, int y) => new Rectangle(rect.X - x, rect.Y - y, rect.Width + 2 * x, rect.Height + 2 * y);
+        /// <summary>The vector with its parts cut to whole numbers.</summary>
+        public static Vector2 ToIntValue(this Vector2 value) => new Vector2((int)value.X, (int)value.Y);
+
+        /// <summary>The vector scaled by the layout's average scale.</summary>
+        public static Vector2 ToLayoutScale(this Vector2 value) => value * UI.vxLayout.ScaleAvg;
+
+        /// <summary>The text with a capital first letter and the rest lower case.</summary>
+        public static string ToSentanceCase(this string text) =>
+            string.IsNullOrEmpty(text) ? text ?? "" : char.ToUpper(text[0], CultureInfo.InvariantCulture) + text.Substring(1).ToLowerInvariant();
 
         /// <summary>Breaks the text into lines no wider than the width at the scale.</summary>
         public static string WrapString(this SpriteFont font, string text, int width, float scale = 1)
@@ -217,10 +239,35 @@ namespace Microsoft.Xna.Framework
             return result.ToString().TrimEnd('\n');
         }
 
-        /// <summary>"m:ss" for the time span.</summary>
-        public static string GetMinuteTimespanString(this TimeSpan time) => $"{(int)time.TotalMinutes}:{time.Seconds:00}";
+        /// <summary>Writes the texture as an image file.</summary>
+        public static void SaveToDisk(this Texture2D texture, string path, ImageType imageType)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
+            using (var stream = File.Create(path))
+            {
+                if (imageType == ImageType.JPG)
+                    texture.SaveAsJpeg(stream, texture.Width, texture.Height);
+                else
+                    texture.SaveAsPng(stream, texture.Width, texture.Height);
+            }
+        }
 
-        /// <summary>"m:ss.f" for the time span.</summary>
-        public static string GetShortenedTimespanString(this TimeSpan time) => $"{(int)time.TotalMinutes}:{time.Seconds:00}.{time.Milliseconds / 100}";
+        /// <summary>A copy of the texture scaled to the size.</summary>
+        public static Texture2D Resize(this Texture2D texture, vxEngine engine, int width, int height)
+        {
+            var device = texture.GraphicsDevice;
+            var target = new RenderTarget2D(device, width, height);
+            var previous = device.GetRenderTargets();
+            device.SetRenderTarget(target);
+            device.Clear(Color.Transparent);
+            using (var batch = new SpriteBatch(device))
+            {
+                batch.Begin();
+                batch.Draw(texture, new Rectangle(0, 0, width, height), Color.White);
+                batch.End();
+            }
+            device.SetRenderTargets(previous);
+            return target;
+        }
     }
 }

@@ -12,14 +12,14 @@ namespace VerticesEngine
     /// A 2D entity in a scene. Its position and rotation follow its physics body when it has one
     /// (the body lives in simulation units, the entity in display units).
     /// </summary>
-    public partial class vxEntity2D : vxGameObject
+    public partial class vxEntity2D : vxEntity
     {
         public vxGameplayScene2D Scene { get; }
         public vxGameplayScene2D CurrentScene => Scene;
         public Rectangle Bounds { get; set; }
         public World PhysicsSimulation => Scene?.PhysicsSimulation;
 
-        Body physicCollider;
+        protected Body physicCollider;
         public Body PhysicCollider
         {
             get => physicCollider;
@@ -65,14 +65,17 @@ namespace VerticesEngine
             get => PhysicCollider != null ? ConvertUnits.ToDisplayUnits(PhysicCollider.Position) : _position;
             set
             {
+                var old = Position;
                 _position = value;
                 if (PhysicCollider != null)
                     PhysicCollider.Position = ConvertUnits.ToSimUnits(value);
+                if (old != value)
+                    OnPositionUpdate(old, value);
             }
         }
 
         float rotation;
-        public float Rotation
+        public override float Rotation
         {
             get => PhysicCollider != null ? PhysicCollider.Rotation : rotation;
             set
@@ -84,6 +87,10 @@ namespace VerticesEngine
         }
 
         protected vxEntityRenderer EntityRenderer { get; private set; }
+
+        public vxEntity2D(vxGameplayScene2D scene, Vector2 position) : this(scene, null, Rectangle.Empty, position) { }
+
+        public vxEntity2D(vxGameplayScene2D scene, Texture2D texture) : this(scene, texture, Vector2.Zero) { }
 
         public vxEntity2D(vxGameplayScene2D scene, Texture2D texture, Vector2 position)
             : this(scene, texture, texture?.Bounds ?? Rectangle.Empty, position) { }
@@ -98,7 +105,9 @@ namespace VerticesEngine
             SpriteSourceRectangle = region;
             _position = position;
             EntityRenderer = CreateRenderer();
-            scene?.AddEntity(this);
+            // Pooled particles live in the particle system, not in the entity list.
+            if (!(this is Particles.vxParticle2D))
+                scene?.AddEntity(this);
         }
 
         /// <summary>Called once from the constructor; the default draws the entity's sprite.</summary>
@@ -109,11 +118,13 @@ namespace VerticesEngine
             foreach (var component in Components)
                 if (component is vxEntityRenderer renderer && renderer.IsEnabled)
                     renderer.Draw(camera, renderpass);
+            DrawAnimation();
         }
 
         public override void Update()
         {
             _position = Position;
+            UpdateAnimation();
         }
 
         public override void OnEnabled()

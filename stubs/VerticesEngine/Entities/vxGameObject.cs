@@ -16,6 +16,10 @@ namespace VerticesEngine
         public string Id { get; protected set; } = "";
         public string Name { get; set; } = "";
         public virtual Vector2 Position { get; set; }
+        public virtual float Rotation { get; set; }
+        public Microsoft.Xna.Framework.Graphics.Texture2D DefaultTexture => vxInternalAssets.Textures.Blank;
+        public Graphics.vxSpriteBatch SpriteBatch => Graphics.vxGraphics.SpriteBatch;
+        public static Microsoft.Xna.Framework.Graphics.Viewport Viewport => Graphics.vxGraphics.GraphicsDevice.Viewport;
         public bool IsMarkedForDisposal { get; private set; }
         public bool IsDisposed { get; private set; }
         public List<vxComponent> Components { get; } = new List<vxComponent>();
@@ -49,6 +53,9 @@ namespace VerticesEngine
 
         public virtual void OnEnabled() { }
         public virtual void OnDisabled() { }
+
+        /// <summary>Called when the screen size changes.</summary>
+        public virtual void OnGraphicsRefresh() { }
 
         public T AddComponent<T>() where T : vxComponent, new()
         {
@@ -101,6 +108,16 @@ namespace VerticesEngine
         }
 
         protected virtual void OnDisposed() { }
+    }
+
+    /// <summary>An object of a scene's entity list.</summary>
+    public partial class vxEntity : vxGameObject
+    {
+        /// <summary>Called on every entity when an item is added to the sandbox.</summary>
+        public virtual void OnNewItemAdded() { }
+
+        /// <summary>Called on every entity once a sandbox file has been loaded.</summary>
+        public virtual void PostFileLoad() { }
     }
 
     /// <summary>A part attached to an object, such as its renderer.</summary>

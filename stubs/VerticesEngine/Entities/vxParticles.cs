@@ -7,6 +7,19 @@ using Microsoft.Xna.Framework;
 
 namespace VerticesEngine.Particles
 {
+    /// <summary>Where a particle draws relative to the scene's entities.</summary>
+    public enum vxEnumParticleLayer { FarBackground, BackgroundScenary, BackgroundEntities, BelowGameObjects, OnGameObjects, Foreground, Foreground_Front, AboveScene }
+
+    /// <summary>Registers a sandbox particle kind under a key, with the size of its pool.</summary>
+    [AttributeUsage(AttributeTargets.Class)]
+    public class vxRegisterAsSandboxParticleAttribute : Attribute
+    {
+        public string Name { get; }
+        public object Key { get; }
+        public int PoolSize { get; }
+        public vxRegisterAsSandboxParticleAttribute(string name, object key, int poolSize) { Name = name; Key = key; PoolSize = poolSize; }
+    }
+
     /// <summary>Registers a class as a pooled particle kind, spawned by its class name.</summary>
     [AttributeUsage(AttributeTargets.Class)]
     public class vxRegisterAsParticleSystem : Attribute
@@ -26,6 +39,7 @@ namespace VerticesEngine.Particles
     public partial class vxParticle2D : vxEntity2D, vxIParticle
     {
         public int Index { get; }
+        public vxEnumParticleLayer ParticleLayer { get; set; } = vxEnumParticleLayer.OnGameObjects;
         bool isAlive;
 
         public bool IsAlive
@@ -55,8 +69,8 @@ namespace VerticesEngine.Particles
         protected virtual vxIParticle OnParticleDespawned() => this;
     }
 
-    /// <summary>A scene's particle pools, one for each registered particle kind.</summary>
-    public class vxParticleSystem
+    /// <summary>A scene's particle pools, one for each registered particle kind; it updates and draws the live ones.</summary>
+    public class vxParticleSystem : IDisposable
     {
         readonly vxGameplaySceneBase scene;
         readonly Dictionary<string, List<vxIParticle>> pools = new Dictionary<string, List<vxIParticle>>();
@@ -81,6 +95,30 @@ namespace VerticesEngine.Particles
                     pool.Add((vxIParticle)Activator.CreateInstance(entry.Type, scene, Vector2.Zero, i));
             }
             return pool;
+        }
+
+        internal void Update()
+        {
+            foreach (var pool in pools.Values)
+                foreach (var particle in pool.ToArray())
+                    if (particle is vxGameObject obj && particle.IsAlive && obj.IsEnabled && !obj.IsDisposed)
+                        obj.UpdateInternal();
+        }
+
+        internal void Draw(vxCamera camera, vxEnumParticleLayer layer)
+        {
+            foreach (var pool in pools.Values)
+                foreach (var particle in pool)
+                    if (particle is vxParticle2D p && p.IsAlive && p.IsEnabled && (p.ParticleLayer <= vxEnumParticleLayer.BelowGameObjects) == (layer == vxEnumParticleLayer.BelowGameObjects))
+                        p.Draw(camera, Graphics.vxRenderPipeline.Passes.Main);
+        }
+
+        public void Dispose()
+        {
+            foreach (var pool in pools.Values)
+                foreach (var particle in pool)
+                    (particle as vxGameObject)?.Dispose();
+            pools.Clear();
         }
 
         /// <summary>Brings the next particle of the kind to life at the emitter; null for an unknown kind.</summary>
@@ -143,13 +181,20 @@ namespace VerticesEngine
         internal struct PoolEntry { public Type Type; public int Size; }
         internal static readonly Dictionary<string, PoolEntry> ParticleTypes = new Dictionary<string, PoolEntry>();
 
-        internal static void Register(Assembly assembly)
+        internal static void Register(Assembly assembly, object pack = null)
         {
+            Diagnostics.vxDebug.RegisterCommands(assembly);
             foreach (var type in assembly.GetTypes())
             {
+                var entity = type.GetCustomAttribute<vxRegisterAsSandboxEntityAttribute>();
+                if (entity != null)
+                    vxEntityRegister.Register(type, entity, pack as Plugins.vxIPlugin);
                 var particle = type.GetCustomAttribute<Particles.vxRegisterAsParticleSystem>();
                 if (particle != null)
                     ParticleTypes[type.Name] = new PoolEntry { Type = type, Size = particle.PoolSize };
+                var sandboxParticle = type.GetCustomAttribute<Particles.vxRegisterAsSandboxParticleAttribute>();
+                if (sandboxParticle != null)
+                    ParticleTypes[sandboxParticle.Key.ToString()] = new PoolEntry { Type = type, Size = sandboxParticle.PoolSize };
             }
         }
     }

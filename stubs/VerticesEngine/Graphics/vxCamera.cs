@@ -20,8 +20,19 @@ namespace VerticesEngine
         public Matrix View { get; protected set; } = Matrix.Identity;
         /// <summary>Screen-space orthographic projection (pixels, y down).</summary>
         public Matrix Projection => Matrix.CreateOrthographicOffCenter(0, Viewport.Width, Viewport.Height, 0, 0, 1);
+        public Matrix ViewProjection => View * Projection;
+        /// <summary>The view and projection for drawing in simulation units.</summary>
+        public Matrix SimView => Matrix.CreateScale(FarseerPhysics.ConvertUnits.ToDisplayUnits(1f)) * View;
+        public Matrix SimProjection => Projection;
 
-        protected vxCamera(Viewport viewport) { Viewport = viewport; }
+        /// <summary>The camera's own render passes.</summary>
+        public vxRenderer Renderer { get; }
+
+        protected vxCamera(Viewport viewport)
+        {
+            Viewport = viewport;
+            Renderer = new vxRenderer(this);
+        }
 
         public virtual void Update() { }
     }
@@ -68,7 +79,7 @@ namespace VerticesEngine
                    Matrix.CreateScale(Zoom, Zoom, 1) * Matrix.CreateTranslation(Viewport.Width / 2f, Viewport.Height / 2f, 0);
         }
 
-        public Vector2 ScreenToWorld(Vector2 screen) => Vector2.Transform(screen, Matrix.Invert(View));
-        public Vector2 WorldToScreen(Vector2 world) => Vector2.Transform(world, View);
+        public Vector2 ConvertScreenToWorld(Vector2 screen) => Vector2.Transform(screen, Matrix.Invert(View));
+        public Vector2 ConvertWorldToScreen(Vector2 world) => Vector2.Transform(world, View);
     }
 }

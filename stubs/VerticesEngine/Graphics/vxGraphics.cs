@@ -15,12 +15,14 @@ namespace VerticesEngine.Graphics
         public static vxSpriteBatch SpriteBatch { get; private set; }
         public static Texture2D MainSpriteSheet { get; set; }
         public static RenderTarget2D FinalBackBuffer { get; private set; }
+        public static vxLineBatch LineBatch { get; private set; }
         public static Viewport FinalViewport => new Viewport(0, 0, FinalBackBuffer.Width, FinalBackBuffer.Height);
 
         internal static void Init(GraphicsDevice device)
         {
             GraphicsDevice = device;
             SpriteBatch = new vxSpriteBatch(device);
+            LineBatch = new vxLineBatch(device);
             ResizeTargets();
         }
 
@@ -58,19 +60,34 @@ namespace VerticesEngine.Graphics
         /// <summary>Begins a named batch (the name only labels it).</summary>
         public void Begin(string name) => Begin();
 
+        /// <summary>
+        /// Begins a named batch. A sprite effect given as the effect (the placeholder of a
+        /// missing shader) takes the transform, so it draws where the batch would.
+        /// </summary>
+        public void Begin(string name, SpriteSortMode sortMode, BlendState blendState = null, SamplerState samplerState = null,
+            DepthStencilState depthStencilState = null, RasterizerState rasterizerState = null, Effect effect = null, Matrix? transformMatrix = null)
+        {
+            if (effect is SpriteEffect spriteEffect)
+                spriteEffect.TransformMatrix = transformMatrix;
+            Begin(sortMode, blendState, samplerState, depthStencilState, rasterizerState, effect, transformMatrix);
+        }
+
         public void DrawString(SpriteFont font, string text, Vector2 position, Color color, float scale, Vector2 origin)
             => DrawString(font, text ?? "", position, color, 0, origin, scale, SpriteEffects.None, 1);
+
+        public void DrawString(SpriteFont font, string text, Vector2 position, Color color, Vector2 scale)
+            => DrawString(font, text ?? "", position, color, 0, Vector2.Zero, scale, SpriteEffects.None, 1);
 
         public void DrawString(SpriteFont font, string text, Vector2 position, Color color, Vector2 scale, Vector2 origin)
             => DrawString(font, text ?? "", position, color, 0, origin, scale, SpriteEffects.None, 1);
 
         public void DrawString(SpriteFont font, string text, Vector2 position, Color color, float scale,
-            vxHorizontalJustification horizontal, vxVerticalJustification vertical)
+            vxHorizontalJustification horizontal, vxVerticalJustification vertical, float rotation = 0)
         {
             var size = font.MeasureString(text ?? "");
             var origin = new Vector2(horizontal == vxHorizontalJustification.Left ? 0 : horizontal == vxHorizontalJustification.Center ? size.X / 2 : size.X,
-                vertical == vxVerticalJustification.Top ? 0 : vertical == vxVerticalJustification.Middle ? size.Y / 2 : size.Y);
-            DrawString(font, text ?? "", position, color, 0, origin, scale, SpriteEffects.None, 1);
+                vertical == vxVerticalJustification.Top ? 0 : vertical == vxVerticalJustification.Center ? size.Y / 2 : size.Y);
+            DrawString(font, text ?? "", position, color, rotation, origin, scale, SpriteEffects.None, 1);
         }
     }
 
@@ -86,12 +103,15 @@ namespace VerticesEngine
         public static Viewport Viewport => new Viewport(0, 0, Width, Height);
         public static Rectangle SafeArea => new Rectangle(0, 0, Width, Height);
 
-        /// <summary>Saves the last frame as a PNG file and returns its path.</summary>
-        public static string TakeScreenshot(string path = null)
+        /// <summary>A copy of the last frame.</summary>
+        public static Texture2D TakeScreenshot()
         {
-            path = path ?? Path.Combine(Utilities.vxIO.PathToTempFolder, "screenshot.png");
-            Graphics.vxGraphics.FinalBackBuffer.SaveToDisk(path);
-            return path;
+            var frame = Graphics.vxGraphics.FinalBackBuffer;
+            var pixels = new Color[frame.Width * frame.Height];
+            frame.GetData(pixels);
+            var copy = new Texture2D(frame.GraphicsDevice, frame.Width, frame.Height);
+            copy.SetData(pixels);
+            return copy;
         }
     }
 }

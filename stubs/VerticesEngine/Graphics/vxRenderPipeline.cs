@@ -1,5 +1,6 @@
 // Stand-in for the VerticesEngine game engine: the render pipeline and its passes.
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -11,20 +12,84 @@ namespace VerticesEngine.Graphics
         void Apply(vxCamera camera);
     }
 
-    /// <summary>A named pass of the pipeline with its effect.</summary>
+    /// <summary>
+    /// A named pass of the pipeline with its effect. Passes of the older form override the
+    /// parameterless Prepare and Apply; the renderer calls both forms.
+    /// </summary>
     public abstract class vxRenderPass
     {
-        public vxRenderPipeline Renderer { get; }
+        public vxRenderer Renderer { get; }
         public string Name { get; }
         public Effect Effect { get; protected set; }
         public virtual string RenderPass => Name;
+        public vxSpriteBatch SpriteBatch => vxGraphics.SpriteBatch;
+        public vxEffectParameters Parameters { get; }
 
         protected vxRenderPass(vxRenderPipeline renderer, string name, Effect effect)
         {
-            Renderer = renderer;
+            Renderer = (vxRenderer)renderer;
             Name = name;
             Effect = effect;
+            Parameters = new vxEffectParameters(effect);
         }
+
+        public virtual void Prepare() { }
+        public virtual void Apply() { }
+        public virtual void OnGraphicsRefresh() { }
+    }
+
+    /// <summary>An effect's parameters by name; a parameter the effect lacks (a placeholder effect) keeps its value here.</summary>
+    public class vxEffectParameters
+    {
+        readonly Effect effect;
+        readonly Dictionary<string, vxEffectParameter> parameters = new Dictionary<string, vxEffectParameter>();
+
+        public vxEffectParameters(Effect effect) { this.effect = effect; }
+
+        public vxEffectParameter this[string name] =>
+            parameters.TryGetValue(name, out var p) ? p : parameters[name] = new vxEffectParameter(effect?.Parameters[name]);
+    }
+
+    public class vxEffectParameter
+    {
+        readonly EffectParameter parameter;
+        public object Value { get; private set; }
+
+        public vxEffectParameter(EffectParameter parameter) { this.parameter = parameter; }
+
+        public void SetValue(float value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(bool value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(Vector2 value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(Vector3 value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(Vector4 value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(Matrix value) { Value = value; parameter?.SetValue(value); }
+        public void SetValue(Texture value) { Value = value; parameter?.SetValue(value); }
+    }
+
+    /// <summary>A camera's renderer: the pipeline with the camera it draws for.</summary>
+    public class vxRenderer : vxRenderPipeline
+    {
+        vxCamera camera;
+
+        /// <summary>The camera; the shared renderer draws for the current scene's first camera.</summary>
+        public vxCamera Camera => camera ?? vxSceneManager.CurrentScene?.Cameras.FirstOrDefault();
+
+        public vxRenderer(vxCamera camera = null)
+        {
+            this.camera = camera;
+            if (camera != null)
+                RenderingPasses.Add(new vxMainScenePass(this));
+        }
+    }
+
+    /// <summary>A camera's first pass: the scene's entities and particles.</summary>
+    class vxMainScenePass : vxRenderPass, vxIRenderPass
+    {
+        public vxMainScenePass(vxRenderer renderer) : base(renderer, vxRenderPipeline.Passes.Main, null) { }
+
+        public void Prepare(vxCamera camera) { }
+
+        public void Apply(vxCamera camera) => vxRenderPipeline.Scene?.DrawEntities(camera);
     }
 
     /// <summary>
@@ -40,7 +105,8 @@ namespace VerticesEngine.Graphics
 
         public static vxRenderPipeline Instance { get; internal set; }
         public List<vxRenderPass> RenderingPasses { get; } = new List<vxRenderPass>();
-        public RenderTarget2D SceneTarget { get; private set; }
+        /// <summary>The target a gameplay scene is drawn into this frame (shared by every renderer).</summary>
+        public static RenderTarget2D SceneTarget { get; private set; }
         public Texture2D BlurredScene => SceneTarget ?? (Texture2D)vxInternalAssets.Textures.Blank;
         readonly Dictionary<string, RenderTarget2D> tempTargets = new Dictionary<string, RenderTarget2D>();
 
@@ -60,8 +126,12 @@ namespace VerticesEngine.Graphics
             return target;
         }
 
-        internal void BeginScene()
+        /// <summary>The gameplay scene being drawn.</summary>
+        internal static vxGameplaySceneBase Scene { get; private set; }
+
+        internal void BeginScene(vxGameplaySceneBase scene)
         {
+            Scene = scene;
             if (SceneTarget == null || SceneTarget.Width != vxScreen.Width || SceneTarget.Height != vxScreen.Height)
             {
                 SceneTarget?.Dispose();
@@ -75,10 +145,16 @@ namespace VerticesEngine.Graphics
         {
             foreach (var pass in RenderingPasses.ToArray())
             {
-                if (!(pass is vxIRenderPass renderPass))
-                    continue;
-                renderPass.Prepare(camera);
-                renderPass.Apply(camera);
+                if (pass is vxIRenderPass renderPass)
+                {
+                    renderPass.Prepare(camera);
+                    renderPass.Apply(camera);
+                }
+                else
+                {
+                    pass.Prepare();
+                    pass.Apply();
+                }
                 var targets = Device.GetRenderTargets();
                 var drawn = targets.Length > 0 ? targets[0].RenderTarget as RenderTarget2D : null;
                 if (drawn != SceneTarget)

@@ -115,3 +115,13 @@ namespace VerticesEngine.Input.Events
         public PlayerIndexEventArgs(PlayerIndex playerIndex) { PlayerIndex = playerIndex; }
     }
 }
+
+namespace VerticesEngine.Input
+{
+    /// <summary>The device's accelerometer; a desktop has none, so it reads still.</summary>
+    public static class Accelerometer
+    {
+        public static bool IsSupported { get; private set; }
+        public static void Initialize() => IsSupported = false;
+    }
+}

@@ -59,7 +59,7 @@ namespace VerticesEngine.Monetization.Ads
 
 namespace VerticesEngine.Monetization.Purchases
 {
-    public enum vxInAppProductType { Consumeable, NonConsumeable, Subscription }
+    public enum vxInAppProductType { Consumeable, NonConsumeable, Durable, Subscription }
 
     public class vxInAppProduct
     {
@@ -67,6 +67,8 @@ namespace VerticesEngine.Monetization.Purchases
         public string Name { get; }
         public string Id { get; }
         public bool IsPurchased { get; internal set; }
+
+        public vxInAppProduct(string productName, vxInAppProductType productType, vxPlatformString platformId) : this(productType, productName, platformId) { }
 
         public vxInAppProduct(vxInAppProductType type, string name, vxPlatformString productId)
         {

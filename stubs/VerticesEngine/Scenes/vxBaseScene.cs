@@ -5,9 +5,13 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
 
+namespace VerticesEngine.UI
+{
+    public enum ScreenState { TransitioningOn, Active, TransitioningOff, Hidden }
+}
+
 namespace VerticesEngine
 {
-    public enum ScreenState { TransitionOn, Active, TransitionOff, Hidden }
 
     /// <summary>
     /// A screen on the scene manager's stack, with transitions on and off, a GUI manager and the
@@ -16,13 +20,15 @@ namespace VerticesEngine
     public abstract partial class vxBaseScene
     {
         public bool IsPopup { get; set; }
+        /// <summary>When false the scene stays drawn under a screen that covers it.</summary>
+        public bool HideIfCovered { get; set; } = true;
         public TimeSpan TransitionOnTime { get; set; } = TimeSpan.FromSeconds(0.25);
         public TimeSpan TransitionOffTime { get; set; } = TimeSpan.FromSeconds(0.25);
         public float TransitionPosition { get; protected set; } = 1;
         public float TransitionAlpha => 1f - TransitionPosition;
-        public ScreenState ScreenState { get; protected set; } = ScreenState.TransitionOn;
+        public ScreenState ScreenState { get; protected set; } = ScreenState.TransitioningOn;
         public bool IsExiting { get; protected internal set; }
-        public bool IsActive => !otherScreenHasFocus && (ScreenState == ScreenState.TransitionOn || ScreenState == ScreenState.Active);
+        public bool IsActive => !otherScreenHasFocus && (ScreenState == ScreenState.TransitioningOn || ScreenState == ScreenState.Active);
         public PlayerIndex? ControllingPlayer { get; internal set; }
         public bool IsContentLoaded { get; internal set; }
         public vxGUIManager UIManager { get; protected set; } = new vxGUIManager();
@@ -34,6 +40,8 @@ namespace VerticesEngine
         public static Viewport Viewport => vxGraphics.GraphicsDevice.Viewport;
         public GraphicsDevice GraphicsDevice => vxGraphics.GraphicsDevice;
         public vxSpriteBatch SpriteBatch => vxGraphics.SpriteBatch;
+        public vxEngine Engine => vxEngine.Instance;
+        public Microsoft.Xna.Framework.Content.ContentManager SceneContent => vxEngine.Instance.Game.Content;
 
         public virtual void LoadContent() { }
 
@@ -48,17 +56,17 @@ namespace VerticesEngine
             this.coveredByOtherScreen = coveredByOtherScreen;
             if (IsExiting)
             {
-                ScreenState = ScreenState.TransitionOff;
+                ScreenState = ScreenState.TransitioningOff;
                 if (!UpdateTransition(TransitionOffTime, 1))
                     vxSceneManager.RemoveScene(this);
             }
             else if (coveredByOtherScreen)
             {
-                ScreenState = UpdateTransition(TransitionOffTime, 1) ? ScreenState.TransitionOff : ScreenState.Hidden;
+                ScreenState = UpdateTransition(TransitionOffTime, 1) ? ScreenState.TransitioningOff : HideIfCovered ? ScreenState.Hidden : ScreenState.Active;
             }
             else
             {
-                ScreenState = UpdateTransition(TransitionOnTime, -1) ? ScreenState.TransitionOn : ScreenState.Active;
+                ScreenState = UpdateTransition(TransitionOnTime, -1) ? ScreenState.TransitioningOn : ScreenState.Active;
             }
             if (isFirstUpdate)
             {
@@ -70,7 +78,7 @@ namespace VerticesEngine
 
         bool UpdateTransition(TimeSpan time, int direction)
         {
-            float delta = time == TimeSpan.Zero ? 1 : (float)(vxTime.ElapsedTime.TotalMilliseconds / time.TotalMilliseconds);
+            float delta = time == TimeSpan.Zero ? 1 : (float)(vxTime.DeltaTime / time.TotalSeconds);
             TransitionPosition += delta * direction;
             if ((direction < 0 && TransitionPosition <= 0) || (direction > 0 && TransitionPosition >= 1))
             {
@@ -108,5 +116,7 @@ namespace VerticesEngine
         }
 
         public int GetScaledSize(float size) => vxLayout.GetScaledSize(size);
+
+        public void PlaySound(object emitter, object key, float volume = 1, float pitch = 0) => Audio.vxAudioManager.PlaySound(emitter, key, volume, pitch);
     }
 }

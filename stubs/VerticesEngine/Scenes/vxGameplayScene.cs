@@ -8,6 +8,7 @@ using Microsoft.Xna.Framework.Input;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.Particles;
+
 using VerticesEngine.Profile;
 
 namespace VerticesEngine
@@ -27,7 +28,7 @@ namespace VerticesEngine
         public float PauseAlpha { get; protected set; }
         public Color BackBufferClearColor { get; set; } = Color.Black;
         public List<vxCamera> Cameras { get; } = new List<vxCamera>();
-        public List<vxGameObject> Entities { get; } = new List<vxGameObject>();
+        public List<vxEntity> Entities { get; } = new List<vxEntity>();
         public vxParticleSystem ParticleSystem { get; private set; }
         public vxIPlayerProfile PlayerProfile => vxPlatform.Player;
         public bool IsPaused => IsPausable && otherScreenHasFocus;
@@ -43,14 +44,16 @@ namespace VerticesEngine
         public override void LoadContent()
         {
             base.LoadContent();
+            if (this is vxGameplayScene2D scene2D)
+                scene2D.InitialiseSandbox();
             InitialiseCameras();
             ParticleSystem = new vxParticleSystem(this);
         }
 
         public virtual void InitialiseCameras() { }
 
-        internal void AddEntity(vxGameObject entity) => Entities.Add(entity);
-        internal void RemoveEntity(vxGameObject entity) => Entities.Remove(entity);
+        internal void AddEntity(vxEntity entity) => Entities.Add(entity);
+        internal void RemoveEntity(vxEntity entity) => Entities.Remove(entity);
 
         public override void Update()
         {
@@ -66,6 +69,9 @@ namespace VerticesEngine
             foreach (var entity in Entities.ToArray())
                 if (!entity.IsDisposed && entity.IsEnabled)
                     entity.UpdateInternal();
+            ParticleSystem.Update();
+            foreach (var entity in Entities.OfType<vxEntity2D>())
+                entity.PreviousVelocity = entity.Velocity;
             foreach (var entity in Entities.ToArray())
                 if (entity.IsMarkedForDisposal)
                     entity.Dispose();
@@ -76,6 +82,7 @@ namespace VerticesEngine
         protected override void HandleInput()
         {
             base.HandleInput();
+            (this as vxGameplayScene2D)?.HandleInputBase();
             if (IsPausable && !IsStartBackground && (vxInput.IsNewKeyPress(Keys.Escape) || vxInput.IsNewButtonPressed(Buttons.Start)))
                 ShowPauseScreen();
         }
@@ -89,22 +96,35 @@ namespace VerticesEngine
             vxGraphics.GraphicsDevice.Clear(BackBufferClearColor);
         }
 
-        /// <summary>Draws the entities through each camera.</summary>
+        /// <summary>Draws on top of the render passes, once the entities are drawn.</summary>
         public virtual void DrawScene() { }
+
+        /// <summary>Draws the entities through a camera; the renderer's main pass calls it.</summary>
+        internal virtual void DrawEntities(vxCamera camera) { }
 
         public override void Draw()
         {
             var pipeline = vxRenderPipeline.Instance;
-            pipeline.BeginScene();
+            pipeline.BeginScene(this);
             DrawBackground();
+            (this as vxGameplayScene2D)?.PreDraw();
             foreach (var camera in Cameras)
+            {
                 pipeline.ApplyPasses(camera);
+                camera.Renderer.ApplyPasses(camera);
+            }
             DrawScene();
             pipeline.EndScene();
             if (PauseAlpha > 0)
             {
                 vxGraphics.SpriteBatch.Begin();
                 vxGraphics.SpriteBatch.Draw(vxInternalAssets.Textures.Blank, vxGraphics.GraphicsDevice.Viewport.Bounds, Color.Black * 0.5f * PauseAlpha);
+                vxGraphics.SpriteBatch.End();
+            }
+            if (this is vxGameplayScene2D sandbox)
+            {
+                vxGraphics.SpriteBatch.Begin();
+                sandbox.DrawGUIItems();
                 vxGraphics.SpriteBatch.End();
             }
             if (IsGUIVisible)
@@ -116,6 +136,7 @@ namespace VerticesEngine
             foreach (var entity in Entities.ToArray())
                 entity.Dispose();
             Entities.Clear();
+            ParticleSystem.Dispose();
             vxObjectPool.Instance.Release(this);
             base.UnloadContent();
         }
@@ -141,19 +162,21 @@ namespace VerticesEngine
             base.UpdateScene();
         }
 
-        public override void DrawScene()
+        internal override void DrawEntities(vxCamera camera)
         {
-            foreach (var camera in Cameras)
-            {
-                vxGraphics.GraphicsDevice.Viewport = camera.Viewport;
-                vxGraphics.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend,
-                    null, null, null, null, camera.View);
-                foreach (var entity in Entities.ToArray())
-                    if (entity is vxEntity2D e && e.IsEnabled && !e.IsDisposed)
-                        e.Draw(camera, vxRenderPipeline.Passes.Main);
-                vxGraphics.SpriteBatch.End();
-            }
-            base.DrawScene();
+            vxGraphics.GraphicsDevice.Viewport = camera.Viewport;
+            vxGraphics.SpriteBatch.Begin(Microsoft.Xna.Framework.Graphics.SpriteSortMode.Deferred, Microsoft.Xna.Framework.Graphics.BlendState.AlphaBlend,
+                null, null, null, null, camera.View);
+            ParticleSystem.Draw(camera, vxEnumParticleLayer.BelowGameObjects);
+            var entities = Entities.OfType<vxEntity2D>().Where(e => e.IsEnabled && !e.IsDisposed && e.IsVisible).ToArray();
+            foreach (var e in entities)
+                e.PreDraw(vxRenderPipeline.Passes.Main);
+            foreach (var e in entities)
+                e.Draw(camera, vxRenderPipeline.Passes.Main);
+            foreach (var e in entities)
+                e.PostDraw(vxRenderPipeline.Passes.Main);
+            ParticleSystem.Draw(camera, vxEnumParticleLayer.OnGameObjects);
+            vxGraphics.SpriteBatch.End();
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Xna.Framework;
 using VerticesEngine.Input;
+using VerticesEngine.UI;
 using VerticesEngine.Screens.Async;
 
 namespace VerticesEngine
@@ -86,7 +87,7 @@ namespace VerticesEngine
                 var scene = scenesToUpdate[scenesToUpdate.Count - 1];
                 scenesToUpdate.RemoveAt(scenesToUpdate.Count - 1);
                 scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene);
-                if (scene.ScreenState == ScreenState.TransitionOn || scene.ScreenState == ScreenState.Active)
+                if (scene.ScreenState == ScreenState.TransitioningOn || scene.ScreenState == ScreenState.Active)
                 {
                     if (!otherSceneHasFocus)
                     {

@@ -13,7 +13,7 @@ using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Events;
 using VerticesEngine.UI.Themes;
 
-namespace VerticesEngine
+namespace VerticesEngine.UI
 {
     public enum vxEnumButtonTypes { None, OK, OKCancel, OKCancelApply }
 }
@@ -23,16 +23,29 @@ namespace VerticesEngine.UI.Menus
     /// <summary>An entry of a menu; Selected is raised when it is chosen.</summary>
     public partial class vxMenuEntry : vxGUIControlBaseClass
     {
+        /// <summary>The volume of the theme's hover sound as the selection moves between entries.</summary>
+        public static float MenuHoverVolume { get; set; } = 0.3f;
+
         public vxMenuBaseScreen ParentScreen { get; }
         public Texture2D Texture { get; set; }
+        /// <summary>The entry's icon on the theme's sprite sheet (empty for none).</summary>
+        public Rectangle IconLocation { get; set; }
+        /// <summary>The key the entry's text was localised from.</summary>
+        public string LocalisationKey { get; set; }
         public event EventHandler<PlayerIndexEventArgs> Selected;
 
         public vxMenuEntry(vxMenuBaseScreen parentScreen, string text) : base(Vector2.Zero)
         {
             ParentScreen = parentScreen;
+            LocalisationKey = text;
             Text = vxLocalizer.GetText(text);
             Font = vxGUITheme.ArtProviderForMenuScreenItems.Font;
             UpdateSize();
+        }
+
+        public vxMenuEntry(vxMenuBaseScreen parentScreen, string text, Rectangle iconLocation) : this(parentScreen, text)
+        {
+            IconLocation = iconLocation;
         }
 
         internal void UpdateSize()
@@ -50,7 +63,7 @@ namespace VerticesEngine.UI.Menus
 
         protected internal virtual void OnSelectEntry(PlayerIndex playerIndex)
         {
-            vxAudioManager.PlaySound(this, vxGUITheme.SoundEffects.MenuConfirm, 0.3f);
+            PlaySound(vxGUITheme.SoundEffects.MenuConfirm, 0.3f);
             Selected?.Invoke(this, new PlayerIndexEventArgs(playerIndex));
         }
 
@@ -63,17 +76,26 @@ namespace VerticesEngine.UI.Menus
     /// </summary>
     public partial class vxMenuBaseScreen : vxBaseScene
     {
+        /// <summary>The transition times of menus, in seconds.</summary>
+        public static float MenuTransitionOnTime { get; set; } = 0.5f;
+        public static float MenuTransitionOffTime { get; set; } = 0.5f;
+
         public string MenuTitle { get; set; }
         public List<vxMenuEntry> MenuEntries { get; } = new List<vxMenuEntry>();
         public int SelectedIndex { get; set; }
         public vxMenuScreenArtProvider ArtProvider { get; set; } = vxGUITheme.ArtProviderForMenuScreen;
+        /// <summary>The loaded language's texts.</summary>
+        public Localization.vxLanguagePack LanguagePack => vxLocalizer.Language;
+        /// <summary>True for the game's main menu (its art provider lays it out apart).</summary>
+        public virtual bool IsMainMenu => false;
+        int previousSelectedIndex;
 
         public vxMenuBaseScreen(string menuTitle)
         {
             MenuTitle = vxLocalizer.GetText(menuTitle);
             IsPopup = true;
-            TransitionOnTime = TimeSpan.FromSeconds(0.5);
-            TransitionOffTime = TimeSpan.FromSeconds(0.5);
+            TransitionOnTime = TimeSpan.FromSeconds(MenuTransitionOnTime);
+            TransitionOffTime = TimeSpan.FromSeconds(MenuTransitionOffTime);
         }
 
         public void AddUIItem(vxGUIControlBaseClass item) => UIManager.Add(item);
@@ -124,6 +146,9 @@ namespace VerticesEngine.UI.Menus
             UIManager.Update(!otherScreenHasFocus);
             for (int i = 0; i < MenuEntries.Count; i++)
                 MenuEntries[i].SetFocus(IsActive && i == SelectedIndex);
+            if (SelectedIndex != previousSelectedIndex && IsActive && SelectedIndex >= 0 && SelectedIndex < MenuEntries.Count)
+                MenuEntries[SelectedIndex].PlaySound(vxGUITheme.SoundEffects.MenuHover, vxMenuEntry.MenuHoverVolume);
+            previousSelectedIndex = SelectedIndex;
         }
 
         public override void Draw()
@@ -131,7 +156,7 @@ namespace VerticesEngine.UI.Menus
             SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend, SamplerState.LinearClamp, null, RasterizerState.CullNone);
             ArtProvider.Draw(this);
             foreach (var entry in MenuEntries)
-                entry.Draw();
+                entry.DrawWithText();
             SpriteBatch.End();
             base.Draw();
         }
@@ -140,10 +165,16 @@ namespace VerticesEngine.UI.Menus
 
 namespace VerticesEngine.UI.Dialogs
 {
-    /// <summary>An item of a scroll panel: a clickable row.</summary>
+    /// <summary>
+    /// An item of a scroll panel: a clickable row. A second click soon after the first raises
+    /// DoubleClicked; ThisSelect / UnSelect mark it as the chosen row. Drawn by the theme's file
+    /// dialog item art provider when that is its art provider.
+    /// </summary>
     public partial class vxScrollPanelItem : vxButtonControl
     {
         public Texture2D ButtonImage { get; set; }
+        public event EventHandler<vxGuiItemClickEventArgs> DoubleClicked;
+        DateTime lastClick = DateTime.MinValue;
 
         public vxScrollPanelItem(string text) : this(text, Vector2.Zero, null, 0) { }
 
@@ -154,8 +185,40 @@ namespace VerticesEngine.UI.Dialogs
             Height = vxLayout.GetScaledSize(64);
         }
 
+        public vxScrollPanelItem(vxEngine engine, string text, Vector2 position) : this(text, position, null, 0) { Engine = engine; }
+
+        public vxScrollPanelItem(vxEngine engine, string text, Vector2 position, Texture2D buttonImage, int index) : this(text, position, buttonImage, index) { Engine = engine; }
+
+        public override void Select()
+        {
+            base.Select();
+            var now = DateTime.Now;
+            if ((now - lastClick).TotalSeconds < 0.4)
+            {
+                lastClick = DateTime.MinValue;
+                DoubleClicked?.Invoke(this, new vxGuiItemClickEventArgs(this));
+            }
+            else
+                lastClick = now;
+        }
+
+        /// <summary>True while the row is the chosen one.</summary>
+        public bool IsItemSelected { get; set; }
+
+        internal override bool IsInSelectedState => IsItemSelected || base.IsInSelectedState;
+
+        /// <summary>Marks the row as the chosen one.</summary>
+        public virtual void ThisSelect() => IsItemSelected = true;
+
+        public virtual void UnSelect() => IsItemSelected = false;
+
         public override void Draw()
         {
+            if (ArtProvider is vxFileDialoglItemArtProvider)
+            {
+                ArtProvider.Draw(this);
+                return;
+            }
             Theme.SetState(this);
             SpriteBatch.Draw(DefaultTexture, Bounds, Theme.Background.Color * TransitionAlpha);
             if (ButtonImage != null)
@@ -179,6 +242,10 @@ namespace VerticesEngine.UI.Dialogs
         public vxButtonControl ApplyButton { get; private set; }
         public bool IsCustomButtonPosition { get; set; }
         public Rectangle Bounds => ArtProvider.FormBounds;
+        public SpriteFont Font { get; set; } = vxGUITheme.Fonts.Font;
+
+        /// <summary>The size of the dialog's content area.</summary>
+        public Vector2 GetBoundarySize() => ArtProvider.GUIBounds.Size.ToVector2();
 
         public event EventHandler<PlayerIndexEventArgs> Accepted;
         public event EventHandler<PlayerIndexEventArgs> Cancelled;
@@ -199,10 +266,6 @@ namespace VerticesEngine.UI.Dialogs
             OKButton = new vxButtonControl("OK", Vector2.Zero);
             CancelButton = new vxButtonControl("Cancel", Vector2.Zero);
             ApplyButton = new vxButtonControl("Apply", Vector2.Zero);
-            var bottom = ArtProvider.FormBounds.Bottom - OKButton.Height - 8;
-            CancelButton.Position = new Vector2(ArtProvider.FormBounds.Right - CancelButton.Width - 8, bottom);
-            OKButton.Position = new Vector2(ButtonTypes == vxEnumButtonTypes.OK ? ArtProvider.FormBounds.Right - OKButton.Width - 8 : CancelButton.Position.X - OKButton.Width - 8, bottom);
-            ApplyButton.Position = new Vector2(OKButton.Position.X - ApplyButton.Width - 8, bottom);
             OKButton.Clicked += OnOKButtonClicked;
             CancelButton.Clicked += OnCancelButtonClicked;
             ApplyButton.Clicked += OnApplyButtonClicked;
@@ -212,6 +275,18 @@ namespace VerticesEngine.UI.Dialogs
                 InternalGUIManager.Add(CancelButton);
             if (ButtonTypes == vxEnumButtonTypes.OKCancelApply)
                 InternalGUIManager.Add(ApplyButton);
+            // Cancel, OK and Apply, from the bottom-right corner of the form leftwards.
+            var form = ArtProvider.FormBounds;
+            float x = form.Right - ArtProvider.ButtonBuffer;
+            foreach (var button in new[] { CancelButton, OKButton, ApplyButton })
+            {
+                if (!InternalGUIManager.Items.Contains(button))
+                    continue;
+                x -= button.Width;
+                button.Position = new Vector2(x, form.Bottom - button.Height - ArtProvider.ButtonBuffer);
+                x -= ArtProvider.ButtonBuffer;
+            }
+            ArtProvider.SetButtonPositions(this);
         }
 
         public virtual void OnOKButtonClicked(object sender, vxGuiItemClickEventArgs e)
@@ -230,6 +305,8 @@ namespace VerticesEngine.UI.Dialogs
 
         protected override void HandleInput()
         {
+            if (vxTextbox.HasTakenKeys)
+                return;
             if (vxInput.IsNewKeyPress(Keys.Enter) && ButtonTypes != vxEnumButtonTypes.None)
                 OnOKButtonClicked(this, new vxGuiItemClickEventArgs(OKButton));
             else if (vxInput.IsNewMenuCancel())
@@ -284,9 +361,12 @@ namespace VerticesEngine.UI.MessageBoxs
             TransitionOffTime = TimeSpan.FromSeconds(0.2);
             OKButton = new vxButtonControl("OK", Vector2.Zero);
             CancelButton = new vxButtonControl("Cancel", Vector2.Zero);
-            OKButton.Clicked += (s, e) => Accept();
+            OKButton.Clicked += OnOKButtonClicked;
             CancelButton.Clicked += (s, e) => Cancel();
         }
+
+        /// <summary>OK (or Enter) accepts the box.</summary>
+        public virtual void OnOKButtonClicked(object sender, vxGuiItemClickEventArgs e) => Accept();
 
         /// <summary>Adds a message box to the scene manager and returns it.</summary>
         public static vxMessageBox Show(string title, string message, vxEnumButtonTypes buttonTypes = vxEnumButtonTypes.OK)
@@ -320,8 +400,12 @@ namespace VerticesEngine.UI.MessageBoxs
 
         protected override void HandleInput()
         {
+            if (vxTextbox.HasTakenKeys)
+                return;
             if (vxInput.IsNewKeyPress(Keys.Enter) && ButtonTypes != vxEnumButtonTypes.None)
-                Accept();
+                OnOKButtonClicked(this, new vxGuiItemClickEventArgs(OKButton));
+            else if (vxInput.IsNewMenuCancel() && ButtonTypes == vxEnumButtonTypes.None)
+                OnOKButtonClicked(this, new vxGuiItemClickEventArgs(OKButton));
             else if (vxInput.IsNewMenuCancel())
                 Cancel();
         }

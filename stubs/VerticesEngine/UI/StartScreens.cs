@@ -1,4 +1,4 @@
-// Stand-in for the VerticesEngine game engine: the init, loading and settings screens.
+// Stand-in for the VerticesEngine game engine: the title, init, loading and settings screens.
 using System;
 using System.Collections;
 using System.Linq;
@@ -11,10 +11,30 @@ using VerticesEngine.UI.Themes;
 
 namespace VerticesEngine.UI
 {
-    public static class vxTitleScreen
+    /// <summary>
+    /// The title: a scene that hands over to the game's start screens (its main menu) as soon as
+    /// it is shown; games load it to go back to the main menu.
+    /// </summary>
+    public class vxTitleScreen : vxBaseScene
     {
         /// <summary>Starts on a black screen rather than the engine's title.</summary>
         public static bool IsDarkStart { get; set; }
+
+        /// <summary>Which of the title's pages the game asked for (the stand-in's title has one: the game's start screens).</summary>
+        public int PageIndex { get; }
+
+        public vxTitleScreen(int pageIndex)
+        {
+            PageIndex = pageIndex;
+            TransitionOnTime = TimeSpan.Zero;
+            TransitionOffTime = TimeSpan.Zero;
+        }
+
+        protected override void OnFirstUpdate()
+        {
+            ExitScreen();
+            vxEngine.Instance.Game.ShowMainMenu();
+        }
     }
 }
 
@@ -110,6 +130,13 @@ namespace VerticesEngine.Screens.Async
                 vxSceneManager.AddScene(scene);
         });
 
+        /// <summary>The older form: the scenes are loaded for the player (the stand-in's loading is the same quick or slow).</summary>
+        public static void Load(vxEngine engine, bool loadingIsSlow, PlayerIndex? controllingPlayer, params vxBaseScene[] scenes) => Load(() =>
+        {
+            foreach (var scene in scenes)
+                vxSceneManager.AddScene(scene, controllingPlayer);
+        });
+
         public static void Load(Action load)
         {
             foreach (var scene in vxSceneManager.GetScenes())
@@ -162,6 +189,8 @@ namespace VerticesEngine.UI.Menus
             MenuEntries.Add(musicEntry);
             MenuEntries.Add(soundEntry);
             MenuEntries.Add(fullScreenEntry);
+            // The game adds its own entries before Back.
+            vxEngine.Instance.Game.AddSettingsScreens(this);
             MenuEntries.Add(back);
             SetTexts();
         }

@@ -1,6 +1,7 @@
 // Stand-in for the VerticesEngine game engine: the GUI theme, its fonts and the art providers.
 using System;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
 using VerticesEngine.Screens.Async;
@@ -22,21 +23,30 @@ namespace VerticesEngine.UI.Themes
         public Color NormalColour { get; set; }
         public Color HoverColour { get; set; }
         public Color DisabledColour { get; set; }
+        /// <summary>The colour while the control is selected (a text box being edited, a chosen file).</summary>
+        public Color SelectedColour { get; set; }
         public Color Color { get; private set; }
 
         public vxColourTheme(Color normal) : this(normal, normal) { }
 
         public vxColourTheme(Color normal, Color hover) : this(normal, hover, normal * 0.5f) { }
 
+        public vxColourTheme(Color normal, Color hover, Color selected, Color disabled) : this(normal, hover, disabled)
+        {
+            SelectedColour = selected;
+        }
+
         public vxColourTheme(Color normal, Color hover, Color disabled)
         {
             NormalColour = normal;
             HoverColour = hover;
             DisabledColour = disabled;
+            SelectedColour = hover;
             Color = normal;
         }
 
-        public void SetState(bool hasFocus, bool isEnabled = true) => Color = !isEnabled ? DisabledColour : hasFocus ? HoverColour : NormalColour;
+        public void SetState(bool hasFocus, bool isEnabled = true, bool isSelected = false) =>
+            Color = !isEnabled ? DisabledColour : isSelected ? SelectedColour : hasFocus ? HoverColour : NormalColour;
     }
 
     public class vxGUIControlTheme
@@ -56,12 +66,13 @@ namespace VerticesEngine.UI.Themes
             Border = border;
         }
 
-        /// <summary>Takes the colours for the control's state.</summary>
+        /// <summary>Takes the colours for the control's state (selected: a text box being edited, a toggled-on control).</summary>
         public void SetState(vxGUIControlBaseClass control)
         {
-            Background.SetState(control.HasFocus, control.IsEnabled);
-            Text.SetState(control.HasFocus, control.IsEnabled);
-            Border.SetState(control.HasFocus, control.IsEnabled);
+            bool isSelected = control.IsInSelectedState;
+            Background.SetState(control.HasFocus, control.IsEnabled, isSelected);
+            Text.SetState(control.HasFocus, control.IsEnabled, isSelected);
+            Border.SetState(control.HasFocus, control.IsEnabled, isSelected);
         }
     }
 
@@ -77,10 +88,12 @@ namespace VerticesEngine.UI.Themes
         public SpriteFont Size24 { get; }
         public SpriteFont Size36 { get; }
         public SpriteFont Size48 { get; }
-        public SpriteFont Font => Size16;
-        public SpriteFont FontSmall => Size12;
-        public SpriteFont FontTiny => Size10;
-        public SpriteFont FontTitle => Size24;
+        SpriteFont font, fontSmall, fontTiny, fontTitle;
+        /// <summary>The game's fonts by use; each falls back to a size of the pack until the game sets it.</summary>
+        public SpriteFont Font { get => font ?? Size16; set => font = value; }
+        public SpriteFont FontSmall { get => fontSmall ?? Size12; set => fontSmall = value; }
+        public SpriteFont FontTiny { get => fontTiny ?? Size10; set => fontTiny = value; }
+        public SpriteFont FontTitle { get => fontTitle ?? Size24; set => fontTitle = value; }
 
         public vxFontPack(string rootPath, string language)
         {
@@ -125,13 +138,19 @@ namespace VerticesEngine.UI.Themes
             set => spriteSheet = value;
         }
 
+        /// <summary>Loads the theme's sprite sheet from the game's content (the engine's own is not shipped, so useCustom only names where it comes from).</summary>
+        public static void LoadSpriteSheet(bool useCustom, string path)
+        {
+            SpriteSheet = vxEngine.Instance.Game.Content.Load<Texture2D>(path);
+        }
+
         public static vxSpriteSheetLocations SpriteSheetLoc { get; } = new vxSpriteSheetLocations();
 
-        /// <summary>The theme's GUI sounds, played by key.</summary>
+        /// <summary>The theme's GUI sounds: set by the game, played through the controls' PlaySound (silent while unset).</summary>
         public static class SoundEffects
         {
-            public const string MenuHover = "MenuHover";
-            public const string MenuConfirm = "MenuConfirm";
+            public static SoundEffect MenuHover { get; set; }
+            public static SoundEffect MenuConfirm { get; set; }
         }
 
         public static vxButtonArtProvider ArtProviderForButtons { get; set; } = new vxButtonArtProvider();
@@ -140,6 +159,13 @@ namespace VerticesEngine.UI.Themes
         public static vxMessageBoxArtProvider ArtProviderForMessageBoxes { get; set; } = new vxMessageBoxArtProvider();
         public static vxDialogArtProvider ArtProviderForDialogs { get; set; } = new vxDialogArtProvider();
         public static vxScrollBarArtProvider ArtProviderForScrollBars { get; set; } = new vxScrollBarArtProvider();
+        public static vxScrollPanelArtProvider ArtProviderForScrollPanel { get; set; } = new vxScrollPanelArtProvider();
+        public static vxLabelArtProvider ArtProviderForLabels { get; set; } = new vxLabelArtProvider();
+        public static vxTextboxArtProvider ArtProviderForTextboxes { get; set; } = new vxTextboxArtProvider();
+        public static vxSliderArtProvider ArtProviderForSlider { get; set; } = new vxSliderArtProvider();
+        public static vxTabPageTabArtProvider ArtProviderForTabs { get; set; } = new vxTabPageTabArtProvider();
+        public static vxToolTipArtProvider ArtProviderForToolTips { get; set; } = new vxToolTipArtProvider();
+        public static vxFileDialoglItemArtProvider ArtProviderForFileDialogItem { get; set; } = new vxFileDialoglItemArtProvider();
         public static vxLoadingScreenRenderer LoadingScreenRenderer { get; set; } = new vxLoadingScreenRenderer();
     }
 
@@ -154,6 +180,9 @@ namespace VerticesEngine.UI.Themes
         public int DefaultWidth { get; set; } = 200;
         public int DefaultHeight { get; set; } = 32;
         public Rectangle SpriteSheetRegion { get; set; }
+        public bool DoBorder { get; set; }
+        public int BorderWidth { get; set; } = 2;
+        public Texture2D BackgroundImage { get; set; }
         public virtual SpriteFont Font => GetFont();
         public virtual SpriteFont GetFont() => vxGUITheme.Fonts.Size16;
         public Texture2D DefaultTexture => vxInternalAssets.Textures.Blank;
@@ -194,6 +223,10 @@ namespace VerticesEngine.UI.Themes
         public Vector2 TitlePadding { get; set; } = new Vector2(16);
         public Vector2 TitleShadowPadding { get; set; } = new Vector2(2);
         public Vector2 MenuStartPosition { get; set; }
+        /// <summary>The step from one entry to the next, set while the entries are laid out.</summary>
+        public Vector2 NextMenuItemOffset { get; set; }
+        public Color TitleColor { get; set; } = Color.White;
+        public bool IsTitleVisible { get; set; } = true;
         public Vector2 TitlePosition { get; set; }
         public Rectangle TitleBoundingRectangle { get; set; }
 
@@ -212,9 +245,10 @@ namespace VerticesEngine.UI.Themes
                 float x = TextJustification == vxEnumTextHorizontalJustification.Center ? position.X - entry.Width / 2
                     : TextJustification == vxEnumTextHorizontalJustification.Right ? position.X - entry.Width : position.X;
                 // Entries slide in from the side while the screen transitions.
-                x += (float)Math.Pow(menuScreen.TransitionPosition, 2) * 256 * (menuScreen.ScreenState == ScreenState.TransitionOn ? -1 : 1);
+                x += (float)Math.Pow(menuScreen.TransitionPosition, 2) * 256 * (menuScreen.ScreenState == ScreenState.TransitioningOn ? -1 : 1);
                 entry.Position = new Vector2(x, position.Y);
-                position.Y += entry.Height + Margin.Y;
+                NextMenuItemOffset = new Vector2(0, entry.Height + Margin.Y);
+                position += NextMenuItemOffset;
             }
         }
 
@@ -230,18 +264,26 @@ namespace VerticesEngine.UI.Themes
         {
             var menuScreen = (vxMenuBaseScreen)guiItem;
             LayOut(menuScreen);
+            if (!IsTitleVisible || string.IsNullOrEmpty(menuScreen.MenuTitle))
+                return;
             var size = Font.MeasureString(menuScreen.MenuTitle) * vxLayout.ScaleAvg;
-            SpriteBatch.DrawString(Font, menuScreen.MenuTitle, TitlePosition - size / 2, Color.White * menuScreen.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 0);
+            if (IsTitleTextShadowVisible)
+                SpriteBatch.DrawString(Font, menuScreen.MenuTitle, TitlePosition - size / 2 + TitleShadowPadding, Color.Black * TitleShadowAlpha * menuScreen.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 0);
+            SpriteBatch.DrawString(Font, menuScreen.MenuTitle, TitlePosition - size / 2, TitleColor * menuScreen.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 0);
         }
     }
 
     public class vxMenuItemArtProvider : vxArtProviderBase
     {
+        /// <summary>Draws the entry's background box (or image) behind its text.</summary>
+        public bool DrawBackgroungImage { get; set; } = true;
+
         public override void Draw(object guiItem)
         {
             var entry = (vxMenuEntry)guiItem;
             Theme.SetState(entry);
-            DrawBox(entry.Bounds, Theme.Background.Color * entry.ParentScreen.TransitionAlpha);
+            if (DrawBackgroungImage)
+                DrawBox(entry.Bounds, Theme.Background.Color * entry.ParentScreen.TransitionAlpha);
             DrawCentredText(entry.Text, entry.Bounds, Theme.Text.Color * entry.ParentScreen.TransitionAlpha);
         }
     }
@@ -250,6 +292,11 @@ namespace VerticesEngine.UI.Themes
     public class vxDialogArtProvider : vxArtProviderBase
     {
         public Color TitleTextColour { get; set; } = Color.White;
+        public Color TitleBackgroundColour { get; set; } = Color.DarkOrange;
+        /// <summary>The space between the buttons along the bottom of the form.</summary>
+        public int ButtonBuffer { get; set; } = 8;
+        SpriteFont titleFont;
+        public SpriteFont TitleFont { get => titleFont ?? vxGUITheme.Fonts.FontTitle; set => titleFont = value; }
         public Vector2 PosOffset { get; set; }
         public bool DoTitleTextShadow { get; set; }
         public float TitleShadowAlpha { get; set; } = 0.5f;
@@ -274,11 +321,14 @@ namespace VerticesEngine.UI.Themes
             TitleBounds = new Rectangle((int)TitlePosition.X, (int)TitlePosition.Y, FormBounds.Width, (int)(TitleTextSize.Y + TitlePadding.Y * 2));
         }
 
+        /// <summary>Called once the dialog has put its buttons along the bottom of the form, for a theme that places them otherwise.</summary>
+        public virtual void SetButtonPositions(vxDialogBase dialog) { }
+
         public override void Draw(object guiItem)
         {
             var dialog = (vxDialogBase)guiItem;
             DrawBox(FormBounds, Color.Black * 0.75f * dialog.TransitionAlpha);
-            DrawBox(TitleBounds, Color.DarkOrange * dialog.TransitionAlpha);
+            DrawBox(TitleBounds, TitleBackgroundColour * dialog.TransitionAlpha);
             SpriteBatch.DrawString(Font, dialog.Title, TitlePosition + TitlePadding, TitleTextColour * dialog.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
         }
     }
@@ -304,6 +354,10 @@ namespace VerticesEngine.UI.Themes
 
         public Vector2 GetTextSize(string text) => Font.MeasureString(text ?? "");
 
+        SpriteFont titleFont;
+        public SpriteFont TitleFont { get => titleFont ?? GetTitleFont(); set => titleFont = value; }
+        public virtual SpriteFont GetTitleFont() => Font;
+
         public virtual void SetBounds() { }
 
         /// <summary>Sizes the box around the message, title above and buttons below it.</summary>
@@ -318,13 +372,20 @@ namespace VerticesEngine.UI.Themes
             TitlePosition = TitleBounds.Location.ToVector2() + TitlePadding;
         }
 
+        public virtual void DrawBackground(vxMessageBox box) => DrawBox(FormBounds, Color.Black * 0.8f * box.TransitionAlpha);
+
+        public virtual void DrawTitle(vxMessageBox box)
+        {
+            DrawBox(TitleBounds, TitleBackgroundColour * box.TransitionAlpha);
+            SpriteBatch.DrawString(TitleFont, box.Title, TitlePosition, TitleTextColour * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+        }
+
         public override void Draw(object guiItem)
         {
             var box = (vxMessageBox)guiItem;
-            DrawBox(FormBounds, Color.Black * 0.8f * box.TransitionAlpha);
-            DrawBox(TitleBounds, TitleBackgroundColour * box.TransitionAlpha);
-            SpriteBatch.DrawString(Font, box.Title, TitlePosition, TitleTextColour * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
-            SpriteBatch.DrawString(Font, box.Message, TextPosition, Color.White * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
+            DrawBackground(box);
+            DrawTitle(box);
+            SpriteBatch.DrawString(Font, box.Message, TextPosition, Theme.Text.Color * box.TransitionAlpha, 0, Vector2.Zero, vxLayout.ScaleAvg, SpriteEffects.None, 1);
         }
     }
 

@@ -2,7 +2,6 @@ using ChaoticWorkshop.SDK;
 using VerticesEngine;
 using VerticesEngine.UI.Dialogs;
 using VerticesEngine.UI.Menus;
-using VerticesEngine.UI.vxLayoutManager;
 
 namespace ChaoticWorkshop.BaseGame.GameMode
 {

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.UI.vxLayoutManager;
 
 namespace ChaoticWorkshop.BaseGame.GameMode
 {

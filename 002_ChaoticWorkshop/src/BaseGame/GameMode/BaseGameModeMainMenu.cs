@@ -4,10 +4,7 @@ using VerticesEngine;
 using VerticesEngine.Input;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Effects;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.UI.vxLayoutManager;
-using VerticesEngine.UI.vxLayoutManager.MenuItems;
 
 namespace ChaoticWorkshop.BaseGame.GameMode
 {

@@ -2,7 +2,6 @@ using ChaoticWorkshop.SDK;
 using ChaoticWorkshop.SDK.UI.Dialogs;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Events;
-using VerticesEngine.UI.vxLayoutManager;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 

@@ -5,7 +5,6 @@ using VerticesEngine.Input.Events;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
 using VerticesEngine.UI.Menus;
-using VerticesEngine.UI.vxLayoutManager;
 
 namespace ChaoticWorkshop.BaseGame.GameMode
 {

@@ -3,12 +3,8 @@ using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Commands;
 using VerticesEngine.Diagnostics;
-using VerticesEngine.Physics.Farseer;
 using VerticesEngine.Utilities;
 using ChaoticWorkshop.SDK.Serialization;
-using VerticesEngine.Collections;
-using VerticesEngine.Modules;
-using VerticesEngine.Timers;
 namespace ChaoticWorkshop.SDK.Commands
 {
     /// <summary>

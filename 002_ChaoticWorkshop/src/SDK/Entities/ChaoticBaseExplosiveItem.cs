@@ -4,9 +4,7 @@ using FarseerPhysics.Dynamics.Contacts;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Physics;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using ChaoticWorkshop.SDK.Audio;
 
 namespace ChaoticWorkshop.SDK.Entities
@@ -133,7 +131,7 @@ namespace ChaoticWorkshop.SDK.Entities
 
             // Only explodes during test mode and only once, because the Broken state set below
             // blocks any repeat.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.TestMode
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running
                 && IsExplosive && ItemPhysicalState != ItemPhysicalState.Broken)
             {
                 ItemPhysicalState = ItemPhysicalState.Broken;
@@ -218,7 +216,7 @@ namespace ChaoticWorkshop.SDK.Entities
 
         public override void DrawDistoriton()
         {
-            if (CurrentLevel.SimulationStatus == SimulationStatus.TestMode
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running
                 && IsExplosive && ItemPhysicalState == ItemPhysicalState.Broken && explodeSize < reqExplodeSize)
             {
                 // The distortion grows by one fourteenth of its target each frame and fades out as

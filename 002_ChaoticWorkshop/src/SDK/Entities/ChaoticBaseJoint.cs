@@ -3,11 +3,9 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine;
-using VerticesEngine.Physics;
 using FarseerPhysics.Dynamics.Joints;
 using VerticesEngine.Input;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.SDK.Entities
 {

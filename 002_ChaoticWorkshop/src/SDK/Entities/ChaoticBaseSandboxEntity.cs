@@ -14,11 +14,8 @@ using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using VerticesEngine.Graphics.Animation;
-using VerticesEngine.Graphics.vxAssetCreator2D;
+using static VerticesEngine.Graphics.vxAssetCreator2D;
 using VerticesEngine.Input;
-using VerticesEngine.Input.TouchControlUtility;
-using VerticesEngine.Mathematics;
-using VerticesEngine.Physics.Farseer;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 
@@ -180,7 +177,7 @@ namespace ChaoticWorkshop.SDK.Entities
         {
             get
             {
-                return CurrentLevel.SelectionMode == SelectionMode.Translate
+                return CurrentLevel.SelectionMode == SelectionMode.Pan
                     ? ItemSelectionState.Translate
                     : ItemSelectionState.Rotate;
             }
@@ -566,7 +563,7 @@ namespace ChaoticWorkshop.SDK.Entities
                 Temperature = 0;
                 ResetSensorState();
 
-                if (_simulationStatus == SimulationStatus.Playing)
+                if (_simulationStatus == SimulationStatus.Running)
                 {
                     OnSimulationStart();
                 }
@@ -887,7 +884,7 @@ namespace ChaoticWorkshop.SDK.Entities
             // Breaking only happens while the level is playing, on a breakable item that is not
             // already broken. The subclass handler and the event run before the state becomes
             // Broken, so they still see the earlier state.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Playing
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running
                 && IsBreakable && ItemPhysicalState != ItemPhysicalState.Broken)
             {
                 OnItemBroken();
@@ -898,7 +895,7 @@ namespace ChaoticWorkshop.SDK.Entities
                 }
 
                 ItemPhysicalState = ItemPhysicalState.Broken;
-                CurrentLevel.SpawnParticle(ParticleTypes.EntityCreated, this);
+                CurrentLevel.ParticleSystem.SpawnParticle(ParticleTypes.EntityCreated, this);
             }
         }
 
@@ -935,7 +932,7 @@ namespace ChaoticWorkshop.SDK.Entities
             // Explosions follow the same rules as breaking: only while playing, only for explosive
             // items, and never for an item already broken. Afterwards the item counts as Broken,
             // so it cannot explode or break again.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Playing
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running
                 && IsExplosive && ItemPhysicalState != ItemPhysicalState.Broken)
             {
                 OnItemExplode(sender);
@@ -1350,7 +1347,7 @@ namespace ChaoticWorkshop.SDK.Entities
                 }
                 else
                 {
-                    ModifyTextureSource.Location = CurrentLevel.SelectionMode == SelectionMode.Translate
+                    ModifyTextureSource.Location = CurrentLevel.SelectionMode == SelectionMode.Pan
                         ? SelPanPosition
                         : SelRotPosition;
                 }
@@ -1405,7 +1402,7 @@ namespace ChaoticWorkshop.SDK.Entities
                 // A solution item shows its marker and lock icon only in Editing outside solution
                 // test mode, or in test mode while not playing.
                 if ((_isSolutionItem && !CurrentLevel.IsSolutionTestMode && CurrentLevel.SimulationStatus == SimulationStatus.Editing) ||
-                    (_isSolutionItem && CurrentLevel.IsSolutionTestMode && CurrentLevel.SimulationStatus != SimulationStatus.Playing))
+                    (_isSolutionItem && CurrentLevel.IsSolutionTestMode && CurrentLevel.SimulationStatus != SimulationStatus.Running))
                 {
                     vxGraphics.SpriteBatch.Draw(MainSpriteSheet, Position + Origin, solnImage, Color.White*DiaAlpha, 0,
                         Vector2.Zero, 1f, SpriteEffect, LayerDepth);
@@ -1590,7 +1587,7 @@ namespace ChaoticWorkshop.SDK.Entities
                 PhysicCollider.CollisionCategories = Category.Cat2;
 
                 //Editor
-                if (SimulationStatus != SimulationStatus.Playing)
+                if (SimulationStatus != SimulationStatus.Running)
                 {
                     PhysicCollider.BodyType = BodyType.Static;
                     PhysicCollider.FixedRotation = true;
@@ -1676,7 +1673,7 @@ namespace ChaoticWorkshop.SDK.Entities
             if (PhysicCollider != null && SelectionState == vxSelectionState.Selected)
             {
                 // Constrain to nice values
-                if (CurrentLevel.SimulationStatus != SimulationStatus.Playing && CurrentLevel.SnapMode == SnapMode.Centimeter)
+                if (CurrentLevel.SimulationStatus != SimulationStatus.Running && CurrentLevel.SnapMode == SnapMode.On)
                 {
                     PhysicCollider.Position =
                         vxMathHelper.RoundVector2(PhysicCollider.Position, 0.25f);

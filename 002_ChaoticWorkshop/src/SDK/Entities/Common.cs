@@ -1,7 +1,4 @@
 using Microsoft.Xna.Framework;
-using VerticesEngine.Gameplay;
-using VerticesEngine.Physics;
-using VerticesEngine.Utilities.Extensions;
 
 namespace ChaoticWorkshop.SDK.Entities
 {

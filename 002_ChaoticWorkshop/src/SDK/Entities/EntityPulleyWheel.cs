@@ -1,5 +1,4 @@
 using FarseerPhysics.Dynamics;
-using VerticesEngine.Physics;
 
 namespace ChaoticWorkshop.SDK.Entities
 {

@@ -6,7 +6,6 @@ using System;
 using System.Linq;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.SDK.Entities
 {

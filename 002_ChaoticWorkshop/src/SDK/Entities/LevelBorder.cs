@@ -8,7 +8,6 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI.Themes;
 
 namespace ChaoticWorkshop.SDK.Entities
@@ -121,7 +120,7 @@ namespace ChaoticWorkshop.SDK.Entities
         {
             // Margins fade out while the simulation runs and ease back to 0.35 when it stops; the
             // drawn shade uses 1 - Alpha.
-            Alpha = vxMathHelper.Smooth(Alpha, CurrentLevel.SimulationStatus == vxItemSimulationState.Started ? 0 : 0.35f, 5f);
+            Alpha = vxMathHelper.Smooth(Alpha, CurrentLevel.SimulationStatus == SimulationStatus.Running ? 0 : 0.35f, 5f);
 
             vxGraphics.SpriteBatch.Begin("Border.DrawBackground", SpriteSortMode.Deferred, null, SamplerState.LinearWrap, null, null, null, CurrentLevel.ActiveCamera.View);
             DrawBorderBackground(PlayTexture, Color.Black * 0.75f * (1 - Alpha));
@@ -147,7 +146,7 @@ namespace ChaoticWorkshop.SDK.Entities
         {
             // Called once per block each frame, so the fade runs four steps per frame and the
             // shared colour is last set by the size block.
-            TitleBlockAlpha = vxMathHelper.Smooth(TitleBlockAlpha, CurrentLevel.SimulationStatus == vxItemSimulationState.Started ? 0 : 0.5f, 8f);
+            TitleBlockAlpha = vxMathHelper.Smooth(TitleBlockAlpha, CurrentLevel.SimulationStatus == SimulationStatus.Running ? 0 : 0.5f, 8f);
             TtlBlkColour = Color.White * TitleBlockAlpha;
             vxGraphics.SpriteBatch.DrawString(vxInternalAssets.Fonts.ViewerFont, Title, rectangle.Location.ToVector2() + TtlBlkPding,
                 TtlBlkColour, 0, Vector2.Zero, TtlBlkScale, SpriteEffects.None, 0);

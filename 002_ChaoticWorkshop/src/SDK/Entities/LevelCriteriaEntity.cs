@@ -1,11 +1,9 @@
 using ChaoticWorkshop.SDK.Audio;
-using ChaoticWorkshop.SDK.Screens;
 using FarseerPhysics.Dynamics;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.SDK.Entities
 {

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI.Themes;
 using ChaoticWorkshop.SDK.Serialization;
 

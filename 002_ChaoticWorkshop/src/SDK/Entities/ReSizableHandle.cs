@@ -9,7 +9,6 @@ using VerticesEngine.Audio;
 using VerticesEngine.ContentManagement;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Particles;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;

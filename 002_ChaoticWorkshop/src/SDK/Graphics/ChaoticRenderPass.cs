@@ -24,11 +24,11 @@ namespace ChaoticWorkshop.SDK.Graphics
         /// <summary>
         /// Empty hooks that subclasses override.
         /// </summary>
-        public virtual void Prepare()
+        public override void Prepare()
         {
         }
 
-        public virtual void Apply()
+        public override void Apply()
         {
         }
     }

@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.SDK.Graphics
 {

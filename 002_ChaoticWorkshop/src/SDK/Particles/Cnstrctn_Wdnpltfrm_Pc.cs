@@ -10,10 +10,7 @@ using VerticesEngine.Input;
 using VerticesEngine.Particles;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
-using VerticesEngine.Gameplay;
 using VerticesEngine.ContentManagement;
-using VerticesEngine.Physics2D;
-using VerticesEngine.Physics2D.Dynamics;
 using ChaoticWorkshop.SDK;
 
 
@@ -41,16 +38,16 @@ namespace ChaoticWorkshop.SDK.Particles
             switch (index)
             {
                 case 1:
-                    Source = new Rectangle(384, 218, 13, 32);
+                    SpriteSourceRectangle = new Rectangle(384, 218, 13, 32);
                     PhysicCollider.ApplyForce(new Vector2(0,-500));
                     PhysicCollider.ApplyTorque(-100);
                     break;
                 case 2:
-                    Source = new Rectangle(342, 219, 39, 18);
+                    SpriteSourceRectangle = new Rectangle(342, 219, 39, 18);
                     PhysicCollider.ApplyTorque(-50);
                     break;
                 default:
-                    Source = new Rectangle(398, 218, 18, 26);
+                    SpriteSourceRectangle = new Rectangle(398, 218, 18, 26);
                     PhysicCollider.ApplyForce(new Vector2(0,-250));
                     PhysicCollider.ApplyTorque(100);
                     break;

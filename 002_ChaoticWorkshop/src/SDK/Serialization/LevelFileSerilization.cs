@@ -5,12 +5,10 @@ using ChaoticWorkshop;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Diagnostics;
-using VerticesEngine.Json;
 using VerticesEngine.Plugins;
 using VerticesEngine.Serilization;
 using ChaoticWorkshop.SDK.Entities;
 using System;
-using VerticesEngine.Diagnostics.Utilities;
 namespace ChaoticWorkshop.SDK.Serialization
 {
     /// <summary>

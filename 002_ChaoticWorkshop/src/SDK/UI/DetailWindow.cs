@@ -1,5 +1,4 @@
 using System;
-using ChaoticWorkshop.SDK.Definitions.Components;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
@@ -7,7 +6,6 @@ using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using VerticesEngine.Mathematics;
 
 namespace ChaoticWorkshop.SDK.UI
 {

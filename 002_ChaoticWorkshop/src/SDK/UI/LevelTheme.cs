@@ -1,4 +1,3 @@
-using ChaoticWorkshop.SDK.Definitions;
 using System.Collections.Generic;
 using VerticesEngine;
 using VerticesEngine.Graphics;

@@ -4,6 +4,7 @@ using VerticesEngine;
 using VerticesEngine.Graphics;
 using Microsoft.Xna.Framework;
 using VerticesEngine.UI.Controls;
+using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.UI;
 

@@ -5,7 +5,7 @@ using VerticesEngine.UI.MessageBoxs;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
-using ChaoticUI;
+using static ChaoticWorkshop.SDK.UI.ChaoticUI;
 
 namespace ChaoticWorkshop.SDK.UI
 {

@@ -10,7 +10,7 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Media;
 
-using ChaoticUI;
+using static ChaoticWorkshop.SDK.UI.ChaoticUI;
 
 namespace ChaoticWorkshop.SDK.UI
 {

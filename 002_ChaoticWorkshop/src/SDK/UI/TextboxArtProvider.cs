@@ -1,12 +1,9 @@
 using VerticesEngine;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Mouse;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Themes;
 using Microsoft.Xna.Framework;
 using VerticesEngine.Graphics;
-using VerticesEngine.UI.Keyboard;
-using VerticesEngine.UI.Buttons;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace ChaoticWorkshop.SDK.UI

@@ -3,7 +3,6 @@ using VerticesEngine.UI.Themes;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Graphics;
 using VerticesEngine;
 

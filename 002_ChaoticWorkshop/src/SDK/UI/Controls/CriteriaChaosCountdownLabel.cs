@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using System;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Themes;
 
@@ -38,7 +37,7 @@ namespace ChaoticWorkshop.SDK.UI.Controls
             TextColour = vxMathHelper.Smooth(TextColour, ReqColour, 5);
 
             // The mode type is compared as a string, so it must match the enum name exactly.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.ConstructionMode && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Editing && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
             {
                 CurrentLevel.DestructionCriteria.CheckCriteria();
 

@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Themes;
 
@@ -35,7 +34,7 @@ namespace ChaoticWorkshop.SDK.UI.Controls
         {
             base.Update();
 
-            if (CurrentLevel.SimulationStatus == SimulationStatus.ConstructionMode && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Editing && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
             {
 
                 Scale = vxMathHelper.Smooth(Scale, ReqScale, 5);

@@ -46,7 +46,7 @@ namespace ChaoticWorkshop.SDK.UI.Controls
             if (StarsNeeded > 0)
             {
                 // Shown only while the toolbox is open in grid mode.
-                if(CurrentLevel.ToolboxStatus == Sandbox.vxLevelToolBoxStatus.open && CurrentLevel.GamePlayType == vxStartGameMode.Grid)
+                if(CurrentLevel.ToolboxStatus == ToolboxStatus.Open && CurrentLevel.GamePlayType == vxStartGameMode.Grid)
                 {
                     Position = EightBitSplitter.Position + new Vector2(0, 32);
 

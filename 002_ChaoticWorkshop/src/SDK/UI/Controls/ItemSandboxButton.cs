@@ -2,7 +2,9 @@ using System;
 using ChaoticWorkshop.SDK.Entities;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+#if ANDROID
 using Plugin.CurrentActivity;
+#endif
 using VerticesEngine;
 using VerticesEngine.Diagnostics;
 using VerticesEngine.Graphics;
@@ -10,11 +12,8 @@ using VerticesEngine.Input;
 using VerticesEngine.Utilities;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
-using VerticesEngine.UI.Animations;
 using VerticesEngine.UI.Events;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.Physics.Farseer;
-using VerticesEngine.Modules;
 using ChaoticWorkshop.SDK.Commands;
 namespace ChaoticWorkshop.SDK.UI.Controls
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using VerticesEngine;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 

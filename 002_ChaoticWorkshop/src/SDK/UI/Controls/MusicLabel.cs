@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;

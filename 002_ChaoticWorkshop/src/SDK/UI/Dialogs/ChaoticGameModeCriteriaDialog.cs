@@ -9,7 +9,7 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs
 {
 	public class ChaoticGameModeCriteriaDialog : LevelEditorBaseDialog
 	{
-		public ChaoticGameModeCriteriaDialog(string title) : base(title, vxEnumButtonTypes.Close)
+		public ChaoticGameModeCriteriaDialog(string title) : base(title, vxEnumButtonTypes.OK)
 		{
 		}
 

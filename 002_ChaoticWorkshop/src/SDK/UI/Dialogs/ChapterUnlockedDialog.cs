@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Menus;
@@ -17,8 +16,6 @@ using VerticesEngine.UI.Events;
 
 using ChaoticWorkshop.SDK.Audio;
 using ChaoticWorkshop.SDK.UI;
-using ChaoticWorkshop.SDK.Utilities.Extensions;
-using VerticesEngine.Utilities.Serialization;
 
 
 namespace ChaoticWorkshop.SDK.UI.Dialogs

@@ -13,7 +13,6 @@ using VerticesEngine.UI.Events;
 using ChaoticWorkshop.SDK.UI;
 
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Audio;
 using ChaoticWorkshop.SDK.Audio;
 
@@ -106,7 +105,7 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs
 
 
 			// The image is centred in the dialog at 1.25 times the average layout scale.
-			var og = new vxImage(Engine, Texture, Texture.Bounds.Center(backgroundBounds, vxLayout.ScaleAvg * 1.25f)
+			var og = new vxImage(Engine, Texture, new Rectangle(backgroundBounds.Center - (Texture.Bounds.Size.ToVector2() * vxLayout.ScaleAvg * 1.25f / 2).ToPoint(), (Texture.Bounds.Size.ToVector2() * vxLayout.ScaleAvg * 1.25f).ToPoint())
 			) { IsShadowVisible = true }
 
 			;

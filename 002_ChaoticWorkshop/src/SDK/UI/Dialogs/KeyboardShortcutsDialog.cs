@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine;
 
-using VerticesEngine.Content;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
@@ -40,7 +39,7 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs
     }
 
     public KeyboardShortcutsDialog() : base("Keyboard",
-        vxEnumButtonTypes.OKButton)
+        vxEnumButtonTypes.OK)
     {
 
 

@@ -1,4 +1,3 @@
-using ChaoticWorkshop.SDK.Gameplay;
 
 namespace ChaoticWorkshop.SDK.UI.Dialogs
 {

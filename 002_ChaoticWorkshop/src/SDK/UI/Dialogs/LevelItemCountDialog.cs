@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Entities.Components;
 using ChaoticWorkshop.SDK.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -9,7 +8,6 @@ using System.Linq;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
-using VerticesEngine.Serialization;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
@@ -31,7 +29,7 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs {
 
         int CurrentlySelected = -1;
         Vector4 Margin = new Vector4(0);
-        public LevelItemCountDialog() : base("Item Count", vxEnumButtonTypes.Okay) {
+        public LevelItemCountDialog() : base("Item Count", vxEnumButtonTypes.OK) {
 
         }
 
@@ -47,11 +45,11 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs {
 
             Rectangle Bounds = ArtProvider.GUIBounds;
 
-            Btn_ZeroAll = new vxButtonControl(Engine, "Zero All", new Vector2(Bounds.Right - ButtonSize.X - vxLayout.GetScaledSize(Engine.GUITheme.Padding.X * vxLayout.GetScaledSize(2)), Bounds.Top + Engine.GUITheme.Padding.Y * 2));
+            Btn_ZeroAll = new vxButtonControl(Engine, "Zero All", new Vector2(Bounds.Right - ButtonSize.X - vxLayout.GetScaledSize(ArtProvider.Padding.X * vxLayout.GetScaledSize(2)), Bounds.Top + ArtProvider.Padding.Y * 2));
             Btn_ZeroAll.Clicked += Btn_ZeroAll_Clicked;
             InternalGUIManager.Add(Btn_ZeroAll);
             Btn_ZeroAll.IsShadowVisible = true;
-            Btn_MaxAll = new vxButtonControl(Engine,"Max All", new Vector2(Bounds.Right - ButtonSize.X - Btn_ZeroAll.Width - vxLayout.GetScaledSize(Engine.GUITheme.Padding.X) * vxLayout.GetScaledSize(3),Bounds.Top + Engine.GUITheme.Padding.Y*2));
+            Btn_MaxAll = new vxButtonControl(Engine,"Max All", new Vector2(Bounds.Right - ButtonSize.X - Btn_ZeroAll.Width - vxLayout.GetScaledSize(ArtProvider.Padding.X) * vxLayout.GetScaledSize(3),Bounds.Top + ArtProvider.Padding.Y*2));
             Btn_MaxAll.Clicked += Btn_MaxAll_Clicked;
             Btn_MaxAll.IsShadowVisible = true;
             InternalGUIManager.Add(Btn_MaxAll);

@@ -1,5 +1,4 @@
 using ChaoticWorkshop.SDK.Entities;
-using ChaoticWorkshop.SDK.Entities.Components;
 using ChaoticWorkshop.SDK.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;

@@ -4,18 +4,14 @@ using System;
 using ChaoticWorkshop.SDK.Audio;
 using VerticesEngine;
 using VerticesEngine.Audio;
-using VerticesEngine.Content;
 using VerticesEngine.Graphics;
-using VerticesEngine.Mathematics;
 using VerticesEngine.Profile;
 using VerticesEngine.UI;
-using VerticesEngine.UI.Animations;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
 using VerticesEngine.UI.Events;
 using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.Themes;
-using VerticesEngine.Utilities.Localisation;
 
 namespace ChaoticWorkshop.SDK.UI.Dialogs
 {

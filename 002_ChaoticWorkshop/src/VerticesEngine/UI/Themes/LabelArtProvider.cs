@@ -5,7 +5,6 @@ using VerticesEngine.ContentManagement;
 using VerticesEngine.Graphics;
 using VerticesEngine.Input;
 using VerticesEngine.UI.Controls;
-using vxContent = VerticesEngine.ContentManagement.vxContent;
 
 namespace VerticesEngine.UI.Themes
 {

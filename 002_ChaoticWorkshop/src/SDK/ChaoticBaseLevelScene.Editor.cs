@@ -1,0 +1,171 @@
+namespace ChaoticWorkshop.SDK
+{
+    using Microsoft.Xna.Framework;
+    using VerticesEngine;
+    using VerticesEngine.Graphics;
+    using VerticesEngine.UI;
+    using VerticesEngine.UI.Controls;
+    using VerticesEngine.UI.Events;
+    using VerticesEngine.UI.MessageBoxs;
+
+    /// <summary>
+    /// The level editor's GUI: the toolbar along the top (file, undo and redo, the item tools,
+    /// test mode and the level's dialogs), the properties tab on the right, the share button and
+    /// the button that ends a test.
+    /// </summary>
+    public partial class ChaoticBaseLevelScene
+    {
+        private void AddEditorGUIItems()
+        {
+            // Built again when the screen size changes, so the earlier items go first.
+            UnloadGUIItem(EditorToolbar);
+            UnloadGUIItem(PropertiesTabControl);
+            UnloadGUIItem(ShareLevelButton);
+            UnloadGUIItem(EndTestEditorButton);
+
+            int size = vxLayout.GetScaledSize(InitToolBarBtnSize);
+            var viewport = vxGraphics.GraphicsDevice.Viewport;
+
+            EditorToolbar = new vxToolbar(Engine, new Vector2(vxLayout.GetScaledSize(16), viewport.Height - size - vxLayout.GetScaledSize(16)), size);
+            EditorToolbar.OriginalPosition = EditorToolbar.Position;
+
+            var newFile = AddToolbarItem(0, 504);
+            newFile.ToolTip = "New";
+            newFile.Clicked += Event_NewFileToolbarItem_Clicked;
+
+            var openFile = AddToolbarItem(72, 504);
+            openFile.ToolTip = "Open";
+            openFile.Clicked += Event_OpenFileToolbarItem_Clicked;
+
+            var saveFile = AddToolbarItem(144, 504);
+            saveFile.ToolTip = "Save";
+            saveFile.Clicked += (sender, e) => SaveFile(true);
+
+            UndoToolbarItem = AddToolbarItem(216, 504);
+            UndoToolbarItem.ToolTip = "Undo";
+            UndoToolbarItem.Clicked += UndoToolbarItem_Clicked;
+
+            RedoToolbarItem = AddToolbarItem(288, 504);
+            RedoToolbarItem.ToolTip = "Redo";
+            RedoToolbarItem.Clicked += RedoToolbarItem_Clicked;
+
+            AddItemToolbarItem = AddToolbarItem(576, 216);
+            AddItemToolbarItem.ToolTip = "Add Item";
+            AddItemToolbarItem.Clicked += EditorToolBoxBtn_Clicked;
+
+            MirrorItemToolbarItem = AddToolbarItem(936, 216);
+            MirrorItemToolbarItem.ToolTip = "Mirror Item";
+            MirrorItemToolbarItem.Clicked += MirrorItemToolbarItem_Clicked;
+
+            TrashItemToolbarItem = AddToolbarItem(0, 360);
+            TrashItemToolbarItem.ToolTip = "Delete Item";
+            TrashItemToolbarItem.Clicked += TrashBtn_Clicked;
+
+            TogglePanRotToolbarItem = AddToolbarItem(720, 216);
+            TogglePanRotToolbarItem.ToolTip = "Move or Rotate";
+            TogglePanRotToolbarItem.Clicked += TogglePanRotToolbarItem_Clicked;
+
+            ToggleSnapToolbarItem = AddToolbarItem(864, 216);
+            ToggleSnapToolbarItem.ToolTip = "Snap";
+            ToggleSnapToolbarItem.IsTogglable = true;
+            ToggleSnapToolbarItem.Clicked += ToggleSnapToolbarItem_Clicked;
+
+            ZoomWindowToolbarItem = AddToolbarItem(792, 504);
+            ZoomWindowToolbarItem.ToolTip = "Zoom Window";
+            ZoomWindowToolbarItem.IsTogglable = true;
+            ZoomWindowToolbarItem.Clicked += ToggleZoomWindowToolbarItem_Clicked;
+
+            TogglePropertiesToolbarItem = AddToolbarItem(360, 504);
+            TogglePropertiesToolbarItem.ToolTip = "Properties";
+            TogglePropertiesToolbarItem.IsTogglable = true;
+            TogglePropertiesToolbarItem.Clicked += TogglePropertiesToolbarItem_Clicked;
+
+            var criteria = AddToolbarItem(432, 504);
+            criteria.ToolTip = "Add Level Criteria";
+            criteria.Clicked += AddLevelCriteriaEditorButton_Clicked;
+
+            var levelSettings = AddToolbarItem(504, 504);
+            levelSettings.ToolTip = "Level Settings";
+            levelSettings.Clicked += LevelSettingsToolbarItem_Clicked;
+
+            var levelInfo = AddToolbarItem(576, 504);
+            levelInfo.ToolTip = "Level Info";
+            levelInfo.Clicked += ShowLevelInfo_Clicked;
+
+            ToggleTestModeToolbarItem = AddToolbarItem(648, 504);
+            ToggleTestModeToolbarItem.ToolTip = "Solution Test Mode";
+            ToggleTestModeToolbarItem.IsTogglable = true;
+            ToggleTestModeToolbarItem.Clicked += ToggleTestModeToolbarItem_Clicked;
+
+            var testLevel = AddToolbarItem(144, 360);
+            testLevel.ToolTip = "Test Level";
+            testLevel.Clicked += TestLevelEditorButton_Clicked;
+
+            var closeLevel = AddToolbarItem(720, 504);
+            closeLevel.ToolTip = "Close Level";
+            closeLevel.Clicked += (sender, e) =>
+            {
+                var msgBx = new vxMessageBox("Close this level?\nUnsaved changes are lost.", "Close");
+                msgBx.Accepted += MsgBx_Accepted;
+                vxSceneManager.AddScene(msgBx);
+            };
+
+            UIManager.Add(EditorToolbar);
+
+            // The properties of the selected items, on a tab that slides in from the right.
+            int tabWidth = vxLayout.GetScaledSize(420);
+            int tabHeight = viewport.Height - size * 4;
+            PropertiesTabControl = new vxSlideTabControl(Engine, tabWidth, tabHeight, new Vector2(viewport.Width - tabWidth, size * 2));
+            PropertiesTabControl.OriginalPosition = PropertiesTabControl.Position;
+            PropertiesTabPage = new vxSlideTabPage(PropertiesTabControl, "Properties");
+            PropertiesTabControl.AddItem(PropertiesTabPage);
+            PropertiesControl = new vxPropertiesControl(Engine, Vector2.Zero, tabWidth, tabHeight);
+            PropertiesControl.OriginalPosition = Vector2.Zero;
+            PropertiesTabPage.AddItem(PropertiesControl);
+            UIManager.Add(PropertiesTabControl);
+
+            ShareLevelButton = new vxButtonImageControl(Engine, new Vector2(viewport.Width - size - vxLayout.GetScaledSize(16), viewport.Height - size - vxLayout.GetScaledSize(16)),
+                new Rectangle(792, 360, InitToolBarBtnSize, InitToolBarBtnSize), new Rectangle(792, 432, InitToolBarBtnSize, InitToolBarBtnSize), true)
+            {
+                Width = size,
+                Height = size,
+                IsShadowVisible = true,
+                ToolTip = "Share Level"
+            };
+            ShareLevelButton.Clicked += OnShareButtonClicked;
+            ShareLevelButton.IsEnabled = FileName != "";
+            UIManager.Add(ShareLevelButton);
+
+            // Shown while a test runs; it asks before the test ends.
+            EndTestEditorButton = new vxButtonImageControl(Engine, new Vector2(viewport.Width, size * 2),
+                new Rectangle(216, 360, InitToolBarBtnSize, InitToolBarBtnSize), new Rectangle(216, 432, InitToolBarBtnSize, InitToolBarBtnSize), true)
+            {
+                Width = size,
+                Height = size,
+                IsShadowVisible = true,
+                ToolTip = "End Test"
+            };
+            EndTestEditorButton.OriginalPosition = EndTestEditorButton.Position;
+            EndTestEditorButton.Clicked += (sender, e) =>
+            {
+                var msgBx = new vxMessageBox("End the test and go back\nto editing the level?", "End Test");
+                msgBx.Accepted += MsgBx_editor_Accepted;
+                vxSceneManager.AddScene(msgBx);
+            };
+            UIManager.Add(EndTestEditorButton);
+
+            SnapMode = SnapMode;
+            SelectionMode = SelectionMode;
+            IsZoomWindowEnabled = IsZoomWindowEnabled;
+        }
+
+        /// <summary>A toolbar button of the GUI sheet: its image at (x, y), its hover image one row below.</summary>
+        private vxToolbarButton AddToolbarItem(int x, int y)
+        {
+            var item = new vxToolbarButton(Engine, new Rectangle(x, y, InitToolBarBtnSize, InitToolBarBtnSize),
+                new Rectangle(x, y + InitToolBarBtnSize, InitToolBarBtnSize, InitToolBarBtnSize));
+            EditorToolbar.AddItem(item);
+            return item;
+        }
+    }
+}
