@@ -29,6 +29,10 @@ namespace VerticesEngine.Input
         /// <summary>True where no window events arrive (tests); the scenes then keep the focus.</summary>
         public static bool IsHeadless { get; set; }
 
+        /// <summary>While headless, the keys and mouse that stand for the devices (set by whoever drives the game).</summary>
+        public static KeyboardState HeadlessKeyboard;
+        public static MouseState HeadlessMouse;
+
         public static bool IsCursorVisible { get; set; } = true;
         public static Texture2D CursorSprite { get; set; }
         public static Texture2D CursorSpriteClicked { get; set; }
@@ -53,8 +57,8 @@ namespace VerticesEngine.Input
             PreviousMouseState = MouseState;
             PreviousGamePadState = GamePadState;
             PreviousCursor = Cursor;
-            KeyboardState = isActive ? Keyboard.GetState() : new KeyboardState();
-            MouseState = isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            KeyboardState = IsHeadless ? HeadlessKeyboard : isActive ? Keyboard.GetState() : new KeyboardState();
+            MouseState = IsHeadless ? HeadlessMouse : isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
             GamePadState = GamePad.GetState(PlayerIndex.One);
             TouchCollection = TouchPanel.GetState();
             if (TouchCollection.Count > 0)

@@ -82,11 +82,13 @@ namespace VerticesEngine
             scenesToUpdate.AddRange(scenes);
             bool otherSceneHasFocus = !vxEngine.Instance.Game.IsActive && !vxInput.IsHeadless;
             bool coveredByOtherScene = false;
+            // A menu opened from a menu takes its place: the one below leaves until it is on top again.
+            bool coveredByMenu = false;
             while (scenesToUpdate.Count > 0)
             {
                 var scene = scenesToUpdate[scenesToUpdate.Count - 1];
                 scenesToUpdate.RemoveAt(scenesToUpdate.Count - 1);
-                scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene);
+                scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene || coveredByMenu && scene is UI.Menus.vxMenuBaseScreen);
                 if (scene.ScreenState == ScreenState.TransitioningOn || scene.ScreenState == ScreenState.Active)
                 {
                     if (!otherSceneHasFocus)
@@ -96,6 +98,8 @@ namespace VerticesEngine
                     }
                     if (!scene.IsPopup)
                         coveredByOtherScene = true;
+                    if (scene is UI.Menus.vxMenuBaseScreen && !scene.IsExiting)
+                        coveredByMenu = true;
                 }
             }
         }

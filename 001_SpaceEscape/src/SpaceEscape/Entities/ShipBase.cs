@@ -348,7 +348,7 @@ namespace SpaceEscape.Entities
             // The attract-mode background ship never starts the fail or second-chance flow.
             if (!Level.IsStartBackground) //Ignore collisions for background ship
             {
-                if (EntityController == vxEnumEntityController.None)
+                if (EntityController == vxEnumEntityController.Local)
                 {
                     // The offer appears only once per run and only if the ship is not already
                     // going down.

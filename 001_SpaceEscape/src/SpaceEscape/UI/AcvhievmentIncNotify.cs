@@ -54,8 +54,8 @@ namespace SpaceEscape.UI
                     break;
                 case Achievments.Destroy5OrbitalGuns:
                     ach = "Gun Platforms Down";
-                    ach_Val = LevelScreenBaseClass.AchvmntCntFightersDestroyed;
-                    ach_Max = 25;
+                    ach_Val = LevelScreenBaseClass.AchvmntCntGunHit;
+                    ach_Max = LevelScreenBaseClass.AchvmntCntGunHitMax;
                     color = Color.DeepSkyBlue;
                     break;
                 case Achievments.Destroy5Satellites:
