@@ -26,6 +26,7 @@ namespace SpaceEscape.UI
         Vector2 loadingTxtPos, loadingTxtSize;
         float loadingAlpha = 1;
         bool isLoadingVisible = true;
+        Action requestEntries;
         int dotIncrementer;
         /// <summary>
         /// Passing a score of -1 means there is no current run to place, so the list is drawn
@@ -38,8 +39,9 @@ namespace SpaceEscape.UI
         {
             Title = gameMode.ToString() + "-" + Title;
             var gameModeString = gameMode.ToString().ToLower();
-            // Results come back in a callback, so the loading text stays up until it runs.
-            AppDashManager.Instance.GetLeaderboard(
+            // Results come back in a callback, so the loading text stays up until it runs. The request
+            // goes out once LoadContent has built the scroll panel that the callback fills.
+            requestEntries = () => AppDashManager.Instance.GetLeaderboard(
                 leaderboardId,
                 gameModeString,
                 new Action<List<LeaderboardEntry>>(entries =>
@@ -101,6 +103,7 @@ namespace SpaceEscape.UI
         public override void LoadContent()
         {
             base.LoadContent();
+            requestEntries();
             OKButton.SetLocalisedText("Back");
 
             loadingFont = vxGUITheme.Fonts.Size20;
