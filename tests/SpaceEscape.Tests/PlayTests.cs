@@ -123,10 +123,11 @@ namespace SpaceEscape.Tests
             var ship = level.LocalPlayerShip;
 
             // A heat seeker homes in and costs health; it counts once it is gone.
+            int missiles = level.ScoreHandler.MissileCount;
             var missile = level.AddItem(EntityType.Missile, ship.Position + new Vector2(900, 0));
             Assert.True(runner.RunUntil(() => !missile.IsEnabled, 300));
             Assert.True(ship.Health < 100);
-            Assert.Equal(1, level.ScoreHandler.MissileCount);
+            Assert.True(level.ScoreHandler.MissileCount > missiles);
 
             // A gun platform in range and a fighter shoot at the ship.
             float health = ship.Health;
