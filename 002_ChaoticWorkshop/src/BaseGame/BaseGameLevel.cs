@@ -34,7 +34,7 @@ namespace ChaoticWorkshop.BaseGame
 
         private int Chapter;
 
-        public BaseGameLevel(BaseGameMode BaseGameMode, int levelNumber) : base(vxStartGameMode.FromFile, "")
+        public BaseGameLevel(BaseGameMode BaseGameMode, int levelNumber) : base(vxStartGameMode.File, "")
         {
 
             this.BaseGameMode = BaseGameMode;

@@ -30,7 +30,7 @@ namespace ChaoticWorkshop.BaseGame
         /// levelNumber picks the file; maxLevel is the last number to process, inclusive.
         /// </summary>
         public LevelContentGen(int levelNumber, int maxLevel, LevelContentGenType levelContentGenType)
-            : base(vxStartGameMode.StartFromBeginning, "")
+            : base(vxStartGameMode.File, "")
         {
             LevelNumber = levelNumber;
             this.MAX_LVL = maxLevel;

@@ -19,7 +19,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace ChaoticWorkshop.BaseGame
 {
     /// <summary>
-    /// Start-screen scene: plays a random intro level in editor mode with the GUI hidden, and draws
+    /// Start-screen scene: plays a random intro level with the GUI hidden, and draws
     /// the version, star total and music label on top.
     /// </summary>
     public class LevelStart : ChaoticBaseLevelScene
@@ -34,7 +34,7 @@ namespace ChaoticWorkshop.BaseGame
         MusicLabel musicLabel;
 
         public LevelStart()
-            : base(vxStartGameMode.Editor, "")
+            : base(vxStartGameMode.File, "")
         {
             IsPausable = false;
             IsStartBackground = true;

@@ -140,7 +140,7 @@ namespace ChaoticWorkshop.BaseGame
             // Free-build mode starts a normal level scene with an empty level name behind a
             // loading screen.
             vxLoadingScreen.Load(Engine, true, PlayerIndex.One,
-                new ChaoticBaseLevelScene(vxStartGameMode.Normal, ""));
+                new ChaoticBaseLevelScene(vxStartGameMode.Blank, ""));
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace ChaoticWorkshop.BaseGame
         private void sandboxPowerSelected(object sender, PlayerIndexEventArgs e)
         {
             // Starts a new sandbox level through the loading screen for player one.
-            vxLoadingScreen.Load(Engine, true, PlayerIndex.One, new ChaoticBaseLevelScene(vxStartGameMode.New));
+            vxLoadingScreen.Load(Engine, true, PlayerIndex.One, new ChaoticBaseLevelScene(vxStartGameMode.Blank));
         }
 
         /// <summary>

@@ -26,7 +26,8 @@ namespace ChaoticWorkshop.SDK
             int size = vxLayout.GetScaledSize(InitToolBarBtnSize);
             var viewport = vxGraphics.GraphicsDevice.Viewport;
 
-            EditorToolbar = new vxToolbar(Engine, new Vector2(vxLayout.GetScaledSize(16), viewport.Height - size - vxLayout.GetScaledSize(16)), size);
+            // Along the top: a test slides it up by ToolBarBtnSize, out of view.
+            EditorToolbar = new vxToolbar(Engine, new Vector2(vxLayout.GetScaledSize(8), vxLayout.GetScaledSize(4)), size);
             EditorToolbar.OriginalPosition = EditorToolbar.Position;
 
             var newFile = AddToolbarItem(0, 504);
@@ -132,12 +133,14 @@ namespace ChaoticWorkshop.SDK
                 IsShadowVisible = true,
                 ToolTip = "Share Level"
             };
+            ShareLevelButton.Clicked += (sender, e) => vxSceneManager.AddScene(new UploadBlueprintDialog(this));
             ShareLevelButton.Clicked += OnShareButtonClicked;
             ShareLevelButton.IsEnabled = FileName != "";
             UIManager.Add(ShareLevelButton);
 
-            // Shown while a test runs; it asks before the test ends.
-            EndTestEditorButton = new vxButtonImageControl(Engine, new Vector2(viewport.Width, size * 2),
+            // Shown while a test runs, on the left below the simulation buttons; editing slides it
+            // two widths left, out of view. It asks before the test ends.
+            EndTestEditorButton = new vxButtonImageControl(Engine, new Vector2(vxLayout.GetScaledSize(16), vxLayout.GetScaledSize(160)),
                 new Rectangle(216, 360, InitToolBarBtnSize, InitToolBarBtnSize), new Rectangle(216, 432, InitToolBarBtnSize, InitToolBarBtnSize), true)
             {
                 Width = size,

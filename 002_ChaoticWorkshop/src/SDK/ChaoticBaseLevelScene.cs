@@ -642,6 +642,9 @@ namespace ChaoticWorkshop.SDK
                 }
                 
             }
+            // The last group's splitter gets its blocker too.
+            if (splitter != null)
+                this.UIManager.Add(new ItemListSplitterBlocker(this.Engine, splitter));
         }
 
         protected override void OnFirstUpdate()

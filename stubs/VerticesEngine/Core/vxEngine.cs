@@ -11,7 +11,7 @@ namespace VerticesEngine
     public enum vxReleasePlatformType { Desktop, Linux }
     public enum vxGameEnviromentType { TwoD, ThreeD }
     public enum vxOrientationType { HORIZONTAL, Portrait }
-    public enum vxStartGameMode { WhenPossible, Blank, File, Editor, GamePlay, New, Normal, FromFile, StartFromBeginning, Sandbox, Play, Playing, StartLevel, Grid, Criteria }
+    public enum vxStartGameMode { WhenPossible, Blank, File }
     public enum vxEnumEntityController { None, Local, Remote, AI }
     public enum vxEnumNetworkPlayerRole { Client, Host }
     public enum vxNetworkGameType { None, Local, Online }

@@ -79,7 +79,9 @@ namespace VerticesEngine
                    Matrix.CreateScale(Zoom, Zoom, 1) * Matrix.CreateTranslation(Viewport.Width / 2f, Viewport.Height / 2f, 0);
         }
 
-        public Vector2 ConvertScreenToWorld(Vector2 screen) => Vector2.Transform(screen, Matrix.Invert(View));
-        public Vector2 ConvertWorldToScreen(Vector2 world) => Vector2.Transform(world, View);
+        /// <summary>The world point (in simulation units, as the physics bodies) under a screen point.</summary>
+        public Vector2 ConvertScreenToWorld(Vector2 screen) => FarseerPhysics.ConvertUnits.ToSimUnits(Vector2.Transform(screen, Matrix.Invert(View)));
+        /// <summary>The screen point of a world point in simulation units.</summary>
+        public Vector2 ConvertWorldToScreen(Vector2 world) => Vector2.Transform(FarseerPhysics.ConvertUnits.ToDisplayUnits(world), View);
     }
 }

@@ -29,6 +29,10 @@ namespace VerticesEngine.Input
         /// <summary>True where no window events arrive (tests); the scenes then keep the focus.</summary>
         public static bool IsHeadless { get; set; }
 
+        /// <summary>While set, read in place of the keyboard or mouse (input handed in where no device gives it: tests).</summary>
+        public static KeyboardState? KeyboardInput { get; set; }
+        public static MouseState? MouseInput { get; set; }
+
         public static bool IsCursorVisible { get; set; } = true;
         public static Texture2D CursorSprite { get; set; }
         public static Texture2D CursorSpriteClicked { get; set; }
@@ -53,8 +57,8 @@ namespace VerticesEngine.Input
             PreviousMouseState = MouseState;
             PreviousGamePadState = GamePadState;
             PreviousCursor = Cursor;
-            KeyboardState = isActive ? Keyboard.GetState() : new KeyboardState();
-            MouseState = isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            KeyboardState = KeyboardInput ?? (isActive ? Keyboard.GetState() : new KeyboardState());
+            MouseState = MouseInput ?? (isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             GamePadState = GamePad.GetState(PlayerIndex.One);
             TouchCollection = TouchPanel.GetState();
             if (TouchCollection.Count > 0)

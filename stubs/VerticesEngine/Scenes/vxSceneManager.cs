@@ -53,12 +53,14 @@ namespace VerticesEngine
             return scene;
         }
 
+        /// <summary>Unloads the scene (still on the stack, so it is the current scene while it unloads) and removes it.</summary>
         public static void RemoveScene(vxBaseScene scene)
         {
-            if (!scenes.Remove(scene))
+            if (!scenes.Contains(scene))
                 return;
-            scenesToUpdate.Remove(scene);
             scene.UnloadContent();
+            scenes.Remove(scene);
+            scenesToUpdate.Remove(scene);
         }
 
         /// <summary>Exits every scene and shows the loading screen, which then adds the new scenes.</summary>
@@ -82,11 +84,15 @@ namespace VerticesEngine
             scenesToUpdate.AddRange(scenes);
             bool otherSceneHasFocus = !vxEngine.Instance.Game.IsActive && !vxInput.IsHeadless;
             bool coveredByOtherScene = false;
+            // A menu opened from a menu takes its place: the menu under it gives way until it closes.
+            bool coveredByMenu = false;
             while (scenesToUpdate.Count > 0)
             {
                 var scene = scenesToUpdate[scenesToUpdate.Count - 1];
                 scenesToUpdate.RemoveAt(scenesToUpdate.Count - 1);
-                scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene);
+                bool isMenu = scene is UI.Menus.vxMenuBaseScreen;
+                scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene || coveredByMenu && isMenu);
+                coveredByMenu |= isMenu && !scene.IsExiting;
                 if (scene.ScreenState == ScreenState.TransitioningOn || scene.ScreenState == ScreenState.Active)
                 {
                     if (!otherSceneHasFocus)

@@ -44,8 +44,8 @@ namespace VerticesEngine.Utilities
             return path;
         }
 
-        /// <summary>Opens a text file, relative paths below the content folder.</summary>
-        public static StreamReader LoadTextFile(string path) => new StreamReader(Path.IsPathRooted(path) ? path : Path.Combine(ContentRootPath, path));
+        /// <summary>Opens a text file, relative paths below the game's folder (where Content/ is).</summary>
+        public static StreamReader LoadTextFile(string path) => new StreamReader(Path.IsPathRooted(path) ? path : Path.Combine(AppContext.BaseDirectory, path));
 
         /// <summary>Loads a PNG from a file path, or a content texture by name.</summary>
         public static Texture2D LoadImage(string path)

@@ -38,7 +38,7 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
 
         int MAX_LVL = 50;
 
-        public LevelUnitTest(int levelNumber, int maxLevel) : base(vxStartGameMode.GamePlay, "")
+        public LevelUnitTest(int levelNumber, int maxLevel) : base(vxStartGameMode.File, "")
         {
             LevelNumber = levelNumber;
             MAX_LVL = maxLevel;
@@ -57,7 +57,7 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
             FilePath = @"Content/Levels/" + gameMode + "/" + chapter + "/" + levelName + ".sbx";
             TransitionOnTime = TimeSpan.FromSeconds(0);
             TransitionOffTime = TimeSpan.FromSeconds(0);
-            GamePlayType = vxStartGameMode.Editor;
+            GamePlayType = vxStartGameMode.Blank;
 
             IsSolutionTestMode = true;
         }

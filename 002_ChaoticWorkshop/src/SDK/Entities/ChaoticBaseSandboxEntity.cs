@@ -1015,7 +1015,7 @@ namespace ChaoticWorkshop.SDK.Entities
 
             ItemPhysicalState = ItemPhysicalState.Normal;
 
-            if (CurrentLevel.GamePlayType == vxStartGameMode.Sandbox)
+            if (CurrentLevel.GamePlayType == vxStartGameMode.Blank)
             {
                 _simulationStatus = SimulationStatus.Editing;
             }

@@ -158,7 +158,7 @@ namespace ChaoticWorkshop.SDK.Entities
 
         private bool ShowLevelText()
         {
-            return CurrentLevel.GamePlayType == vxStartGameMode.StartLevel && !CurrentLevel.IsWorkshop;
+            return CurrentLevel.GamePlayType == vxStartGameMode.File && !CurrentLevel.IsWorkshop;
         }
 
         /// <summary>

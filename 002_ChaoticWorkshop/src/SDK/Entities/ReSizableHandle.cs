@@ -194,7 +194,7 @@ namespace ChaoticWorkshop.SDK.Entities
 
             // In Play mode the handle is pinned back to where it stood at first update, so it
             // cannot be dragged during play.
-            if (CurrentLevel.GamePlayType == vxStartGameMode.Play)
+            if (CurrentLevel.GamePlayType == vxStartGameMode.File)
                 Position = startPos;
         }
 

@@ -45,8 +45,8 @@ namespace ChaoticWorkshop.SDK.UI.Controls
 
             if (StarsNeeded > 0)
             {
-                // Shown only while the toolbox is open in grid mode.
-                if(CurrentLevel.ToolboxStatus == ToolboxStatus.Open && CurrentLevel.GamePlayType == vxStartGameMode.Grid)
+                // Shown only while the toolbox is open in the editor.
+                if(CurrentLevel.ToolboxStatus == ToolboxStatus.Open && CurrentLevel.GamePlayType == vxStartGameMode.Blank)
                 {
                     Position = EightBitSplitter.Position + new Vector2(0, 32);
 

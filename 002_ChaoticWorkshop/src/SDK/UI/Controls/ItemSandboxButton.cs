@@ -42,6 +42,9 @@ namespace ChaoticWorkshop.SDK.UI.Controls
 public static int GetStarsNeededForGroup(object group)
         {
             int StarsNeeded = 0;
+            // The toolbox passes the group's registered name (its ItemTypeGroup as text).
+            if (group is string name && Enum.TryParse(name, out ItemTypeGroup typeGroup))
+                group = typeGroup;
             if (group is ItemTypeGroup)
             {
                 if (group is ItemTypeGroup)
@@ -269,7 +272,7 @@ public static int GetStarsNeededForGroup(object group)
             AmountButtonEnabled = IsEnabled;
             // While editing a sandbox, items stay usable regardless of count and the count badge
             // is dimmed, since limits apply only in play; ForceDisable still wins.
-            if ((CurrentLevel.GamePlayType == vxStartGameMode.Sandbox && CurrentLevel.SimulationStatus == SimulationStatus.Editing) && ForceDisable == false)
+            if ((CurrentLevel.GamePlayType == vxStartGameMode.Blank && CurrentLevel.SimulationStatus == SimulationStatus.Editing) && ForceDisable == false)
             {
                 IsEnabled = true;
                 AmountButtonEnabled = false;
@@ -283,8 +286,8 @@ public static int GetStarsNeededForGroup(object group)
             {
 
 
-                // The criteria item is hidden entirely in Criteria mode.
-                if (CurrentLevel.GamePlayType == vxStartGameMode.Criteria && ItemType == typeof(ILevelCriteriaEntity).Name)
+                // The criteria item is hidden entirely in play mode.
+                if (CurrentLevel.GamePlayType == vxStartGameMode.File && ItemType == typeof(ILevelCriteriaEntity).Name)
                 {
                     return;
                 }

@@ -39,7 +39,7 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs
     bool hasShownNext;
 
     public ChaoticBaseLevelScene CurrentLevel => (ChaoticBaseLevelScene)Engine.CurrentScene;
-    bool IsEditMode => CurrentLevel.SandboxStartGameType != vxStartGameMode.Playing;
+    bool IsEditMode => CurrentLevel.SandboxStartGameType != vxStartGameMode.File;
 
     Color textColor = Color.Black;
 
