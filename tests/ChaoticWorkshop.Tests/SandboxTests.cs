@@ -82,9 +82,8 @@ namespace ChaoticWorkshop.Tests
             Assert.Contains("Balls and Boxes", groups);
             Assert.Contains("Science", groups);
 
-            // A fresh profile has no bolts: the groups that need some are locked and blocked.
-            Assert.Equal(0, ChaoticProfile.StarCount);
-            Assert.All(buttons.Where(b => ItemSandboxButton.GetStarsNeededForGroup(level.ItemGroupTypeRegister[b.ItemType]) > 0), b => Assert.True(b.ForceDisable));
+            // The groups that need more bolts than the profile has are locked and blocked.
+            Assert.All(buttons, b => Assert.Equal(ItemSandboxButton.GetStarsNeededForGroup(level.ItemGroupTypeRegister[b.ItemType]) > ChaoticProfile.StarCount, b.ForceDisable));
             Assert.True(buttons.Single(b => b.ItemType == "Ball_Baseball").IsEnabled);
             Assert.Equal(12, ItemSandboxButton.GetStarsNeededForGroup("Electrical"));
             Assert.Equal(groups.Count, level.UIManager.Items.OfType<ItemListSplitterBlocker>().Count());
@@ -248,6 +247,7 @@ namespace ChaoticWorkshop.Tests
             Place(level, "Ball_Baseball", centre + new Vector2(-100, 0));
             var crate = Place(level, "Crate_Wooden", centre + new Vector2(100, 50));
             crate.OnDirectionFlip();
+            Tool(level, "Add Level Criteria").Select();
 
             // Level settings: title, then the item counts and the mode's criteria.
             Tool(level, "Level Settings").Select();

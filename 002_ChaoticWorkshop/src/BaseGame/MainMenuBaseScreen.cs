@@ -117,9 +117,9 @@ namespace ChaoticWorkshop.BaseGame
         /// </summary>
         void PlayGameMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            // Opens the main menu of the first registered game mode; this throws if no mode is
-            // registered.
-            vxSceneManager.AddScene(ChaoticGameModeManager.ToArray()[0].GetMainMenuScreen(), PlayerIndex.One);
+            // Opens the main menu of the game mode last flipped to (the page the menu opens at), as
+            // the pause screen does; this throws if no mode is registered.
+            vxSceneManager.AddScene(ChaoticGameModeManager.ToArray()[ChaoticGameModeBaseMainMenu.index].GetMainMenuScreen(), PlayerIndex.One);
         }
 
         void workshopMenuEntry_Selected(object sender, PlayerIndexEventArgs e)

@@ -100,7 +100,8 @@ namespace VerticesEngine.Graphics
     {
         public static class Passes
         {
-            public const string Main = "Main";
+            /// <summary>The main pass, named as the games test it.</summary>
+            public const string Main = "OpaquePass";
         }
 
         public static vxRenderPipeline Instance { get; internal set; }

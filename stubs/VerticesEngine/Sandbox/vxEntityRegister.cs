@@ -122,8 +122,8 @@ namespace VerticesEngine
             EntityType = attribute.EntityType;
             HideFromSandboxUI = attribute.HideFromSandboxUI;
             string packId = attribute.ContentPack?.ToString() ?? "";
-            ContentPack = new vxPluginMetaInfo(packId, pack != null && pack.ContentKey == packId ? pack.Name : packId,
-                pack?.PluginType ?? vxPluginType.DLC);
+            // A level needs the plugin whose assembly provides the class (the SDK's own entities ride in the game's pack).
+            ContentPack = pack != null ? new vxPluginMetaInfo(pack.ContentKey, pack.Name, pack.PluginType) : new vxPluginMetaInfo(packId, packId, vxPluginType.DLC);
             SpriteSheetInfo = new vxEntitySpriteSheetDefinition(Key, pack, attribute.Source);
         }
     }

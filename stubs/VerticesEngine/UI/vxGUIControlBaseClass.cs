@@ -199,8 +199,14 @@ namespace VerticesEngine.UI
         public virtual void Update()
         {
             UpdateFocus();
+            // A control updated twice in a frame (by a screen and by its base screen) takes that frame's input once.
+            if (inputFrame == vxTime.FrameCount)
+                return;
+            inputFrame = vxTime.FrameCount;
             HandleInput();
         }
+
+        long inputFrame = -1;
 
         /// <summary>Takes the focus from the cursor when no manager gave it this frame; raises OnInitialHover.</summary>
         protected void UpdateFocus()

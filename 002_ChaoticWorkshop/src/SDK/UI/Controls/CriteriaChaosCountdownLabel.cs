@@ -9,7 +9,7 @@ using VerticesEngine.UI.Themes;
 namespace ChaoticWorkshop.SDK.UI.Controls
 {
     /// <summary>
-    /// Countdown shown in the bottom-right during Chaos construction mode; otherwise it slides
+    /// Countdown shown in the bottom-right while a Chaos level runs; otherwise it slides
     /// below the screen edge.
     /// </summary>
     public class CriteriaChaosCountdownLabel : vxGUIControlBaseClass
@@ -37,7 +37,7 @@ namespace ChaoticWorkshop.SDK.UI.Controls
             TextColour = vxMathHelper.Smooth(TextColour, ReqColour, 5);
 
             // The mode type is compared as a string, so it must match the enum name exactly.
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Editing && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
             {
                 CurrentLevel.DestructionCriteria.CheckCriteria();
 

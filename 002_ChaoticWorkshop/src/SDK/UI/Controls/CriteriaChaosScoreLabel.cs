@@ -8,7 +8,7 @@ using VerticesEngine.UI.Themes;
 namespace ChaoticWorkshop.SDK.UI.Controls
 {
     /// <summary>
-    /// Score shown in the bottom-left during Chaos construction mode; the shown value counts up
+    /// Score shown in the bottom-left while a Chaos level runs; the shown value counts up
     /// toward the real score rather than jumping.
     /// </summary>
     public class CriteriaChaosScoreLabel : vxGUIControlBaseClass
@@ -34,7 +34,7 @@ namespace ChaoticWorkshop.SDK.UI.Controls
         {
             base.Update();
 
-            if (CurrentLevel.SimulationStatus == SimulationStatus.Editing && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
+            if (CurrentLevel.SimulationStatus == SimulationStatus.Running && CurrentLevel.ChaoticGameModeType == ChaoticGameModeType.Chaos.ToString())
             {
 
                 Scale = vxMathHelper.Smooth(Scale, ReqScale, 5);
