@@ -61,15 +61,15 @@ namespace SpaceEscape.Tests
         /// <summary>Presses and releases a key, a frame each.</summary>
         public void Press(Keys key)
         {
-            vxInput.HeadlessKeyboard = new KeyboardState(key);
+            vxInput.KeyboardInput = new KeyboardState(key);
             Frames(1);
-            vxInput.HeadlessKeyboard = new KeyboardState();
+            vxInput.KeyboardInput = new KeyboardState();
             Frames(1);
         }
 
         /// <summary>Holds the left mouse button (or lets it go) at a point of the screen, for the next frames.</summary>
         public void Mouse(Vector2 at, bool down) =>
-            vxInput.HeadlessMouse = new MouseState((int)at.X, (int)at.Y, 0, down ? ButtonState.Pressed : ButtonState.Released,
+            vxInput.MouseInput = new MouseState((int)at.X, (int)at.Y, 0, down ? ButtonState.Pressed : ButtonState.Released,
                 ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
 
         /// <summary>The player's run: the level on the stack that is not the menu backdrop.</summary>
