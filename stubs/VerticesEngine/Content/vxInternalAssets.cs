@@ -1,5 +1,6 @@
 // Stand-in for the VerticesEngine game engine: built-in assets and the in-memory placeholders.
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Microsoft.Xna.Framework;
@@ -36,7 +37,7 @@ namespace VerticesEngine
 
         internal static void Load(GraphicsDevice device)
         {
-            Textures.Blank = CreatePlaceholderTexture(device);
+            Textures.Blank = CreateWhiteTexture(device, 1, 1);
             var gradient = new Texture2D(device, 1, 256);
             var pixels = new Color[256];
             for (int i = 0; i < 256; i++)
@@ -47,10 +48,23 @@ namespace VerticesEngine
             Shaders.MainShader = CreatePlaceholderEffect(device);
         }
 
+        const string PlaceholderTag = "placeholder";
+
+        /// <summary>Whether the texture stands for art that is missing.</summary>
+        internal static bool IsPlaceholder(Texture2D texture) => texture.Tag as string == PlaceholderTag;
+
+        static Texture2D CreateWhiteTexture(GraphicsDevice device, int width, int height)
+        {
+            var texture = new Texture2D(device, width, height);
+            texture.SetData(Enumerable.Repeat(Color.White, width * height).ToArray());
+            return texture;
+        }
+
+        /// <summary>Blank art, in the games' 16:9 preview shape, so what is drawn at its own size stays visible and clickable.</summary>
         internal static Texture2D CreatePlaceholderTexture(GraphicsDevice device)
         {
-            var texture = new Texture2D(device, 1, 1);
-            texture.SetData(new[] { Color.White });
+            var texture = CreateWhiteTexture(device, 128, 72);
+            texture.Tag = PlaceholderTag;
             return texture;
         }
 

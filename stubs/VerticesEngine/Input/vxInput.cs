@@ -98,11 +98,11 @@ namespace VerticesEngine.Input
         public static bool IsNewMenuSelect() => IsNewKeyPress(Keys.Enter) || IsNewKeyPress(Keys.Space) || IsNewButtonPressed(Buttons.A);
         public static bool IsNewMenuCancel() => IsNewKeyPress(Keys.Escape) || IsNewButtonPressed(Buttons.B) || IsNewButtonPressed(Buttons.Back);
 
-        /// <summary>Draws the cursor sprite where one is set and the cursor is visible.</summary>
+        /// <summary>Draws the cursor sprite where one is set and the cursor is visible; without its art the system cursor stands in.</summary>
         public static void DrawCursor()
         {
             var sprite = IsMainInputDown() ? CursorSpriteClicked ?? CursorSprite : CursorSprite;
-            if (!IsCursorVisible || sprite == null)
+            if (!IsCursorVisible || sprite == null || vxInternalAssets.IsPlaceholder(sprite))
                 return;
             vxGraphics.SpriteBatch.Begin();
             vxGraphics.SpriteBatch.Draw(sprite, Cursor, null, CursorSpriteColour, 0, sprite.Bounds.Size.ToVector2() / 2, CursorSpriteScale, SpriteEffects.None, 0);
