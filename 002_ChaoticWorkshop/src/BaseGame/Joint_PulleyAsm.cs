@@ -173,6 +173,9 @@ namespace ChaoticWorkshop.BaseGame
         protected override void OnSimulationStart()
         {
             base.OnSimulationStart();
+            // An assembly whose wheels were never placed has just been disposed by the base.
+            if (!IsJointValid)
+                return;
 
             // The ground anchors sit 24 units outward from each wheel's centre, matching the wheel
             // radius of 24, so the rope leaves from the outer rims. A ratio of 1 means the rope is

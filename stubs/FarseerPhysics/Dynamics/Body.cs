@@ -246,6 +246,18 @@ namespace FarseerPhysics.Dynamics
             get { return _bodyType == BodyType.Dynamic ? 1f / (Mass > 0f ? Mass : 1f) : 0f; }
         }
 
+        /// <summary>1 / inertia for bodies that contacts may turn; 0 for the others.</summary>
+        internal float InvInertia
+        {
+            get { return CanTurn && Inertia > 0f ? 1f / Inertia : 0f; }
+        }
+
+        /// <summary>The velocity of the body's point at <paramref name="r"/> from its position.</summary>
+        internal Vector2 PointVelocity(Vector2 r)
+        {
+            return _linearVelocity + new Vector2(-_angularVelocity * r.Y, _angularVelocity * r.X);
+        }
+
         /// <summary>Whether contacts and joints may turn this body.</summary>
         internal bool CanTurn
         {
@@ -275,9 +287,19 @@ namespace FarseerPhysics.Dynamics
             _torque = 0f;
         }
 
-        /// <summary>Moves the body over one step by its velocities (and, when dynamic, by gravity and forces).</summary>
-        internal void Integrate(float dt, Vector2 gravity)
+        /// <summary>Farthest a body moves in one step (metres), as in Box2D.</summary>
+        internal const float MaxTranslation = 2f;
+
+        /// <summary>Farthest a body turns in one step (radians), as in Box2D.</summary>
+        internal const float MaxRotation = MathHelper.PiOver2;
+
+        /// <summary>
+        /// Changes the velocities over one step by gravity and the gathered forces (dynamic bodies
+        /// only), limits them to what one step may move, drops the forces and returns the speed.
+        /// </summary>
+        internal float IntegrateVelocity(float dt, Vector2 gravity)
         {
+            float speed = 0f;
             if (Enabled && Awake && _bodyType != BodyType.Static)
             {
                 if (_bodyType == BodyType.Dynamic)
@@ -292,11 +314,24 @@ namespace FarseerPhysics.Dynamics
                         _angularVelocity /= 1f + dt * AngularDamping;
                     }
                 }
-                Position += _linearVelocity * dt;
-                if (!_fixedRotation)
-                    Rotation += _angularVelocity * dt;
+                if (_linearVelocity.Length() * dt > MaxTranslation)
+                    _linearVelocity *= MaxTranslation / (_linearVelocity.Length() * dt);
+                if (System.Math.Abs(_angularVelocity) * dt > MaxRotation)
+                    _angularVelocity *= MaxRotation / (System.Math.Abs(_angularVelocity) * dt);
+                speed = _linearVelocity.Length();
             }
             ClearForces();
+            return speed;
+        }
+
+        /// <summary>Moves the body by its velocities over <paramref name="dt"/> seconds.</summary>
+        internal void IntegratePosition(float dt)
+        {
+            if (!Enabled || !Awake || _bodyType == BodyType.Static)
+                return;
+            Position += _linearVelocity * dt;
+            if (!_fixedRotation)
+                Rotation += _angularVelocity * dt;
         }
 
         /// <summary>Whether fixtures of the two bodies may touch at all.</summary>

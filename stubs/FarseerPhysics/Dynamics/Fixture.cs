@@ -25,10 +25,10 @@ namespace FarseerPhysics.Dynamics
         /// <summary>A sensor reports overlaps but never pushes or is pushed.</summary>
         public bool IsSensor { get; set; }
 
-        /// <summary>Kept for the games; the stand-in has no friction.</summary>
+        /// <summary>Friction along a contact; two fixtures mix theirs as the square root of the product.</summary>
         internal float Friction { get; set; }
 
-        /// <summary>Kept for the games; contacts in the stand-in do not bounce.</summary>
+        /// <summary>How much of a contact's approach speed comes back as a bounce (the larger of the two fixtures').</summary>
         internal float Restitution { get; set; }
 
         internal Category CollisionCategories { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for the FarseerPhysics library (not served by any registry): only what the games call.
 using System.Collections.Generic;
 using FarseerPhysics.Collision;
+using FarseerPhysics.Collision.Shapes;
 using FarseerPhysics.Common.ConvexHull;
 using FarseerPhysics.Controllers;
 using FarseerPhysics.Dynamics.Contacts;
@@ -114,20 +115,36 @@ namespace FarseerPhysics.Dynamics
                     controller.Update(dt);
             }
 
+            float fastest = 0f;
             foreach (Body body in BodyList.ToArray())
-                body.Integrate(dt, Gravity);
+                fastest = System.Math.Max(fastest, body.IntegrateVelocity(dt, Gravity));
 
-            foreach (Joint joint in JointList.ToArray())
+            // Fast bodies move in short sub-steps, so they meet what lies in their way instead of
+            // passing through it (the stand-in's continuous collision).
+            int steps = System.Math.Min(MaxSubSteps, System.Math.Max(1, (int)System.Math.Ceiling(fastest * dt / SubStepTranslation)));
+            float h = dt / steps;
+            for (int i = 0; i < steps; i++)
             {
-                if (!joint.Enabled || !JointList.Contains(joint))
-                    continue;
-                joint.Solve(dt);
-                if (joint.GetReactionForce(1f / dt).Length() > joint.Breakpoint)
-                    RemoveJoint(joint);
-            }
+                foreach (Body body in BodyList.ToArray())
+                    body.IntegratePosition(h);
 
-            UpdateContacts();
+                foreach (Joint joint in JointList.ToArray())
+                {
+                    if (!joint.Enabled || !JointList.Contains(joint))
+                        continue;
+                    joint.Solve(h);
+                    if (joint.GetReactionForce(1f / h).Length() > joint.Breakpoint)
+                        RemoveJoint(joint);
+                }
+
+                UpdateContacts();
+            }
         }
+
+        /// <summary>The farthest a body moves in one sub-step (metres).</summary>
+        private const float SubStepTranslation = 0.05f;
+
+        private const int MaxSubSteps = 40;
 
         /// <summary>
         /// Reports the fixtures the segment from <paramref name="point1"/> to
@@ -324,7 +341,10 @@ namespace FarseerPhysics.Dynamics
 
         /// <summary>
         /// Moves the bodies apart along the normal (shared by inverse mass, so only dynamic bodies
-        /// move) and drops the velocity with which they were moving into each other.
+        /// move) and drops the velocity with which they were moving into each other (bouncing back
+        /// by the larger restitution when they met faster than 1 m/s). Friction then acts along
+        /// the contact at the touching point, up to the mixed friction times that push, towards
+        /// the contact's tangent speed (turning round fixtures, which roll).
         /// </summary>
         private static ContactVelocityConstraint Push(Contact contact)
         {
@@ -342,16 +362,48 @@ namespace FarseerPhysics.Dynamics
             b.Position += normal * (contact.Depth * invB / sum);
 
             float approach = Vector2.Dot(b.LinearVelocity - a.LinearVelocity, normal);
-            if (approach < 0f)
+            if (approach >= 0f)
+                return impulse;
+            float restitution = approach < -1f ? System.Math.Max(contact.FixtureA.Restitution, contact.FixtureB.Restitution) : 0f;
+            float j = -(1f + restitution) * approach / sum;
+            if (invA > 0f)
+                a.LinearVelocity -= normal * (j * invA);
+            if (invB > 0f)
+                b.LinearVelocity += normal * (j * invB);
+            impulse.points[0].normalImpulse = j;
+
+            Vector2 tangent = new Vector2(normal.Y, -normal.X);
+            Vector2 rA = contact.Manifold.LocalPoint - a.Position;
+            Vector2 rB = contact.Manifold.LocalPoint - b.Position;
+            // Only round fixtures roll: the stand-in's boxes are not turned by their contacts.
+            float iA = contact.FixtureA.Shape is CircleShape ? a.InvInertia : 0f;
+            float iB = contact.FixtureB.Shape is CircleShape ? b.InvInertia : 0f;
+            float rtA = Cross(rA, tangent);
+            float rtB = Cross(rB, tangent);
+            float k = sum + iA * rtA * rtA + iB * rtB * rtB;
+            float slide = Vector2.Dot(b.PointVelocity(iB > 0f ? rB : Vector2.Zero) - a.PointVelocity(iA > 0f ? rA : Vector2.Zero), tangent) - contact.TangentSpeed;
+            float limit = (float)System.Math.Sqrt(contact.FixtureA.Friction * contact.FixtureB.Friction) * j;
+            float f = MathHelper.Clamp(-slide / k, -limit, limit);
+            if (f == 0f)
+                return impulse;
+            Vector2 p = tangent * f;
+            if (invA > 0f)
             {
-                float j = -approach / sum;
-                if (invA > 0f)
-                    a.LinearVelocity -= normal * (j * invA);
-                if (invB > 0f)
-                    b.LinearVelocity += normal * (j * invB);
-                impulse.points[0].normalImpulse = j;
+                a.LinearVelocity -= p * invA;
+                a.AngularVelocity -= iA * Cross(rA, p);
             }
+            if (invB > 0f)
+            {
+                b.LinearVelocity += p * invB;
+                b.AngularVelocity += iB * Cross(rB, p);
+            }
+            impulse.points[0].tangentImpulse = f;
             return impulse;
+        }
+
+        private static float Cross(Vector2 a, Vector2 b)
+        {
+            return a.X * b.Y - a.Y * b.X;
         }
     }
 }

@@ -79,7 +79,9 @@ namespace VerticesEngine
                    Matrix.CreateScale(Zoom, Zoom, 1) * Matrix.CreateTranslation(Viewport.Width / 2f, Viewport.Height / 2f, 0);
         }
 
-        public Vector2 ConvertScreenToWorld(Vector2 screen) => Vector2.Transform(screen, Matrix.Invert(View));
-        public Vector2 ConvertWorldToScreen(Vector2 world) => Vector2.Transform(world, View);
+        /// <summary>A screen point as a world point in simulation units (the physics world's).</summary>
+        public Vector2 ConvertScreenToWorld(Vector2 screen) => Vector2.Transform(screen, Matrix.Invert(SimView));
+        /// <summary>A world point in simulation units as a screen point.</summary>
+        public Vector2 ConvertWorldToScreen(Vector2 world) => Vector2.Transform(world, SimView);
     }
 }

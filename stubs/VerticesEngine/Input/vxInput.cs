@@ -29,6 +29,9 @@ namespace VerticesEngine.Input
         /// <summary>True where no window events arrive (tests); the scenes then keep the focus.</summary>
         public static bool IsHeadless { get; set; }
 
+        /// <summary>When set, read instead of the mouse device (a test moving and clicking as a player).</summary>
+        public static MouseState? SimulatedMouse { get; set; }
+
         public static bool IsCursorVisible { get; set; } = true;
         public static Texture2D CursorSprite { get; set; }
         public static Texture2D CursorSpriteClicked { get; set; }
@@ -54,7 +57,7 @@ namespace VerticesEngine.Input
             PreviousGamePadState = GamePadState;
             PreviousCursor = Cursor;
             KeyboardState = isActive ? Keyboard.GetState() : new KeyboardState();
-            MouseState = isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released);
+            MouseState = SimulatedMouse ?? (isActive ? Mouse.GetState() : new MouseState(MouseState.X, MouseState.Y, 0, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
             GamePadState = GamePad.GetState(PlayerIndex.One);
             TouchCollection = TouchPanel.GetState();
             if (TouchCollection.Count > 0)

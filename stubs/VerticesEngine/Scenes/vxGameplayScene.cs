@@ -52,14 +52,39 @@ namespace VerticesEngine
 
         public virtual void InitialiseCameras() { }
 
-        internal void AddEntity(vxEntity entity) => Entities.Add(entity);
-        internal void RemoveEntity(vxEntity entity) => Entities.Remove(entity);
+        // Entities made or disposed while the scene updates join or leave its list once the update is over.
+        bool isUpdatingScene;
+        readonly List<vxEntity> entitiesToAdd = new List<vxEntity>();
+        readonly List<vxEntity> entitiesToRemove = new List<vxEntity>();
+
+        internal void AddEntity(vxEntity entity)
+        {
+            if (isUpdatingScene) entitiesToAdd.Add(entity);
+            else Entities.Add(entity);
+        }
+
+        internal void RemoveEntity(vxEntity entity)
+        {
+            if (isUpdatingScene && !entitiesToAdd.Remove(entity)) entitiesToRemove.Add(entity);
+            else Entities.Remove(entity);
+        }
 
         public override void Update()
         {
             PauseAlpha = IsPaused && IsSceneDimmedOnCover ? Math.Min(PauseAlpha + 1f / 32, 1) : Math.Max(PauseAlpha - 1f / 32, 0);
             if (!IsPaused)
-                UpdateScene();
+            {
+                isUpdatingScene = true;
+                try { UpdateScene(); }
+                finally
+                {
+                    isUpdatingScene = false;
+                    Entities.AddRange(entitiesToAdd.Where(e => !e.IsDisposed && !Entities.Contains(e)));
+                    entitiesToAdd.Clear();
+                    entitiesToRemove.ForEach(e => Entities.Remove(e));
+                    entitiesToRemove.Clear();
+                }
+            }
             base.Update();
         }
 

@@ -51,8 +51,8 @@ namespace VerticesEngine
         /// <summary>The item classes by key, filled by OnRegisterNewEntity.</summary>
         public Dictionary<string, Type> TypeRegister { get; } = new Dictionary<string, Type>();
 
-        /// <summary>Set when an item is being added (by the toolbox or a file load).</summary>
-        public bool AddItem { get; set; }
+        /// <summary>True while the toolbox adds items (the default); a game clears it while the toolbox only picks an item type.</summary>
+        public bool AddItem { get; set; } = true;
 
         public vxSandboxFileDialog OpenFileDialog { get; private set; }
 

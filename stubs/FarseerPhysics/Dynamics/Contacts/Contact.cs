@@ -24,7 +24,7 @@ namespace FarseerPhysics.Dynamics.Contacts
         /// <summary>False once a collision handler cancelled the contact: the fixtures then pass through each other.</summary>
         public bool Enabled { get; set; }
 
-        /// <summary>Kept for the games; the stand-in has no friction, so it does not move anything.</summary>
+        /// <summary>The speed at which the surface of the contact moves (a conveyor), along the tangent (normal.Y, -normal.X).</summary>
         public float TangentSpeed { get; set; }
 
         /// <summary>How far the fixtures overlap along the normal.</summary>
