@@ -187,8 +187,35 @@ namespace ChaoticWorkshop.Tests
             Assert.NotEmpty(cupcakes);
             Assert.Contains(cupcakes, c => c.Position.X > cannon.Position.X + 40);
 
+            // The crossbow's arrow flies off the bow.
             s.Stop();
             Assert.Empty(s.Level.SandboxItems.OfType<Ball_TennisBall>());
+            var bow = s.Add<Prjtl_CrossBow>(-100, 60);
+            s.Link<Joints_ElectCnctn>(button, bow, new Vector2(-200, -100));
+            s.Run(30);
+            var arrow = s.Level.AddedParticles.OfType<Prjtl_CrossBowArrow>().Single();
+            Assert.True(arrow.Position.X > bow.Position.X + 100);
+        }
+
+        [Fact]
+        public void LaserHeatsTheDynamiteWickWhichBurnsDownAndSetsItOff()
+        {
+            using var s = new Scen(runner);
+            Floor(s);
+            var button = s.Add<Elctrcl_Switch>(-300, 100);
+            var laser = s.Add<Sci_Laser>(-150, 66);
+            s.Link<Joints_ElectCnctn>(button, laser, new Vector2(-220, -100));
+            var dynamite = s.Add<Exp_Dynamite>(100, 102);
+            var wick = s.Level.SandboxItems.OfType<Dynamite_Wick>().Single();
+            s.Add<Ball_Baseball>(-300, -40);
+
+            s.Run(30);
+            Assert.True(laser.IsOn);
+            // The beam passes over the stick and heats the wick until it is lit; the lit wick burns
+            // down for five seconds, drawn with its spark, then the stick explodes.
+            Assert.True(runner.RunUntil(() => wick.Temperature >= wick.MaxTemperature - 1, 400));
+            Assert.Equal(ItemPhysicalState.Normal, dynamite.ItemPhysicalState);
+            Assert.True(runner.RunUntil(() => dynamite.ItemPhysicalState == ItemPhysicalState.Broken, 600));
         }
 
         [Fact]
@@ -196,25 +223,31 @@ namespace ChaoticWorkshop.Tests
         {
             using var s = new Scen(runner);
             Floor(s);
-            var fire = s.Add<Fire_CampFire>(-250, 95);
-            var dynamite = s.Add<Exp_Dynamite>(-250, -60);
+            var fire = s.Add<Fire_CampFire>(180, 95);
+            var dynamite = s.Add<Exp_Dynamite>(180, -60);
             var hole = s.Add<Sci_BlckHl>(-100, -150);
             var swallowed = s.Add<Ball_Baseball>(-100, -250);
-            var spring = s.Add<Env_Sprng>(120, 118);
-            var bounced = s.Add<Ball_Baseball>(120, 40);
-            var balloon = s.Add<Misc_Balloon>(250, 60);
-            var spikes = s.Add<Envr_Spikes>(250, -200);
-            var car = s.Add<Vehicle_RC>(0, 95);
+            var spring = s.Add<Env_Sprng>(60, 118);
+            var bounced = s.Add<Ball_Baseball>(60, 40);
+            var balloon = s.Add<Misc_Balloon>(280, 60);
+            var spikes = s.Add<Envr_Spikes>(280, -200);
+            var car = s.Add<Vehicle_RC>(-180, 95);
+            var remote = s.Level.SandboxItems.OfType<Vehicle_RC_Remote>().Single();
+            s.Add<Crate_Metal>(remote.Position.X, remote.Position.Y - 100);
+            var carStart = car.Position;
 
             s.Run(45);
             // The camp fire sets the dynamite off, the black hole swallows the ball that falls into it.
             Assert.Equal(ItemPhysicalState.Broken, dynamite.ItemPhysicalState);
             Assert.True(s.Level.DestructionCriteria.CurrentScore > 0);
             Assert.False(s.Level.Border.PlayArea.Contains(swallowed.Position.ToPoint()), $"swallowed {swallowed.Position}");
-            // The spring throws the ball that lands on it back up.
+            // The spring throws the ball that lands on it back up; the balloon rises until the spikes pop it.
             Assert.True(runner.RunUntil(() => bounced.Position.Y < -50, 60));
             Assert.True(runner.RunUntil(() => balloon.ItemPhysicalState == ItemPhysicalState.Broken, 120), $"balloon {balloon.Position}");
             Assert.True(balloon.Position.Y < 0);
+            // The crate on the remote's button switches the RC car on, and it drives off.
+            Assert.True(car.IsOn);
+            Assert.True(car.Position.X > carStart.X + 40, $"car {carStart} -> {car.Position}");
         }
     }
 }

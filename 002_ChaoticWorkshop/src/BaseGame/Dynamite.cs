@@ -114,7 +114,7 @@ namespace ChaoticWorkshop.BaseGame {
                 // in at 2.5 s left.
                 var P = dynamite.PhysicCollider.Position + ConvertUnits.ToSimUnits(new Vector2((float)(-1 * Math.Sin(dynamite.Rotation)), (float)(Math.Cos(dynamite.Rotation))) * (-36 + (8 * (1 - (CountDown / 5)))));
                 rot ++;
-                VerticesEngine.Graphics.vxGraphics.SpriteBatch.Draw(vxGraphics.MainSpriteSheet, ConvertUnits.ToDisplayUnits(P), vxEntityRegister.EntitySpriteSheetRegister[ItemType].Source, Color.White, rot, vxEntityRegister.EntitySpriteSheetRegister[ItemType].Size.ToVector2() / 2f, 1f, SpriteEffects.None, 0);
+                VerticesEngine.Graphics.vxGraphics.SpriteBatch.Draw(vxGraphics.MainSpriteSheet, ConvertUnits.ToDisplayUnits(P), vxEntityRegister.EntitySpriteSheetRegister[ItemTypes.Particle_Glow.ToString()].Source, Color.White, rot, vxEntityRegister.EntitySpriteSheetRegister[ItemTypes.Particle_Glow.ToString()].Size.ToVector2() / 2f, 1f, SpriteEffects.None, 0);
                 return;
             }
             base.Draw(camera, renderpass);

@@ -85,7 +85,7 @@ namespace ChaoticWorkshop.BaseGame
         private bool isParticle = true;
         private int off = 1;
 
-        public Prjtl_Rocket(ChaoticBaseLevelScene level, World world, Vector2 position,bool isParticle) : base(level, ItemTypes.Sci_Rocket_Particle, position)
+        public Prjtl_Rocket(ChaoticBaseLevelScene level, World world, Vector2 position,bool isParticle) : base(level, ItemTypes.Sci_Rocket_Particle, position, true)
         {
             this.isParticle = isParticle;
             // Reports its item type as Sci_Rocket while it was constructed as the particle type.

@@ -146,6 +146,9 @@ namespace FarseerPhysics.Dynamics
 
         private const int MaxSubSteps = 40;
 
+        /// <summary>The overlap (metres) a contact is left with when bodies are pushed apart.</summary>
+        private const float LinearSlop = 0.005f;
+
         /// <summary>
         /// Reports the fixtures the segment from <paramref name="point1"/> to
         /// <paramref name="point2"/> hits, using their simple shapes.
@@ -357,9 +360,11 @@ namespace FarseerPhysics.Dynamics
             if (sum <= 0f)
                 return impulse;
 
+            // As Box2D, a resting contact keeps a slop of overlap, so it stays touching.
             Vector2 normal = contact.Normal;
-            a.Position -= normal * (contact.Depth * invA / sum);
-            b.Position += normal * (contact.Depth * invB / sum);
+            float depth = System.Math.Max(0f, contact.Depth - LinearSlop);
+            a.Position -= normal * (depth * invA / sum);
+            b.Position += normal * (depth * invB / sum);
 
             float approach = Vector2.Dot(b.LinearVelocity - a.LinearVelocity, normal);
             if (approach >= 0f)

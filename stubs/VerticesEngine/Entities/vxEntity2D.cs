@@ -30,7 +30,12 @@ namespace VerticesEngine
                 physicCollider = value;
                 if (value != null)
                 {
-                    value.Position = ConvertUnits.ToSimUnits(_position);
+                    // The body knows the entity it belongs to, so contacts can find it.
+                    if (value.UserData == null)
+                        value.UserData = this;
+                    // A body made without a place (at the origin) takes the entity's.
+                    if (value.Position == Vector2.Zero)
+                        value.Position = ConvertUnits.ToSimUnits(_position);
                     value.Enabled = IsEnabled;
                     value.Rotation = rotation;
                 }

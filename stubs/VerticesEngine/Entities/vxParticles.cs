@@ -35,7 +35,7 @@ namespace VerticesEngine.Particles
         vxIParticle OnParticleSpawned(vxGameObject emitter);
     }
 
-    /// <summary>A pooled 2D particle: alive from its spawn until it sets IsAlive to false.</summary>
+    /// <summary>A 2D particle: one made for a pool is alive from its spawn until it sets IsAlive to false; a game may also make one itself.</summary>
     public partial class vxParticle2D : vxEntity2D, vxIParticle
     {
         public int Index { get; }
@@ -62,7 +62,6 @@ namespace VerticesEngine.Particles
         {
             Index = index;
             IsPooled = true;
-            IsEnabled = false;
         }
 
         public virtual vxIParticle OnParticleSpawned(vxGameObject emitter) => this;
@@ -92,7 +91,13 @@ namespace VerticesEngine.Particles
             if (vxTypeRegistry.ParticleTypes.TryGetValue(key, out var entry))
             {
                 for (int i = 0; i < entry.Size; i++)
-                    pool.Add((vxIParticle)Activator.CreateInstance(entry.Type, scene, Vector2.Zero, i));
+                {
+                    // A pooled particle waits switched off until it is spawned.
+                    var particle = (vxIParticle)Activator.CreateInstance(entry.Type, scene, Vector2.Zero, i);
+                    if (particle is vxGameObject obj)
+                        obj.IsEnabled = false;
+                    pool.Add(particle);
+                }
             }
             return pool;
         }

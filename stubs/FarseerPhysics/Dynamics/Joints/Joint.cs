@@ -5,8 +5,8 @@ namespace FarseerPhysics.Dynamics.Joints
 {
     /// <summary>
     /// Ties two bodies together. Each step, after the bodies have moved, an enabled joint in the
-    /// world moves them back (shared by inverse mass, so only dynamic bodies move) and drops the
-    /// velocity that pulled them apart. A joint whose reaction force passes
+    /// world moves them back (shared by inverse mass, so only dynamic bodies move; pins also turn
+    /// them) and drops the velocity that pulled them apart. A joint whose reaction force passes
     /// <see cref="Breakpoint"/> is removed from the world.
     /// </summary>
     public abstract class Joint
@@ -55,26 +55,41 @@ namespace FarseerPhysics.Dynamics.Joints
         /// <summary>Applies the joint's effect and returns the linear impulse applied to body B.</summary>
         protected abstract Vector2 SolveStep(float dt);
 
-        /// <summary>Moves the bodies so the two world points meet, and makes them move together.</summary>
+        /// <summary>
+        /// Moves (and turns) the bodies so the two world points meet, and makes the points move
+        /// together: the impulse at the points is shared by the bodies' inverse masses and
+        /// inertias, as a pin does.
+        /// </summary>
         protected static Vector2 HoldTogether(Body bodyA, Vector2 pointA, Body bodyB, Vector2 pointB)
         {
-            float invA = InvMass(bodyA);
-            float invB = InvMass(bodyB);
-            float sum = invA + invB;
-            if (sum <= 0f)
+            float mA = InvMass(bodyA), mB = InvMass(bodyB);
+            float iA = InvInertia(bodyA), iB = InvInertia(bodyB);
+            Vector2 rA = bodyA == null ? Vector2.Zero : pointA - bodyA.Position;
+            Vector2 rB = bodyB == null ? Vector2.Zero : pointB - bodyB.Position;
+            float k11 = mA + mB + iA * rA.Y * rA.Y + iB * rB.Y * rB.Y;
+            float k12 = -iA * rA.X * rA.Y - iB * rB.X * rB.Y;
+            float k22 = mA + mB + iA * rA.X * rA.X + iB * rB.X * rB.X;
+            float det = k11 * k22 - k12 * k12;
+            if (det <= 1e-9f)
                 return Vector2.Zero;
 
+            Vector2 dv = PointVelocity(bodyB, rB) - PointVelocity(bodyA, rA);
+            Vector2 impulse = -new Vector2(k22 * dv.X - k12 * dv.Y, k11 * dv.Y - k12 * dv.X) / det;
             Vector2 gap = pointB - pointA;
-            Vector2 impulse = -(Velocity(bodyB) - Velocity(bodyA)) / sum;
-            if (invA > 0f)
+            Vector2 shift = -new Vector2(k22 * gap.X - k12 * gap.Y, k11 * gap.Y - k12 * gap.X) / det;
+            if (mA > 0f)
             {
-                bodyA.Position += gap * (invA / sum);
-                bodyA.LinearVelocity -= impulse * invA;
+                bodyA.LinearVelocity -= impulse * mA;
+                bodyA.AngularVelocity -= iA * Cross(rA, impulse);
+                bodyA.Position -= shift * mA;
+                bodyA.Rotation -= iA * Cross(rA, shift);
             }
-            if (invB > 0f)
+            if (mB > 0f)
             {
-                bodyB.Position -= gap * (invB / sum);
-                bodyB.LinearVelocity += impulse * invB;
+                bodyB.LinearVelocity += impulse * mB;
+                bodyB.AngularVelocity += iB * Cross(rB, impulse);
+                bodyB.Position += shift * mB;
+                bodyB.Rotation += iB * Cross(rB, shift);
             }
             return impulse;
         }
@@ -134,17 +149,35 @@ namespace FarseerPhysics.Dynamics.Joints
             bodyB.AngularVelocity -= spin * shareB / sum;
         }
 
-        /// <summary>Sets B's angular velocity relative to A's to <paramref name="speed"/>.</summary>
-        protected static void DriveMotor(Body bodyA, Body bodyB, float speed)
+        /// <summary>
+        /// Turns body B relative to body A towards <paramref name="speed"/>, with an angular
+        /// impulse of at most <paramref name="maxTorque"/> times the step, shared by the bodies'
+        /// inverse inertias.
+        /// </summary>
+        protected static void DriveMotor(Body bodyA, Body bodyB, float speed, float maxTorque, float dt)
         {
-            float shareA = bodyA.CanTurn ? 1f : 0f;
-            float shareB = bodyB.CanTurn ? 1f : 0f;
-            float sum = shareA + shareB;
-            if (sum <= 0f)
+            float iA = InvInertia(bodyA), iB = InvInertia(bodyB);
+            if (iA + iB <= 0f)
                 return;
-            float error = bodyB.AngularVelocity - bodyA.AngularVelocity - speed;
-            bodyA.AngularVelocity += error * shareA / sum;
-            bodyB.AngularVelocity -= error * shareB / sum;
+            float impulse = -(bodyB.AngularVelocity - bodyA.AngularVelocity - speed) / (iA + iB);
+            impulse = MathHelper.Clamp(impulse, -maxTorque * dt, maxTorque * dt);
+            bodyA.AngularVelocity -= iA * impulse;
+            bodyB.AngularVelocity += iB * impulse;
+        }
+
+        private static float InvInertia(Body body)
+        {
+            return body == null ? 0f : body.InvInertia;
+        }
+
+        private static Vector2 PointVelocity(Body body, Vector2 r)
+        {
+            return body == null ? Vector2.Zero : body.PointVelocity(r);
+        }
+
+        private static float Cross(Vector2 a, Vector2 b)
+        {
+            return a.X * b.Y - a.Y * b.X;
         }
 
         private static float InvMass(Body body)

@@ -27,7 +27,7 @@ namespace FarseerPhysics.Dynamics.Joints
         /// <summary>Radians per second of body B relative to body A.</summary>
         public float MotorSpeed { get; set; }
 
-        /// <summary>Kept for the games; the stand-in's motor is not limited.</summary>
+        /// <summary>The largest torque the motor applies.</summary>
         public float MaxMotorTorque { get; set; }
 
         public override Vector2 WorldAnchorA
@@ -45,7 +45,7 @@ namespace FarseerPhysics.Dynamics.Joints
         protected override Vector2 SolveStep(float dt)
         {
             if (MotorEnabled)
-                DriveMotor(BodyA, BodyB, MotorSpeed);
+                DriveMotor(BodyA, BodyB, MotorSpeed, MaxMotorTorque, dt);
             return HoldTogether(BodyA, WorldAnchorA, BodyB, WorldAnchorB);
         }
     }
