@@ -131,6 +131,8 @@ namespace ChaoticWorkshop.Tests
         public void PuzzleLevelIsWonForBoltsByItemsUsedLessHintsAndSaved()
         {
             ChaoticProfile.PlayerProfile.PuzzleLevelStats[1].LevelScore = 0;
+            // The review prompt (at the 5th, 12th and 24th level loaded) stays out of this test.
+            VerticesEngine.vxSettings.ReviewCounter = 0;
             var level = OpenLevel(chaos: false, 1);
             Assert.Equal(vxStartGameMode.File, level.GamePlayType);
             Assert.All(level.SandboxItems, i => Assert.True(i.IsLocked));

@@ -11,6 +11,8 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework.Graphics;
 using VerticesEngine.Graphics;
 using System.Threading;
+using VerticesEngine.Community.Events;
+using VerticesEngine.Profile;
 #if ANDROID
 using Android.Text;
 #endif
@@ -25,6 +27,9 @@ namespace ChaoticWorkshop.SDK
         private string msg = "Uploading";
 
         private static string userID = "000000000000000000000";
+
+        /// <summary>The upload server: $CWS_UPLOAD_URL when set, else the game's own address.</summary>
+        private static string ServerURL => Environment.GetEnvironmentVariable("CWS_UPLOAD_URL") ?? "http://localhost:5050";
 
         public UploadWorkerDialog(ChaoticBaseLevelScene Level) : base("Publishing File", "Publishing File", vxEnumButtonTypes.OK)
 		{
@@ -50,6 +55,11 @@ namespace ChaoticWorkshop.SDK
 		{
             base.OnFirstUpdate();
             Message = msg + "\n" + new String(' ',40);
+            // The share dialog's preview (the run's screenshot) and the thumbnail go beside the
+            // saved files, and the level is published to the workshop as well.
+            (Level.PreviewImage ?? vxScreen.TakeScreenshot()).SaveToDisk(vxIO.PathToTempFolder + "/soln.png", vxExtensions.ImageType.PNG);
+            (Level.ThumbnailImage ?? vxScreen.TakeScreenshot()).SaveToDisk(vxIO.PathToTempFolder + "/tumbnail.png", vxExtensions.ImageType.PNG);
+            vxPlayerProfileManager.DefaultProfile.ItemPublished += OnItemPublished;
             uploadWorker.RunWorkerAsync();
         }
 
@@ -87,9 +97,19 @@ namespace ChaoticWorkshop.SDK
                     Message += "\n" + vxExtensions.WrapString(ArtProvider.Font, info, (int)ArtProvider.Font.MeasureString(Message).X, 1);
                 }
             }
+            if (Level.WorkshopID != 0)
+                Message += "\nWorkshop ID: " + Level.WorkshopID;
             OKButton.Text = "OK";
         }
 
+
+        /// <summary>The workshop's id is kept with the level, so its next share updates that item.</summary>
+        void OnItemPublished(object sender, vxWorkshopItemPublishedEventArgs e)
+        {
+            vxPlayerProfileManager.DefaultProfile.ItemPublished -= OnItemPublished;
+            if (e.IsUploadSuccessful)
+                Level.WorkshopID = Level.SandBoxFile.WorkshopID = e.ItemID;
+        }
 
         void HandleDoWorkEventHandler(object sender, DoWorkEventArgs e)
         {
@@ -103,6 +123,9 @@ namespace ChaoticWorkshop.SDK
                 vxIO.PathToTempFolder + "/level.xml",
                 vxIO.PathToTempFolder + "/info.xml"
             };
+            vxPlayerProfileManager.DefaultProfile.Publish(Level.Title, Level.Description, vxIO.PathToTempFolder + "/soln.png",
+                Path.Combine(vxIO.PathToSandbox, Level.FileName + ".sbx"), new string[0], Level.WorkshopID, Level.ChangeLogText);
+
             // Level details go first, and files are sent only if they are accepted. The loop stops
             // at the first failed file, so result holds the outcome of the last request made.
             UploadResult result = UploadInfo();
@@ -170,7 +193,7 @@ namespace ChaoticWorkshop.SDK
                 webClient.Headers.Add("title", Level.Title);
                 webClient.Headers.Add("desc", Level.Description);
                 try {
-                    string ret = webClient.UploadString(new Uri("http://localhost:5050"), "Prepare for new file!");
+                    string ret = webClient.UploadString(new Uri(ServerURL), "Prepare for new file!");
                     return getResult(ret);
                 } catch (Exception e) {
                     Console.WriteLine("Error Uploading File");
@@ -189,7 +212,7 @@ namespace ChaoticWorkshop.SDK
                 webClient.Headers.Add("filename", filePath);
                 webClient.Headers.Add("sandboxname", Level.FileName.ToLower());
                 try {
-                    byte[] fileResponse =  webClient.UploadFile(new Uri("http://localhost:5050"), filePath);
+                    byte[] fileResponse =  webClient.UploadFile(new Uri(ServerURL), filePath);
                     return getResult(webClient.Encoding.GetString(fileResponse));
                 } catch (Exception e) {
                     Console.WriteLine("Error Uploading File");
