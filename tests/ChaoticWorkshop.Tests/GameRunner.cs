@@ -35,6 +35,10 @@ namespace ChaoticWorkshop.Tests
         {
             DataRoot = Path.Combine(Path.GetTempPath(), "cw-tests-" + Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("VX_DATA_ROOT", DataRoot);
+            // An installed mod, loaded at the start: the test mod's assembly beside its modconfig.json.
+            string mod = Directory.CreateDirectory(Path.Combine(DataRoot, "Mods", "testmod")).FullName;
+            File.WriteAllText(Path.Combine(mod, "modconfig.json"), "{ \"ID\": 42, \"Name\": \"Test Mod\", \"Author\": \"tests\" }");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "ChaoticWorkshop.TestMod.dll"), Path.Combine(mod, "ChaoticWorkshop.TestMod.dll"));
             Game = new CartoonSandboxGame();
             Assert.True(RunUntil(() => Top<MainMenuBaseScreen>() != null));
         }

@@ -15,7 +15,10 @@ namespace ChaoticWorkshop.Tests
         [Fact]
         public void StartShowsMainMenuOverTheIntroLevel()
         {
-            Assert.True(runner.RunUntil(() => runner.Top<MainMenuBaseScreen>() != null));
+            // Back through the title, as leaving a level does, so the intro level starts afresh.
+            vxSceneManager.LoadScene(new VerticesEngine.UI.vxTitleScreen(2));
+            Assert.True(runner.RunUntil(() => runner.Top<MainMenuBaseScreen>() is MainMenuBaseScreen m && m.IsActive
+                && runner.Top<LevelStart>()?.SandboxItems.Count > 0 && !vxSceneManager.GetScenes().Any(s => s.IsExiting)));
             var scenes = vxSceneManager.GetScenes().ToList();
             var menu = runner.Top<MainMenuBaseScreen>();
             var intro = runner.Top<LevelStart>();

@@ -163,7 +163,11 @@ namespace VerticesEngine.Community.Dialogs
 
 namespace VerticesEngine.UI.Dialogs
 {
-    /// <summary>Lists the mods found under the mods folder (each a folder with its modconfig.json); a click shows a mod's details.</summary>
+    /// <summary>
+    /// Lists the mods found under the mods folder (each a folder with its modconfig.json); a click
+    /// shows a mod's details. Its Upload Mod and Get Mod SDK buttons call the game's OnUploadMod
+    /// and OnGetModSDK.
+    /// </summary>
     public class vxModManagerDialog : vxDialogBase
     {
         public List<vxModConfig> Mods { get; } = new List<vxModConfig>();
@@ -213,6 +217,14 @@ namespace VerticesEngine.UI.Dialogs
                 };
                 panel.AddItem(row);
             }
+            var upload = new vxButtonControl(Engine, "Upload Mod", Vector2.Zero);
+            upload.Clicked += (s, e) => vxEngine.Instance.Game.OnUploadMod();
+            var sdk = new vxButtonControl(Engine, "Get Mod SDK", Vector2.Zero);
+            sdk.Clicked += (s, e) => vxEngine.Instance.Game.OnGetModSDK();
+            upload.Position = new Vector2(area.X, OKButton.Position.Y);
+            sdk.Position = new Vector2(area.X + upload.Width + ArtProvider.ButtonBuffer, OKButton.Position.Y);
+            InternalGUIManager.Add(upload);
+            InternalGUIManager.Add(sdk);
         }
 
         public override void UnloadContent()

@@ -97,6 +97,8 @@ namespace VerticesEngine
             }
             if (MainContentPack != null)
                 vxTypeRegistry.Register(MainContentPack.GetType().Assembly, MainContentPack);
+            if (Config.ConfigOptions.HasFlag(vxGameConfigFlags.EnableMods))
+                vxPluginManager.LoadMods();
             vxAudioManager.Music.PlayCurrentSong();
             yield return new vxInitStep("Initialising Ads");
             vxAdManager.Provider = OnInitAdProvider();

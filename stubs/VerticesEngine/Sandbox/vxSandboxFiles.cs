@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.Runtime.Loader;
 using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -53,6 +54,38 @@ namespace VerticesEngine.Plugins
         internal static void Add(vxIPlugin plugin)
         {
             (plugin.PluginType == vxPluginType.Mod ? ModPacks : DLCPacks)[plugin.ContentKey] = plugin;
+        }
+
+        /// <summary>
+        /// Loads the installed mods: each folder under the mods folder with a modconfig.json holds
+        /// the mod's assemblies, which load into a context of their own (the game's and the
+        /// engine's assemblies are shared); each mod plugin class in them is created, loaded and
+        /// its assembly scanned for registrations.
+        /// </summary>
+        internal static void LoadMods()
+        {
+            foreach (var folder in Directory.GetDirectories(Utilities.vxIO.PathToMods))
+            {
+                if (!File.Exists(Path.Combine(folder, vxModConfig.FileName)))
+                    continue;
+                var context = new AssemblyLoadContext(folder);
+                foreach (var file in Directory.GetFiles(folder, "*.dll"))
+                {
+                    var assembly = context.LoadFromAssemblyPath(file);
+                    foreach (var type in assembly.GetTypes())
+                    {
+                        if (type.IsAbstract || !typeof(vxIPlugin).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null)
+                            continue;
+                        var plugin = (vxIPlugin)Activator.CreateInstance(type);
+                        if (plugin.PluginType != vxPluginType.Mod)
+                            continue;
+                        plugin.LoadContent();
+                        Add(plugin);
+                        vxTypeRegistry.Register(assembly, plugin);
+                        vxConsole.WriteLine("Mod loaded: " + plugin.Name + " (" + plugin.ContentKey + ") from " + file);
+                    }
+                }
+            }
         }
     }
 

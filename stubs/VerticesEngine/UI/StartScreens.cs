@@ -161,7 +161,7 @@ namespace VerticesEngine.Screens.Async
 
 namespace VerticesEngine.UI.Menus
 {
-    /// <summary>The engine's settings: music and sound volume, and full screen; saved when changed.</summary>
+    /// <summary>The engine's settings: music and sound volume, and full screen (saved when changed), and the game's credits.</summary>
     public class vxSettingsMenuScreen : vxMenuBaseScreen
     {
         vxMenuEntry musicEntry, soundEntry, fullScreenEntry;
@@ -174,6 +174,7 @@ namespace VerticesEngine.UI.Menus
             musicEntry = new vxMenuEntry(this, "");
             soundEntry = new vxMenuEntry(this, "");
             fullScreenEntry = new vxMenuEntry(this, "");
+            var credits = new vxMenuEntry(this, "Credits");
             var back = new vxMenuEntry(this, "Back");
             musicEntry.Selected += (s, e) => { vxSettings.MusicVolume = NextVolume(vxSettings.MusicVolume); Microsoft.Xna.Framework.Media.MediaPlayer.Volume = vxSettings.MusicVolume; Apply(); };
             soundEntry.Selected += (s, e) => { vxSettings.SoundEffectVolume = NextVolume(vxSettings.SoundEffectVolume); Apply(); };
@@ -185,12 +186,14 @@ namespace VerticesEngine.UI.Menus
                 graphics.ApplyChanges();
                 Apply();
             };
+            credits.Selected += (s, e) => vxEngine.Instance.Game.OnShowCreditsPage();
             back.Selected += OnCancel;
             MenuEntries.Add(musicEntry);
             MenuEntries.Add(soundEntry);
             MenuEntries.Add(fullScreenEntry);
-            // The game adds its own entries before Back.
+            // The game adds its own entries before Credits and Back.
             vxEngine.Instance.Game.AddSettingsScreens(this);
+            MenuEntries.Add(credits);
             MenuEntries.Add(back);
             SetTexts();
         }
