@@ -155,6 +155,7 @@ namespace VerticesEngine
         {
             vxTime.Update(gameTime);
             vxInput.Update(IsActive);
+            Diagnostics.vxDebug.Console.Update();
             vxSceneManager.Update();
             vxNotificationManager.Update();
             Monetization.Ads.vxAdManager.Update();
@@ -166,6 +167,7 @@ namespace VerticesEngine
             vxGraphics.BeginFrame();
             vxSceneManager.Draw();
             vxNotificationManager.Draw();
+            Diagnostics.vxDebug.Console.Draw();
             vxInput.DrawCursor();
             vxGraphics.EndFrame();
             base.Draw(gameTime);

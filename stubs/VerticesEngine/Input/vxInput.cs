@@ -69,6 +69,9 @@ namespace VerticesEngine.Input
                 dragStart = Cursor;
         }
 
+        /// <summary>Leaves this frame's keyboard to one taker (the debug console): the rest see no keys.</summary>
+        internal static void TakeKeyboard() => KeyboardState = new KeyboardState();
+
         public static bool IsKeyDown(Keys key) => KeyboardState.IsKeyDown(key);
         public static bool IsNewKeyPress(Keys key) => KeyboardState.IsKeyDown(key) && !PreviousKeyboardState.IsKeyDown(key);
         public static bool IsNewKeyRelease(Keys key) => !KeyboardState.IsKeyDown(key) && PreviousKeyboardState.IsKeyDown(key);

@@ -233,6 +233,7 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
             else
             {
                 unitTestResults.Save(gameMode);
+                unitTestResults.SaveCSV(gameMode);
                 vxSceneManager.AddScene(new vxMessageBox("Level Generation Completed Successfully.", "Complete"));
                 vxInput.IsCursorVisible = true;
             }
@@ -384,7 +385,7 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
             report.Flush();
             report.Close();
 
-            System.Diagnostics.Process.Start(System.IO.Path.Combine(path, "index.html"));
+            VerticesEngine.Profile.vxPlayerProfileManager.DefaultProfile.OpenURL(System.IO.Path.Combine(path, "index.html"));
         }
 
         /// <summary>
@@ -406,7 +407,7 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
 
             report.Close();
 
-            System.Diagnostics.Process.Start(System.IO.Path.Combine(path, RunName + ".csv"));
+            VerticesEngine.Profile.vxPlayerProfileManager.DefaultProfile.OpenURL(System.IO.Path.Combine(path, RunName + ".csv"));
         }
     }
 }
