@@ -97,6 +97,8 @@ namespace VerticesEngine
             }
             if (MainContentPack != null)
                 vxTypeRegistry.Register(MainContentPack.GetType().Assembly, MainContentPack);
+            if (Config.ConfigOptions.HasFlag(vxGameConfigFlags.EnableMods))
+                vxPluginManager.LoadMods();
             vxAudioManager.Music.PlayCurrentSong();
             yield return new vxInitStep("Initialising Ads");
             vxAdManager.Provider = OnInitAdProvider();
@@ -153,6 +155,7 @@ namespace VerticesEngine
         {
             vxTime.Update(gameTime);
             vxInput.Update(IsActive);
+            Diagnostics.vxDebug.Console.Update();
             vxSceneManager.Update();
             vxNotificationManager.Update();
             Monetization.Ads.vxAdManager.Update();
@@ -164,6 +167,7 @@ namespace VerticesEngine
             vxGraphics.BeginFrame();
             vxSceneManager.Draw();
             vxNotificationManager.Draw();
+            Diagnostics.vxDebug.Console.Draw();
             vxInput.DrawCursor();
             vxGraphics.EndFrame();
             base.Draw(gameTime);
