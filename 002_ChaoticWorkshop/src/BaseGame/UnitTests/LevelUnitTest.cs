@@ -219,6 +219,9 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
         /// </summary>
         public override void LoadNextLevel()
         {
+            // The criteria keep reporting the last level's outcome each frame; it is recorded once.
+            if (LevelNumber > MAX_LVL)
+                return;
             base.LoadNextLevel();
             // unitTestResults is static and only created by the console command, so the result
             // list covers one command run.
@@ -232,8 +235,8 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
             }
             else
             {
-                unitTestResults.Save(gameMode);
                 unitTestResults.SaveCSV(gameMode);
+                unitTestResults.Save(gameMode);
                 vxSceneManager.AddScene(new vxMessageBox("Level Generation Completed Successfully.", "Complete"));
                 vxInput.IsCursorVisible = true;
             }
@@ -324,8 +327,8 @@ namespace ChaoticWorkshop.BaseGame.UnitTests
         }
 
         /// <summary>
-        /// Writes index.html into the game mode folder and opens it; it relies on that folder
-        /// already existing, which the screenshot step creates.
+        /// Writes index.html into the game mode folder and opens it; the folder is made by the
+        /// screenshot step or by SaveCSV, which runs first.
         /// </summary>
         public void Save(string gameMode)
         {
