@@ -10,6 +10,7 @@ using VerticesEngine.Community.Dialogs;
 using VerticesEngine.Profile;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Dialogs;
+using Games.Tests;
 using Xunit;
 
 namespace ChaoticWorkshop.Tests

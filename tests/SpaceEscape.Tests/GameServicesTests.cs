@@ -13,6 +13,7 @@ using VerticesEngine.Monetization.Ads;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.AppDash;
 using VerticesEngine.Profile;
+using Games.Tests;
 using Xunit;
 
 namespace SpaceEscape.Tests
