@@ -9,6 +9,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using VerticesEngine.Input;
 using VerticesEngine;
+using Games.Tests;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -44,7 +45,7 @@ namespace ChaoticWorkshop.Tests
             // The game's own loop has no synchronization context: what the game awaits resumes on the thread pool.
             SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < count; i++)
-                Game.RunOneFrame();
+                OneStep.RunOneFrame(Game);
         }
 
         /// <summary>Runs frames until the condition holds (at most the limit), and returns whether it did.</summary>
@@ -52,7 +53,7 @@ namespace ChaoticWorkshop.Tests
         {
             SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < limit && !condition(); i++)
-                Game.RunOneFrame();
+                OneStep.RunOneFrame(Game);
             return condition();
         }
 

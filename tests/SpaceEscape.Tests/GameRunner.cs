@@ -43,7 +43,7 @@ namespace SpaceEscape.Tests
             // The game's own loop has no synchronization context: what the game awaits resumes on the thread pool.
             SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < count; i++)
-                Game.RunOneFrame();
+                OneStep.RunOneFrame(Game);
         }
 
         /// <summary>Runs frames until the condition holds (at most the limit), and returns whether it did.</summary>
@@ -51,7 +51,7 @@ namespace SpaceEscape.Tests
         {
             SynchronizationContext.SetSynchronizationContext(null);
             for (int i = 0; i < limit && !condition(); i++)
-                Game.RunOneFrame();
+                OneStep.RunOneFrame(Game);
             return condition();
         }
 
@@ -83,6 +83,8 @@ namespace SpaceEscape.Tests
                 Press(Keys.Right);
             Press(Keys.Enter);
             Assert.True(RunUntil(() => Run?.IsActive == true));
+            // The level draws what it sends and hands out from its own random: seeded, each run is the same.
+            Run.random = new Random(1);
             return Run;
         }
 

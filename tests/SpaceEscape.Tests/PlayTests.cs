@@ -122,9 +122,6 @@ namespace SpaceEscape.Tests
             var level = runner.StartRun(2);
             var ship = level.LocalPlayerShip;
 
-            // The level draws what it sends and hands out from its own random: seeded, each run is the same.
-            level.random = new Random(1);
-
             // A heat seeker homes in and costs health; it counts once it is gone.
             int missiles = level.ScoreHandler.MissileCount;
             var missile = level.AddItem(EntityType.Missile, ship.Position + new Vector2(900, 0));
