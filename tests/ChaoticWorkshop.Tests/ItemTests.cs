@@ -198,6 +198,31 @@ namespace ChaoticWorkshop.Tests
         }
 
         [Fact]
+        public void PigCannonLaunchPadAndWallSwitchActWhileTheRunGoes()
+        {
+            using var s = new Scen(runner);
+            Floor(s);
+            var button = s.Add<Elctrcl_Switch>(-250, 100);
+            var cannon = s.Add<Prjtl_PigCannon>(-100, 102);
+            s.Link<Joints_ElectCnctn>(button, cannon, new Vector2(-180, -100));
+            s.Add<Ball_Baseball>(-250, -40);
+            s.Add<Env_LnchPd_Trgr>(60, 118);
+            var launched = s.Add<Ball_Baseball>(60, -100);
+            var wall = s.Add<Elctrcl_WallSwitch>(220, 110);
+            var toaster = s.Add<Misc_Toaster>(-300, -150);
+            s.Link<Joints_ElectCnctn>(wall, toaster, new Vector2(0, -200));
+            s.Add<Ball_Baseball>(220, -100);
+
+            s.Run(1);
+            // The pad throws the ball that lands on it back above where it fell from.
+            Assert.True(runner.RunUntil(() => launched.Position.Y < -150, 90));
+            // The powered cannon fires its pig; the ball that hits the wall switch turns the toaster on.
+            runner.Frames(30);
+            Assert.Contains(s.Level.SandboxItems.OfType<Ball_LilPiggy>(), p => p.Position.X > cannon.Position.X + 40);
+            Assert.True(toaster.IsOn);
+        }
+
+        [Fact]
         public void LaserHeatsTheDynamiteWickWhichBurnsDownAndSetsItOff()
         {
             using var s = new Scen(runner);

@@ -45,12 +45,12 @@ namespace ChaoticWorkshop.BaseGame
 		}
 
 		/// <summary>
-		/// Toggling only happens when SimulationStatus is Stopped. Only solid, non-sensor
+		/// Toggling only happens while the simulation runs. Only solid, non-sensor
 		/// sandbox entities count as hits, and true is always returned so the contact goes ahead.
 		/// </summary>
 		private bool Body_OnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
 		{
-			if (CurrentLevel.SimulationStatus == SimulationStatus.Stopped)
+			if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 
 

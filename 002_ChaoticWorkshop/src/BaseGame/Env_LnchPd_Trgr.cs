@@ -67,14 +67,14 @@ namespace ChaoticWorkshop.BaseGame
 		}
 
 		/// <summary>
-		/// Only non-static bodies are queued, and only while SimulationStatus is Stopped. The
+		/// Only non-static bodies are queued, and only while the simulation runs. The
 		/// UserData cast assumes the body belongs to a sandbox entity.
 		/// </summary>
 		private bool CharacterOnCollision(Fixture fixtureA, Fixture fixtureB, FarseerPhysics.Dynamics.Contacts.Contact contact)
 		{
 			if (IsFixtureValid(fixtureB))
 			{
-				if (CurrentLevel.SimulationStatus == SimulationStatus.Stopped)
+				if (CurrentLevel.SimulationStatus == SimulationStatus.Running)
 				{
 					if (fixtureB.Body.BodyType != BodyType.Static)
 					{

@@ -73,9 +73,9 @@ namespace ChaoticWorkshop.BaseGame
 		{
 			base.TurnOn();
 
-			// Fires only once, and only while SimulationStatus is Stopped. The pig ignores the
+			// Fires once a run (OnSimulationStop re-arms it). The pig ignores the
 			// barrel so it is not pushed out by overlap.
-			if (!HasFired && CurrentLevel.SimulationStatus == SimulationStatus.Stopped)
+			if (!HasFired && CurrentLevel.SimulationStatus == SimulationStatus.Running)
 			{
 				HasFired = true;
 				
