@@ -30,86 +30,30 @@ namespace ChaoticWorkshop.SDK
             EditorToolbar = new vxToolbar(Engine, new Vector2(vxLayout.GetScaledSize(8), vxLayout.GetScaledSize(4)), size);
             EditorToolbar.OriginalPosition = EditorToolbar.Position;
 
-            var newFile = AddToolbarItem(0, 504);
-            newFile.ToolTip = "New";
-            newFile.Clicked += Event_NewFileToolbarItem_Clicked;
+            AddToolbarItem(0, 504, "New", Event_NewFileToolbarItem_Clicked);
+            AddToolbarItem(72, 504, "Open", Event_OpenFileToolbarItem_Clicked);
+            AddToolbarItem(144, 504, "Save", (sender, e) => SaveFile(true));
+            UndoToolbarItem = AddToolbarItem(216, 504, "Undo", UndoToolbarItem_Clicked);
+            RedoToolbarItem = AddToolbarItem(288, 504, "Redo", RedoToolbarItem_Clicked);
+            AddItemToolbarItem = AddToolbarItem(576, 216, "Add Item", EditorToolBoxBtn_Clicked);
+            MirrorItemToolbarItem = AddToolbarItem(936, 216, "Mirror Item", MirrorItemToolbarItem_Clicked);
+            TrashItemToolbarItem = AddToolbarItem(0, 360, "Delete Item", TrashBtn_Clicked);
+            TogglePanRotToolbarItem = AddToolbarItem(720, 216, "Move or Rotate", TogglePanRotToolbarItem_Clicked);
+            ToggleSnapToolbarItem = AddToolbarItem(864, 216, "Snap", ToggleSnapToolbarItem_Clicked, true);
+            ZoomWindowToolbarItem = AddToolbarItem(792, 504, "Zoom Window", ToggleZoomWindowToolbarItem_Clicked, true);
+            TogglePropertiesToolbarItem = AddToolbarItem(360, 504, "Properties", TogglePropertiesToolbarItem_Clicked, true);
+            AddToolbarItem(432, 504, "Add Level Criteria", AddLevelCriteriaEditorButton_Clicked);
+            AddToolbarItem(504, 504, "Level Settings", LevelSettingsToolbarItem_Clicked);
+            AddToolbarItem(576, 504, "Level Info", ShowLevelInfo_Clicked);
+            ToggleTestModeToolbarItem = AddToolbarItem(648, 504, "Solution Test Mode", ToggleTestModeToolbarItem_Clicked, true);
+            AddToolbarItem(144, 360, "Test Level", TestLevelEditorButton_Clicked);
 
-            var openFile = AddToolbarItem(72, 504);
-            openFile.ToolTip = "Open";
-            openFile.Clicked += Event_OpenFileToolbarItem_Clicked;
-
-            var saveFile = AddToolbarItem(144, 504);
-            saveFile.ToolTip = "Save";
-            saveFile.Clicked += (sender, e) => SaveFile(true);
-
-            UndoToolbarItem = AddToolbarItem(216, 504);
-            UndoToolbarItem.ToolTip = "Undo";
-            UndoToolbarItem.Clicked += UndoToolbarItem_Clicked;
-
-            RedoToolbarItem = AddToolbarItem(288, 504);
-            RedoToolbarItem.ToolTip = "Redo";
-            RedoToolbarItem.Clicked += RedoToolbarItem_Clicked;
-
-            AddItemToolbarItem = AddToolbarItem(576, 216);
-            AddItemToolbarItem.ToolTip = "Add Item";
-            AddItemToolbarItem.Clicked += EditorToolBoxBtn_Clicked;
-
-            MirrorItemToolbarItem = AddToolbarItem(936, 216);
-            MirrorItemToolbarItem.ToolTip = "Mirror Item";
-            MirrorItemToolbarItem.Clicked += MirrorItemToolbarItem_Clicked;
-
-            TrashItemToolbarItem = AddToolbarItem(0, 360);
-            TrashItemToolbarItem.ToolTip = "Delete Item";
-            TrashItemToolbarItem.Clicked += TrashBtn_Clicked;
-
-            TogglePanRotToolbarItem = AddToolbarItem(720, 216);
-            TogglePanRotToolbarItem.ToolTip = "Move or Rotate";
-            TogglePanRotToolbarItem.Clicked += TogglePanRotToolbarItem_Clicked;
-
-            ToggleSnapToolbarItem = AddToolbarItem(864, 216);
-            ToggleSnapToolbarItem.ToolTip = "Snap";
-            ToggleSnapToolbarItem.IsTogglable = true;
-            ToggleSnapToolbarItem.Clicked += ToggleSnapToolbarItem_Clicked;
-
-            ZoomWindowToolbarItem = AddToolbarItem(792, 504);
-            ZoomWindowToolbarItem.ToolTip = "Zoom Window";
-            ZoomWindowToolbarItem.IsTogglable = true;
-            ZoomWindowToolbarItem.Clicked += ToggleZoomWindowToolbarItem_Clicked;
-
-            TogglePropertiesToolbarItem = AddToolbarItem(360, 504);
-            TogglePropertiesToolbarItem.ToolTip = "Properties";
-            TogglePropertiesToolbarItem.IsTogglable = true;
-            TogglePropertiesToolbarItem.Clicked += TogglePropertiesToolbarItem_Clicked;
-
-            var criteria = AddToolbarItem(432, 504);
-            criteria.ToolTip = "Add Level Criteria";
-            criteria.Clicked += AddLevelCriteriaEditorButton_Clicked;
-
-            var levelSettings = AddToolbarItem(504, 504);
-            levelSettings.ToolTip = "Level Settings";
-            levelSettings.Clicked += LevelSettingsToolbarItem_Clicked;
-
-            var levelInfo = AddToolbarItem(576, 504);
-            levelInfo.ToolTip = "Level Info";
-            levelInfo.Clicked += ShowLevelInfo_Clicked;
-
-            ToggleTestModeToolbarItem = AddToolbarItem(648, 504);
-            ToggleTestModeToolbarItem.ToolTip = "Solution Test Mode";
-            ToggleTestModeToolbarItem.IsTogglable = true;
-            ToggleTestModeToolbarItem.Clicked += ToggleTestModeToolbarItem_Clicked;
-
-            var testLevel = AddToolbarItem(144, 360);
-            testLevel.ToolTip = "Test Level";
-            testLevel.Clicked += TestLevelEditorButton_Clicked;
-
-            var closeLevel = AddToolbarItem(720, 504);
-            closeLevel.ToolTip = "Close Level";
-            closeLevel.Clicked += (sender, e) =>
+            AddToolbarItem(720, 504, "Close Level", (sender, e) =>
             {
                 var msgBx = new vxMessageBox("Close this level?\nUnsaved changes are lost.", "Close");
                 msgBx.Accepted += MsgBx_Accepted;
                 vxSceneManager.AddScene(msgBx);
-            };
+            });
 
             UIManager.Add(EditorToolbar);
 
@@ -163,10 +107,13 @@ namespace ChaoticWorkshop.SDK
         }
 
         /// <summary>A toolbar button of the GUI sheet: its image at (x, y), its hover image one row below.</summary>
-        private vxToolbarButton AddToolbarItem(int x, int y)
+        private vxToolbarButton AddToolbarItem(int x, int y, string toolTip, System.EventHandler<vxGuiItemClickEventArgs> clicked, bool isTogglable = false)
         {
             var item = new vxToolbarButton(Engine, new Rectangle(x, y, InitToolBarBtnSize, InitToolBarBtnSize),
                 new Rectangle(x, y + InitToolBarBtnSize, InitToolBarBtnSize, InitToolBarBtnSize));
+            item.ToolTip = toolTip;
+            item.IsTogglable = isTogglable;
+            item.Clicked += clicked;
             EditorToolbar.AddItem(item);
             return item;
         }
