@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using ChaoticWorkshop.BaseGame;
 using ChaoticWorkshop.SDK;
 using VerticesEngine.UI.MessageBoxs;
@@ -40,22 +39,10 @@ namespace ChaoticWorkshop.Tests
             Assert.True(RunUntil(() => Top<MainMenuBaseScreen>() != null));
         }
 
-        public void Frames(int count)
-        {
-            // The game's own loop has no synchronization context: what the game awaits resumes on the thread pool.
-            SynchronizationContext.SetSynchronizationContext(null);
-            for (int i = 0; i < count; i++)
-                OneStep.RunOneFrame(Game);
-        }
+        public void Frames(int count) => OneStep.Frames(Game, count);
 
         /// <summary>Runs frames until the condition holds (at most the limit), and returns whether it did.</summary>
-        public bool RunUntil(Func<bool> condition, int limit = 600)
-        {
-            SynchronizationContext.SetSynchronizationContext(null);
-            for (int i = 0; i < limit && !condition(); i++)
-                OneStep.RunOneFrame(Game);
-            return condition();
-        }
+        public bool RunUntil(Func<bool> condition, int limit = 600) => OneStep.RunUntil(Game, condition, limit);
 
         public T Top<T>() where T : class => vxSceneManager.GetScenes().OfType<T>().LastOrDefault();
 

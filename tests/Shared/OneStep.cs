@@ -1,5 +1,7 @@
+using System;
 using System.Diagnostics;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 
 namespace Games.Tests
@@ -16,9 +18,26 @@ namespace Games.Tests
         static readonly FieldInfo previousTicks = typeof(Game).GetField("_previousTicks", Private);
         static readonly FieldInfo accumulated = typeof(Game).GetField("_accumulatedElapsedTime", Private);
 
-        public static void RunOneFrame(Game game)
+        public static void Frames(Game game, int count)
         {
-            game.InactiveSleepTime = System.TimeSpan.Zero;
+            // The game's own loop has no synchronization context: what the game awaits resumes on the thread pool.
+            SynchronizationContext.SetSynchronizationContext(null);
+            for (int i = 0; i < count; i++)
+                RunOneFrame(game);
+        }
+
+        /// <summary>Runs frames until the condition holds (at most the limit), and returns whether it did.</summary>
+        public static bool RunUntil(Game game, Func<bool> condition, int limit)
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            for (int i = 0; i < limit && !condition(); i++)
+                RunOneFrame(game);
+            return condition();
+        }
+
+        static void RunOneFrame(Game game)
+        {
+            game.InactiveSleepTime = TimeSpan.Zero;
             if (timer.GetValue(game) is Stopwatch clock)
             {
                 previousTicks.SetValue(game, clock.Elapsed.Ticks);
