@@ -64,6 +64,9 @@ namespace VerticesEngine.UI.Controls
 
         protected override void HandleInput() { }
 
+        /// <summary>Takes the cursor over the open page and the closed pages' tabs, not over the board where a closed page would stand.</summary>
+        internal override Rectangle HitBounds => Pages.Select(p => p.IsOpen ? p.Bounds : p.TabBounds).Aggregate(Rectangle.Union);
+
         public override void Update()
         {
             UpdateFocus();
