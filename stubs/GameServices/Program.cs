@@ -62,7 +62,7 @@ app.MapGet("/leaderboard/get/{appId}/{id}/{gameMode}", (string appId, string id,
         return Board(appId, id, gameMode);
 });
 
-// Answers whether the entry beats the player's own best, and in msg the player's rank (1 = highest).
+// Answers whether the entry beats the player's own best, and in msg that earlier best (0 for a first score).
 app.MapPost("/leaderboard/update", (LeaderboardEntry entry) =>
 {
     lock (scores)
@@ -70,6 +70,7 @@ app.MapPost("/leaderboard/update", (LeaderboardEntry entry) =>
         var board = Board(entry.appId, entry.leaderboard, entry.gameMode);
         var best = board.Find(e => e.id == entry.id);
         bool isNewBest = best == null || entry.score > best.score;
+        long previous = best?.score ?? 0;
         if (isNewBest)
         {
             scores.Remove(best);
@@ -77,9 +78,8 @@ app.MapPost("/leaderboard/update", (LeaderboardEntry entry) =>
             File.WriteAllText(scoresPath, JsonSerializer.Serialize(scores));
             best = entry;
         }
-        int rank = 1 + board.Count(e => e.id != entry.id && e.score > best.score);
-        Console.WriteLine($"score {entry.leaderboard}/{entry.gameMode} {entry.name}: {entry.score} (best {best.score}, rank {rank})");
-        return new { msg = rank.ToString(), IsNewHightScore = isNewBest };
+        Console.WriteLine($"score {entry.leaderboard}/{entry.gameMode} {entry.name}: {entry.score} (best {best.score}, previous {previous})");
+        return new { msg = previous.ToString(), IsNewHightScore = isNewBest };
     }
 });
 

@@ -55,7 +55,7 @@ namespace SpaceEscape.Tests
         }
 
         [Fact]
-        public void LeaderboardKeepsEachPlayersBestAndRanksIt()
+        public void LeaderboardKeepsEachPlayersBestAndAnswersTheEarlierOne()
         {
             var other = new LeaderboardEntry { appId = runner.Game.GetAppGuid(), leaderboard = "highest_altitude", gameMode = "towerescape", id = "other", name = "Other", score = 500 };
             using (var http = new HttpClient())
@@ -72,8 +72,9 @@ namespace SpaceEscape.Tests
             Assert.True(runner.RunUntil(() => board != null));
 
             Assert.True(best.Value.IsNewHightScore);
-            Assert.Equal("2", best.Value.msg);
+            Assert.Equal("0", best.Value.msg);
             Assert.False(lower.Value.IsNewHightScore);
+            Assert.Equal("300", lower.Value.msg);
             Assert.Equal(new[] { ("other", 500L), (vxPlatform.Player.Id, 300L) }, board.Select(e => (e.id, e.score)));
         }
 
@@ -188,14 +189,14 @@ namespace SpaceEscape.Tests
             var gameOver = runner.Top<EndGameDialog>();
             var buttons = gameOver.InternalGUIManager.Items.OfType<vxButtonControl>().ToList();
 
-            buttons.Single(b => b.Text == "Game/Misc/UpgradeText").Select();
+            buttons.Single(b => b.Text == "Remove Ads").Select();
             Assert.Contains(vxNotificationManager.Notifications, n => n.Text == "Purchasing is not available");
 
             buttons.Single(b => b.Text == "Share").Select();
             string shot = ((vxPlayerProfile)vxPlatform.Player).SharedImages.Last();
             Assert.True(File.Exists(shot) && new FileInfo(shot).Length > 0);
 
-            buttons.Single(b => b.Text == "Profile/GlobalLeaderboards").Select();
+            buttons.Single(b => b.Text == "Global Leaderboards").Select();
             Assert.True(runner.RunUntil(() => runner.Top<LeaderboardDialog>()?.ScrollPanel.Items.Count > 0));
             runner.Top<LeaderboardDialog>().OKButton.Select();
             Assert.True(runner.RunUntil(() => runner.Top<EndGameDialog>()?.IsActive == true));

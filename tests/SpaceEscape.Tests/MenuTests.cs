@@ -43,7 +43,7 @@ namespace SpaceEscape.Tests
         public void TutorialsShowTheSlidesTheEnemiesAndThePowerUps()
         {
             var menu = runner.Top<MainMenuScreen>();
-            var tutorials = Open<HowToPlayScreen>(() => Entry(menu, "Menu/Tutorials").Select());
+            var tutorials = Open<HowToPlayScreen>(() => Entry(menu, "Tutorials").Select());
             var slide = Open<TutorialBaseScreen>(() => tutorials.MenuEntries[0].Select());
             while (slide.SlideIndex < slide.MaxSlide)
             {
@@ -68,10 +68,10 @@ namespace SpaceEscape.Tests
         public void SettingsMultiplayerDiscordAndBackFromTheMainMenu()
         {
             var menu = runner.Top<MainMenuScreen>();
-            var settings = Open<vxSettingsMenuScreen>(() => Entry(menu, "Menu/Settings").Select());
+            var settings = Open<vxSettingsMenuScreen>(() => Entry(menu, "Settings").Select());
             Close<vxSettingsMenuScreen>(() => runner.Press(Keys.Escape));
 
-            var comingSoon = Open<vxMessageBox>(() => Entry(menu, "Menu/Multiplayer").Select());
+            var comingSoon = Open<vxMessageBox>(() => Entry(menu, "Multiplayer").Select());
             Assert.Equal("Multiplayer Coming Soon!", comingSoon.Title);
             Close<vxMessageBox>(() => comingSoon.OKButton.Select());
             Assert.Contains("https://twitter.com/WeldebexEdge", ((vxPlayerProfile)vxPlatform.Player).OpenedURLs);
@@ -115,7 +115,7 @@ namespace SpaceEscape.Tests
         {
             var menu = runner.Top<MainMenuScreen>();
             Assert.True(vxAdManager.BannerAd.IsVisible);
-            Entry(menu, "Game/Misc/UpgradeText").Select();
+            Entry(menu, "Remove Ads").Select();
             Assert.Contains(vxNotificationManager.Notifications, n => n.Text == "Purchasing is not available" && n.Colour == Color.Red);
 
             var removeAds = vxInAppProductManager.Instance.GetProduct(InAppProductTypes.GoAddFree);

@@ -31,7 +31,7 @@ namespace SpaceEscape.Tests
             {
                 runner.Top<MainMenuScreen>().MenuEntries[0].Select();
                 Assert.True(runner.RunUntil(() => runner.Top<GamePlayChoiceScreen>()?.IsActive == true));
-                Assert.Equal(new[] { "GameMode/SprintToOrbit", "GameMode/FighterEscape", "GameMode/InsaneMode", "Menu/Exit" },
+                Assert.Equal(new[] { "Sprint to Orbit", "Fighter Escape", "Insane Mode", "Exit" },
                     runner.Top<GamePlayChoiceScreen>().MenuEntries.Select(e => e.Text));
                 runner.Top<GamePlayChoiceScreen>().MenuEntries[mode].Select();
                 Assert.True(runner.RunUntil(() => runner.Top<ShipSelectSliderUIScreen>()?.IsActive == true));
@@ -45,7 +45,7 @@ namespace SpaceEscape.Tests
                 Assert.Equal(ShipsKeys.RazorBack, ships[1].ShipsKeys);
                 Assert.False(ships[1].IsUnlocked);
                 runner.Press(Keys.Enter);
-                Assert.Contains(vxNotificationManager.Notifications, n => n.Text == "Ship/Status/Locked");
+                Assert.Contains(vxNotificationManager.Notifications, n => n.Text == "Locked");
                 Assert.Null(runner.Run);
 
                 runner.Press(Keys.Left);
@@ -203,7 +203,7 @@ namespace SpaceEscape.Tests
         }
 
         [Fact]
-        public void MissedRepairEndsTheRun()
+        public void MissedRepairEndsTheRunOnceThoughTheFallingShipIsHitAgain()
         {
             var level = runner.StartRun(0);
             level.AddItem(EntityType.Mines, level.LocalPlayerShip.Position);
@@ -212,6 +212,16 @@ namespace SpaceEscape.Tests
             runner.Press(Keys.Enter);
             Assert.True(runner.RunUntil(() => runner.Top<EndGameDialog>() != null, 400));
             runner.DismissNewBest();
+            int height = level.ScoreHandler.Height;
+            var time = level.ScoreHandler.Time;
+
+            // Hits on the wreck take its health to 0, twice: the run stays finalised, with one game over.
+            level.LocalPlayerShip.Damage(200);
+            level.LocalPlayerShip.Damage(200);
+            runner.Frames(250);
+            Assert.Single(vxSceneManager.GetScenes().OfType<EndGameDialog>());
+            Assert.Equal(height, level.ScoreHandler.Height);
+            Assert.Equal(time, level.ScoreHandler.Time);
             runner.LeaveRun();
         }
 

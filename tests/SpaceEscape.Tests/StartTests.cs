@@ -20,7 +20,7 @@ namespace SpaceEscape.Tests
             var background = runner.Top<MainMenuBackgroundScreen>();
             Assert.NotNull(background);
             Assert.True(scenes.IndexOf(menu) > scenes.IndexOf(background));
-            Assert.Equal(new[] { "Menu/Play", "Menu/Multiplayer", "Profile/Leaderboards", "Menu/Tutorials", "Menu/Settings", "Game/Misc/UpgradeText" },
+            Assert.Equal(new[] { "Play", "Multiplayer", "Leaderboards", "Tutorials", "Settings", "Remove Ads" },
                 menu.MenuEntries.Select(e => e.Text));
             Assert.NotNull(PlayerGameProgress.Instance);
 

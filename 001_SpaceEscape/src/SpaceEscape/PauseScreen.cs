@@ -71,6 +71,7 @@ namespace SpaceEscape
             // Its position is set after resizing because it depends on the final width and height:
             // bottom-right of the viewport with a 30-unit scaled margin.
             reviewBtn.Position = new Vector2(Viewport.Width- reviewBtn.Width, Viewport.Height- reviewBtn.Height)+new Vector2(-30, -30)* vxLayout.Scale;
+            UIManager.Add(reviewBtn);
         }
         void HowToPlayMenuEntry_Selected(object sender, PlayerIndexEventArgs e)
         {

@@ -35,7 +35,9 @@ namespace VerticesEngine
         public virtual void OnShowUpdateInfoScreen() { }
 
         public virtual void OnShowReviewPrompt() { }
-        public virtual void OnShowCreditsPage() { }
+        /// <summary>Shows the credits: a plain box with the game's name and version and the libraries it runs on.</summary>
+        public virtual void OnShowCreditsPage() =>
+            UI.MessageBoxs.vxMessageBox.Show("Credits", $"{Name} {Version}\n\nRuns on MonoGame, FarseerPhysics, Newtonsoft.Json and VerticesEngine.");
         public virtual void OnGetModSDK() { }
         public virtual void OnUploadMod() { }
 

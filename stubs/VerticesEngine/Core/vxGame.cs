@@ -71,6 +71,10 @@ namespace VerticesEngine
             OnLoadUIAssets();
             LoadGUITheme();
             vxLocalizer.Load(CreateDefaultLangaugePack());
+            // The language's texts that ship with the game (Content/local/<language>.json), where there are any.
+            if (File.Exists(Path.Combine(AppContext.BaseDirectory, Content.RootDirectory, "local", vxSettings.Language + ".json")))
+                foreach (var text in ((vxContentManager)Content).LoadJson<Dictionary<string, string>>("local/" + vxSettings.Language))
+                    vxLocalizer.Language.Add(text.Key, text.Value);
             LoadLocalisedContent(vxSettings.Language);
             var init = OnShowInitScreen() ?? new vxInitializationScreen();
             init.Steps = StartSteps();

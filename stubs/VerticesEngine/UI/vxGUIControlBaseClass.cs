@@ -227,8 +227,11 @@ namespace VerticesEngine.UI
                 Select();
         }
 
+        /// <summary>Draws the plain box and text of a control; a control whose game class draws itself gets nothing from here.</summary>
         public virtual void Draw()
         {
+            if (IsDrawnByGame(GetType(), nameof(Draw)))
+                return;
             SpriteBatch.Draw(DefaultTexture, Bounds, Theme.Background.Color * Opacity * Alpha);
             DrawText();
         }
@@ -240,7 +243,15 @@ namespace VerticesEngine.UI
                 SpriteBatch.DrawString(Font, Text, Position + Padding, Theme.Text.Color * Opacity * Alpha);
         }
 
-        static readonly Dictionary<Type, bool> drawsTextSeparately = new Dictionary<Type, bool>();
+        static readonly Dictionary<(Type, string), bool> drawnByGame = new Dictionary<(Type, string), bool>();
+
+        /// <summary>Whether the control's class overrides the drawing method outside the engine.</summary>
+        static bool IsDrawnByGame(Type type, string method)
+        {
+            if (!drawnByGame.TryGetValue((type, method), out bool byGame))
+                drawnByGame[(type, method)] = byGame = type.GetMethod(method, Type.EmptyTypes).DeclaringType.Assembly != typeof(vxGUIControlBaseClass).Assembly;
+            return byGame;
+        }
 
         /// <summary>
         /// Draws the control. A game control that splits its drawing into Draw and DrawText (both
@@ -249,14 +260,7 @@ namespace VerticesEngine.UI
         internal void DrawWithText()
         {
             Draw();
-            var type = GetType();
-            if (!drawsTextSeparately.TryGetValue(type, out bool separate))
-            {
-                var engine = typeof(vxGUIControlBaseClass).Assembly;
-                drawsTextSeparately[type] = separate = type.GetMethod(nameof(DrawText), Type.EmptyTypes).DeclaringType.Assembly != engine
-                    && type.GetMethod(nameof(Draw), Type.EmptyTypes).DeclaringType.Assembly != engine;
-            }
-            if (separate)
+            if (IsDrawnByGame(GetType(), nameof(DrawText)) && IsDrawnByGame(GetType(), nameof(Draw)))
                 DrawText();
         }
 
@@ -301,9 +305,10 @@ namespace VerticesEngine.UI
 
         public void Clear() => Items.Clear();
 
-        /// <summary>Updates the controls; only the top one under the cursor takes the focus.</summary>
+        /// <summary>Updates the controls; only the top one under the cursor takes the focus, and none on a scene without the focus.</summary>
         public void Update(bool canTakeFocus = true)
         {
+            canTakeFocus &= vxGUIControlBaseClass.CanTakeFocus;
             bool focusTaken = !canTakeFocus;
             bool couldTakeFocus = vxGUIControlBaseClass.CanTakeFocus;
             vxGUIControlBaseClass.CanTakeFocus = canTakeFocus;

@@ -303,8 +303,8 @@ namespace SpaceEscape.Entities
                 // Example: health 80 gives t = 1.0, full sky colour; health 0 gives t = 0.2,
                 // mostly gray. At health 80 and above, t is 1 or more.
                 trail.color = Color.Lerp(Color.Gray, (Level.ColorPairs[Level.skyindex].Trail), ((_health + 20) / 100));
-                // Every set to 0 calls Explode again, including repeated damage after death.
-                if (_health == 0)
+                // Explodes once, when health reaches 0; a ship already going down is not exploded again.
+                if (_health == 0 && !IsHit)
                 {
                     Explode(typeof(float));
                 }
