@@ -97,6 +97,21 @@ namespace ChaoticWorkshop.Tests
         void Run(ChaoticBaseLevelScene level) => runner.Click(Hud(level, 144, 360).Bounds.Center.ToVector2());
 
         [Fact]
+        public void AClickActsOnTheTopScreenOnly()
+        {
+            // The level select's next arrow lies over the mode menu's: only the chapter turns.
+            var select = OpenLevelSelect(chaos: false);
+            runner.Click(Arrow(select, true).Bounds.Center.ToVector2());
+            runner.Frames(20);
+            Assert.IsType<BaseGamePuzzleModeMainMenu>(vxSceneManager.GetScenes().OfType<ChaoticGameModeBaseMainMenu>().Single());
+            Assert.Equal(11, Gui(runner.Top<BaseGamePuzzleModeLevelSelectScreen>()).Items.OfType<LevelSelectButton>().First().LevelNumber);
+            runner.Top<BaseGamePuzzleModeLevelSelectScreen>().OnCancel(PlayerIndex.One);
+            runner.Frames(20);
+            runner.Top<BaseGamePuzzleModeMainMenu>().OnCancel(PlayerIndex.One);
+            Assert.True(runner.RunUntil(() => runner.Top<ChaoticGameModeBaseMainMenu>() == null));
+        }
+
+        [Fact]
         public void ChallengesOpenTheModeMenusAndChaptersOfTenLevels()
         {
             var select = OpenLevelSelect(chaos: true);

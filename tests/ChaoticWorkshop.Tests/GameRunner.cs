@@ -78,6 +78,17 @@ namespace ChaoticWorkshop.Tests
 
         public void Click(Vector2 at) => Drag(at, at);
 
+        /// <summary>Ctrl+S on a level with no file name yet: the engine's Save As box takes the name, OK saves.</summary>
+        public void SaveNew(string name)
+        {
+            Press(Keys.LeftControl, Keys.S);
+            var saveAs = Top<VerticesEngine.UI.Dialogs.vxDialogBase>();
+            Assert.Equal("Save As", saveAs.Title);
+            saveAs.InternalGUIManager.Items.OfType<VerticesEngine.UI.Controls.vxTextbox>().Single().Text = name;
+            saveAs.OKButton.Select();
+            Assert.True(RunUntil(() => Top<SaveScreen>() == null && !vxSceneManager.GetScenes().Contains(saveAs)));
+        }
+
         /// <summary>Main menu → Sandbox: the level editor, its first-run tutorial closed.</summary>
         public ChaoticBaseLevelScene OpenSandbox()
         {

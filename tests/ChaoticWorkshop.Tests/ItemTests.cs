@@ -108,6 +108,19 @@ namespace ChaoticWorkshop.Tests
         }
 
         [Fact]
+        public void AWireClickedOnTheItemItWasDroppedOnStaysUnlinkedAndTheLevelUnloads()
+        {
+            using (var s = new Scen(runner))
+            {
+                var button = s.Add<Elctrcl_Switch>(0, 100);
+                var wire = s.Add<Joints_ElectCnctn>(0, 100);
+                s.Click(button.Position);
+                Assert.False(wire.IsJointValid);
+            }
+            Assert.NotNull(runner.Top<MainMenuBaseScreen>());
+        }
+
+        [Fact]
         public void SwitchPowersWhatItsWiresReach()
         {
             using var s = new Scen(runner);

@@ -10,6 +10,7 @@ using Microsoft.Xna.Framework.Input;
 using VerticesEngine;
 using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
+using VerticesEngine.UI.Dialogs;
 using VerticesEngine.UI.Menus;
 using VerticesEngine.UI.MessageBoxs;
 using Xunit;
@@ -144,6 +145,59 @@ namespace ChaoticWorkshop.Tests
         }
 
         [Fact]
+        public void SelectingAnItemFillsThePropertiesTabWhoseValuesEditIt()
+        {
+            var level = runner.OpenSandbox();
+            var crate = Place(level, "Crate_Wooden", Centre(level));
+            level.OnItemUnSelected();
+            Tool(level, "Properties").Select();
+            runner.Click(Centre(level));
+            Assert.Same(crate, level.SelectedItem);
+            var row = level.PropertiesControl.Items.OfType<vxPropertyGroup>().SelectMany(g => g.Items).Single(r => r.Text == "Is a Soln Item");
+            runner.Frames(40);
+            bool solution = crate.IsSolutionItem;
+            runner.Click(row.PropertyControl.Bounds.Center.ToVector2());
+            Assert.NotEqual(solution, crate.IsSolutionItem);
+            Assert.Same(crate, level.SelectedItem);
+            runner.QuitToMainMenu();
+        }
+
+        [Fact]
+        public void NewLevelsAreSavedUnderTheNamesTheyAreGivenAndOpenWithTheirOwnItems()
+        {
+            var level = runner.OpenSandbox();
+            Place(level, "Ball_Baseball", Centre(level));
+            // Cancel in the Save As box leaves the level unsaved.
+            runner.Press(Keys.LeftControl, Keys.S);
+            runner.Top<vxDialogBase>().CancelButton.Select();
+            runner.Frames(20);
+            Assert.Equal("", level.FileName);
+            runner.SaveNew("first");
+
+            Tool(level, "New").Select();
+            runner.Top<vxMessageBox>().OKButton.Select();
+            Assert.True(runner.RunUntil(() => runner.Top<ChaoticBaseLevelScene>() is ChaoticBaseLevelScene l && l != level && l.IsActive));
+            level = runner.Top<ChaoticBaseLevelScene>();
+            Place(level, "Crate_Wooden", Centre(level));
+            runner.SaveNew("second");
+            // Save As asks again, and keeps the level under the new name too.
+            Tool(level, "Save As").Select();
+            runner.Top<vxDialogBase>().InternalGUIManager.Items.OfType<vxTextbox>().Single().Text = "third";
+            runner.Top<vxDialogBase>().OKButton.Select();
+            Assert.True(runner.RunUntil(() => runner.Top<SaveScreen>() == null));
+            Assert.Equal("third", level.FileName);
+
+            runner.Press(Keys.LeftControl, Keys.O);
+            var open = runner.Top<vxSandboxFileDialog>();
+            Assert.Subset(open.ScrollPanel.Items.Select(i => i.Text).ToHashSet(), new[] { "first", "second", "third" }.ToHashSet());
+            open.ScrollPanel.Items.First(i => i.Text == "first").Select();
+            Assert.True(runner.RunUntil(() => runner.Top<ChaoticBaseLevelScene>() is ChaoticBaseLevelScene l && l != level && l.IsActive));
+            runner.Frames(5);
+            Assert.Equal(new[] { "Ball_Baseball" }, runner.Top<ChaoticBaseLevelScene>().SandboxItems.Select(i => i.ItemType));
+            runner.QuitToMainMenu();
+        }
+
+        [Fact]
         public void ToolbarButtonsDoWhatTheirHandlersDo()
         {
             var level = runner.OpenSandbox();
@@ -180,17 +234,12 @@ namespace ChaoticWorkshop.Tests
 
             // Share asks to upload the level once it has been saved.
             var share = level.UIManager.Items.First(b => b.ToolTip == "Share Level");
-            runner.Press(Keys.LeftControl, Keys.S);
-            Assert.True(runner.RunUntil(() => runner.Top<SaveScreen>() == null));
+            runner.SaveNew("toolbar");
             Assert.True(share.IsEnabled);
             share.Select();
             Assert.NotNull(runner.Top<UploadBlueprintDialog>());
             runner.Top<UploadBlueprintDialog>().ExitScreen();
             runner.Frames(20);
-
-            // Close Level asks first.
-            Tool(level, "Close Level").Select();
-            Assert.NotNull(runner.Top<vxMessageBox>());
             runner.QuitToMainMenu();
         }
 
@@ -271,9 +320,8 @@ namespace ChaoticWorkshop.Tests
             Assert.Equal("Ball Drop", level.Title);
             Assert.Equal(5, level.SandBoxFile.Star3);
 
-            runner.Press(Keys.LeftControl, Keys.S);
-            Assert.True(runner.RunUntil(() => runner.Top<SaveScreen>() == null));
-            var file = Path.Combine(runner.DataRoot, "Sandbox", level.FileName + ".sbx");
+            runner.SaveNew("ball drop");
+            var file = Path.Combine(runner.DataRoot, "Sandbox", "ball drop.sbx");
             using (var zip = System.IO.Compression.ZipFile.OpenRead(file))
                 Assert.Equal(new[] { "img.png", "info.xml", "level.xml" }, zip.Entries.Select(e => e.Name).OrderBy(n => n));
             var saved = level.SandboxItems.Select(i => (i.ItemType, i.Position, i.ItemDirection)).ToList();

@@ -57,8 +57,7 @@ namespace ChaoticWorkshop.Tests
         UploadWorkerDialog ShareNewLevel(out ChaoticBaseLevelScene level)
         {
             level = runner.OpenSandbox();
-            runner.Press(Keys.LeftControl, Keys.S);
-            Assert.True(runner.RunUntil(() => runner.Top<SaveScreen>() == null));
+            runner.SaveNew("shared");
             level.UIManager.Items.First(b => b.ToolTip == "Share Level").Select();
             var share = runner.Top<UploadBlueprintDialog>();
             Assert.Equal("Publish", share.OKButton.Text);

@@ -33,8 +33,6 @@ namespace ChaoticWorkshop.BaseGame
 
         MusicLabel musicLabel;
 
-        vxButtonControl goProButton;
-
         public LevelStart()
             : base(vxStartGameMode.File, "")
         {
@@ -69,12 +67,9 @@ namespace ChaoticWorkshop.BaseGame
             // The intro runs straight away without a start button.
             SimulationStatus = SimulationStatus.Running;
             musicLabel = new MusicLabel(Engine, vxAudioManager.Music.CurrentSongIndex);
-            // The start screen's Go Pro button opens the upgrade screen.
-            goProButton = new vxButtonControl(Engine, "Go Pro!", new Vector2(10, 10));
-            goProButton.Clicked += GoProButton_Clicked;
         }
 
-        private void GoProButton_Clicked(object sender, vxGuiItemClickEventArgs e)
+        internal static void GoProButton_Clicked(object sender, vxGuiItemClickEventArgs e)
         {
             vxSceneManager.AddScene(new UpgradeScreen(false));
         }
@@ -93,7 +88,6 @@ namespace ChaoticWorkshop.BaseGame
         {
             base.UpdateScene();
             musicLabel.Update();
-            goProButton.Update();
         }
 
         public override void DrawScene()
@@ -120,7 +114,6 @@ namespace ChaoticWorkshop.BaseGame
             // must not call Begin themselves.
             StarCount.Draw();
             musicLabel.Draw();
-            goProButton.Draw();
             vxGraphics.SpriteBatch.End();
         }
 

@@ -66,6 +66,11 @@ namespace ChaoticWorkshop.BaseGame
             }
             MenuEntries.Add(optionsMenuEntry);
 
+            // The start screen's Go Pro button, top left over the intro level, opens the upgrade screen.
+            var goProButton = new vxButtonControl(Engine, "Go Pro!", new Vector2(10, 10));
+            goProButton.Clicked += LevelStart.GoProButton_Clicked;
+            UIManager.Add(goProButton);
+
             // The last entry is the quit entry relabelled as a purchase, and it is only added
             // while the ad-free product is not purchased.
             if (!vxInAppProductManager.Instance.GetProduct(GoAddFree).IsPurchased)

@@ -33,6 +33,7 @@ namespace ChaoticWorkshop.SDK
             AddToolbarItem(0, 504, "New", Event_NewFileToolbarItem_Clicked);
             AddToolbarItem(72, 504, "Open", Event_OpenFileToolbarItem_Clicked);
             AddToolbarItem(144, 504, "Save", (sender, e) => SaveFile(true));
+            AddToolbarItem(720, 504, "Save As", Event_SaveAsFileToolbarItem_Clicked);
             UndoToolbarItem = AddToolbarItem(216, 504, "Undo", UndoToolbarItem_Clicked);
             RedoToolbarItem = AddToolbarItem(288, 504, "Redo", RedoToolbarItem_Clicked);
             AddItemToolbarItem = AddToolbarItem(576, 216, "Add Item", EditorToolBoxBtn_Clicked);
@@ -47,13 +48,6 @@ namespace ChaoticWorkshop.SDK
             AddToolbarItem(576, 504, "Level Info", ShowLevelInfo_Clicked);
             ToggleTestModeToolbarItem = AddToolbarItem(648, 504, "Solution Test Mode", ToggleTestModeToolbarItem_Clicked, true);
             AddToolbarItem(144, 360, "Test Level", TestLevelEditorButton_Clicked);
-
-            AddToolbarItem(720, 504, "Close Level", (sender, e) =>
-            {
-                var msgBx = new vxMessageBox("Close this level?\nUnsaved changes are lost.", "Close");
-                msgBx.Accepted += MsgBx_Accepted;
-                vxSceneManager.AddScene(msgBx);
-            });
 
             UIManager.Add(EditorToolbar);
 

@@ -11,7 +11,22 @@ namespace VerticesEngine
 {
     public partial class vxEntity2D
     {
-        public vxSelectionState SelectionState { get; set; } = vxSelectionState.None;
+        vxSelectionState selectionState = vxSelectionState.None;
+
+        /// <summary>The entity's selection: OnSelected is called as it becomes Selected, OnUnSelected as it stops being Selected.</summary>
+        public vxSelectionState SelectionState
+        {
+            get => selectionState;
+            set
+            {
+                var previous = selectionState;
+                selectionState = value;
+                if (value == vxSelectionState.Selected && previous != vxSelectionState.Selected)
+                    OnSelected();
+                else if (previous == vxSelectionState.Selected && value != vxSelectionState.Selected)
+                    OnUnSelected();
+            }
+        }
 
         /// <summary>The sheet the entity's sprite is cut from.</summary>
         public Texture2D MainSpriteSheet { get; set; } = vxGraphics.MainSpriteSheet;

@@ -138,11 +138,14 @@ namespace VerticesEngine
             image.SaveToDisk(Path.Combine(vxIO.PathToTempFolder, "img.png"));
         }
 
-        /// <summary>Saves the scene under its file name (default "sandbox").</summary>
+        /// <summary>Saves the scene under its file name; a scene that has none asks for one first.</summary>
         public virtual void SaveFile(bool takeScreenshot, bool DoDump = false)
         {
             if (string.IsNullOrEmpty(FileName))
-                FileName = "sandbox";
+            {
+                AskFileName(() => SaveFile(takeScreenshot, DoDump));
+                return;
+            }
             IsDumping = DoDump;
             if (takeScreenshot)
                 ThumbnailImage = vxScreen.TakeScreenshot().Resize(Engine, 853, 480);
@@ -151,6 +154,27 @@ namespace VerticesEngine
                 File.Delete(file);
             SaveSupportFiles();
             vxSceneManager.AddScene(GetAsyncSaveScreen());
+        }
+
+        /// <summary>Asks for a file name, then saves the scene under it.</summary>
+        public virtual void Event_SaveAsFileToolbarItem_Clicked(object sender, vxGuiItemClickEventArgs e) => AskFileName(() => SaveFile(true));
+
+        /// <summary>A plain text box dialog for the file name: OK names the scene and saves it; Cancel (or no name) leaves it unsaved.</summary>
+        void AskFileName(Action save)
+        {
+            var dialog = new UI.Dialogs.vxDialogBase("Save As");
+            vxSceneManager.AddScene(dialog);
+            var bounds = dialog.ArtProvider.GUIBounds;
+            var name = new UI.Controls.vxTextbox(Engine, FileName, bounds.Location.ToVector2(), "File Name") { Width = bounds.Width };
+            dialog.InternalGUIManager.Add(name);
+            dialog.Accepted += (s, e) =>
+            {
+                string fileName = string.Concat(name.Text.Trim().Split(Path.GetInvalidFileNameChars()));
+                if (fileName == "")
+                    return;
+                FileName = fileName;
+                save();
+            };
         }
 
         public virtual vxGameplaySceneBase OnNewSandbox() => null;

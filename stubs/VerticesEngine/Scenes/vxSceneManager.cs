@@ -91,6 +91,8 @@ namespace VerticesEngine
                 var scene = scenesToUpdate[scenesToUpdate.Count - 1];
                 scenesToUpdate.RemoveAt(scenesToUpdate.Count - 1);
                 bool isMenu = scene is UI.Menus.vxMenuBaseScreen;
+                // Only the scene with the focus takes clicks: the controls of the scenes under it take no focus.
+                vxGUIControlBaseClass.CanTakeFocus = !otherSceneHasFocus;
                 scene.UpdateScreen(otherSceneHasFocus, coveredByOtherScene || coveredByMenu && isMenu);
                 coveredByMenu |= isMenu && !scene.IsExiting;
                 if (scene.ScreenState == ScreenState.TransitioningOn || scene.ScreenState == ScreenState.Active)
@@ -104,6 +106,7 @@ namespace VerticesEngine
                         coveredByOtherScene = true;
                 }
             }
+            vxGUIControlBaseClass.CanTakeFocus = true;
         }
 
         internal static void Draw()

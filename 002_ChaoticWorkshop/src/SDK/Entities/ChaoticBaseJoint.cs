@@ -382,10 +382,10 @@ namespace ChaoticWorkshop.SDK.Entities
                     {
                         if (JointCriteriaCallback(item, 2))
                         {
-                            // Prevents linking an item to itself. Every item within range on
-                            // release is tried in turn, so CreateJoint can run more than once and
-                            // the last match ends up as body2.
-                            if (body1 != item.PhysicCollider)
+                            // Prevents linking an item to itself, or the joint to its own body.
+                            // Every item within range on release is tried in turn, so CreateJoint
+                            // can run more than once and the last match ends up as body2.
+                            if (body1 != item.PhysicCollider && item != this)
                             {
                                 body2 = item.PhysicCollider;
                                 CurrentLevel.MessageToUserText = "";
