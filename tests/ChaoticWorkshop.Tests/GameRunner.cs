@@ -82,6 +82,12 @@ namespace ChaoticWorkshop.Tests
         public void SaveNew(string name)
         {
             Press(Keys.LeftControl, Keys.S);
+            SaveAs(name);
+        }
+
+        /// <summary>Types the name into the open Save As box and saves with OK.</summary>
+        public void SaveAs(string name)
+        {
             var saveAs = Top<VerticesEngine.UI.Dialogs.vxDialogBase>();
             Assert.Equal("Save As", saveAs.Title);
             saveAs.InternalGUIManager.Items.OfType<VerticesEngine.UI.Controls.vxTextbox>().Single().Text = name;

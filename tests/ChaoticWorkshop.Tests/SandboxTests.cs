@@ -182,9 +182,7 @@ namespace ChaoticWorkshop.Tests
             runner.SaveNew("second");
             // Save As asks again, and keeps the level under the new name too.
             Tool(level, "Save As").Select();
-            runner.Top<vxDialogBase>().InternalGUIManager.Items.OfType<vxTextbox>().Single().Text = "third";
-            runner.Top<vxDialogBase>().OKButton.Select();
-            Assert.True(runner.RunUntil(() => runner.Top<SaveScreen>() == null));
+            runner.SaveAs("third");
             Assert.Equal("third", level.FileName);
 
             runner.Press(Keys.LeftControl, Keys.O);
