@@ -230,8 +230,9 @@ namespace ChaoticWorkshop.Tests
             runner.Top<LevelPropertiesDialog>().ExitScreen();
             runner.Frames(20);
 
-            // Share asks to upload the level once it has been saved.
+            // Share stays off on the unsaved level, though the toolbox has closed after a placement, and asks to upload the level once it has been saved.
             var share = level.UIManager.Items.First(b => b.ToolTip == "Share Level");
+            Assert.False(share.IsEnabled);
             runner.SaveNew("toolbar");
             Assert.True(share.IsEnabled);
             share.Select();

@@ -220,6 +220,11 @@ namespace SpaceEscape.Tests
             level.LocalPlayerShip.Damage(200);
             runner.Frames(250);
             Assert.Single(vxSceneManager.GetScenes().OfType<EndGameDialog>());
+            // Cancelled, the game over leaves the wreck falling; a mine that reaches it opens no second one.
+            runner.Top<EndGameDialog>().CancelButton.Select();
+            level.AddItem(EntityType.Mines, level.LocalPlayerShip.Position);
+            runner.Frames(250);
+            Assert.Empty(vxSceneManager.GetScenes().OfType<EndGameDialog>());
             Assert.Equal(height, level.ScoreHandler.Height);
             Assert.Equal(time, level.ScoreHandler.Time);
             runner.LeaveRun();

@@ -222,7 +222,7 @@ namespace ChaoticWorkshop.SDK
                     foreach (vxGUIControlBaseClass item in this.EditorToolbar.ToolbarItems)
                         item.IsEnabled = isToolBoxSheetClosed;
                     this.PropertiesTabPage.IsEnabled = isToolBoxSheetClosed;
-                    this.ShareLevelButton.IsEnabled = isToolBoxSheetClosed;
+                    this.ShareLevelButton.IsEnabled = isToolBoxSheetClosed && this.FileName != "";
                     // The add-item toolbar button stays enabled even with the sheet open, so the
                     // sheet can still be closed or switched from there.
                     this.AddItemToolbarItem.IsEnabled = true;

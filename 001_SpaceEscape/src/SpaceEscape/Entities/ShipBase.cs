@@ -384,7 +384,7 @@ namespace SpaceEscape.Entities
                         vxSceneManager.AddScene(scnd);
 
                     }
-                    else
+                    else if (!IsHit)
                     {
                         vxAudioManager.PlaySound(this, GetFailSound((int)vxRandom.GetRandomValue(1, 6)), 1, 0, true);
                         HitCounter = 0;
