@@ -113,6 +113,7 @@ namespace SpaceEscape.Entities
         public override void OnDisabled()
         {
             base.OnDisabled();
+            MissileWoosh?.Stop();
             // A chaser disabled within its first 10 updates gets no blast, score or trail cap.
             if (count > 10)
             {
