@@ -44,11 +44,12 @@ namespace SpaceEscape.Entities
 		}
 
 		/// <summary>
-		/// Only the scale is derived here, from the Speed field; the direction and speed arguments
-		/// are not stored.
+		/// Stores the direction and speed arguments and derives the scale from the speed.
 		/// </summary>
 		public void InitialiseDebris(Vector2 direction, float speed)
 		{
+			dir = direction;
+			Speed = speed;
 			Scale = Speed * 2;
 		}
 
