@@ -446,7 +446,7 @@ namespace SpaceEscape {
         /// This returns null when no ship has that ID.
         /// </summary>
         public ShipBase GetShip(string id) {
-            foreach (var ship in Players) {
+            foreach (var ship in Ships) {
                 if (ship.PlayerID == id) return ship;
             }
 
