@@ -115,7 +115,9 @@ namespace SpaceEscape
 				rewardMsgBx.Accepted += OnRewardDialogCancle;
 
 				vxAdManager.ShowRewardAd();
-				// The handler is attached on every click and removed only when a reward arrives.
+				// The handler is detached first so it is attached only once; it is removed when a
+				// reward arrives or the screen unloads.
+				vxAdManager.RewardReceived -= OnRewardReceived;
 				vxAdManager.RewardReceived += OnRewardReceived;
 			};
 
@@ -145,6 +147,8 @@ namespace SpaceEscape
 		{
 			rewardMsgBx?.ExitScreen();
 			vxAdManager.RewardReceived -= OnRewardReceived;
+			if (RepairCircleIndex >= repairCircles.Length)
+				return;
 			vxMessageBox.Show("Extra Life Receievd", "Extra Life Received!", vxEnumButtonTypes.OK).Accepted += (c, e) =>
 			  {
 				  //Run succeed code
@@ -291,6 +295,7 @@ namespace SpaceEscape
             // Makes sure pausing works again on any exit path, including Fail, which never resets
             // it.
             Level.IsPausable = true;
+            vxAdManager.RewardReceived -= OnRewardReceived;
         }
 	}
 
