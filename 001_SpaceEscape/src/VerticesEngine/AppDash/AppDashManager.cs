@@ -2,6 +2,7 @@ using Microsoft.Xna.Framework;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -54,10 +55,9 @@ namespace VerticesEngine.AppDash
                 }
             }
 
-            // The value is kept as text from ToString, so a float default is written in the
-            // current culture's format and read back later by float.TryParse under that same
-            // culture.
-            entries.Add(new CloudConfigEntry() { key = key, typ = typ, val = defaultValue.ToString() });
+            // The value is kept as text in the invariant culture's format, the same format the
+            // server and cache supply and float.TryParse reads back later.
+            entries.Add(new CloudConfigEntry() { key = key, typ = typ, val = Convert.ToString(defaultValue, CultureInfo.InvariantCulture) });
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace VerticesEngine.AppDash
             {
                 if (item.key == key && item.typ == "float")
                 {
-                    if (float.TryParse(item.val, out float b))
+                    if (float.TryParse(item.val, NumberStyles.Float, CultureInfo.InvariantCulture, out float b))
                     {
                         result = b;
                         return true;
