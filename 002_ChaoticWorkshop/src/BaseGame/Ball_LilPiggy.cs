@@ -35,9 +35,9 @@ namespace ChaoticWorkshop.BaseGame
             base(level, ItemTypes.Ball_LilPiggy, position, true)
         {
             this.isParticle = isParticle;
-            // Radius 0.5 px is converted to sim units, but the position is also converted, so both
+            // Radius 32 px (half the 64 px sprite) is converted to sim units, but the position is also converted, so both
             // are in the same space; density 7.5 makes it heavy for its size.
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, FarseerIO.ToSimUnits(.5f), 7.5f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, FarseerIO.ToSimUnits(32f), 7.5f, FarseerIO.ToSimUnits(Position));
             PhysicCollider.Restitution = 0.0f;
             PhysicCollider.OnCollision += new OnCollisionEventHandler(OnEntityCollision);
             // UserData lets collision handlers map the body back to this entity.
