@@ -56,10 +56,10 @@ namespace ChaoticWorkshop.BaseGame
 			PhysicsSimulation.RemoveBody(PhysicCollider);
 
 			Vertices vs = new Vertices(4);
-			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * 32, 0)));
-			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * 32, 32)));
 			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * -32, 0)));
-			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * -32, -32)));
+			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * -32, 32)));
+			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * 32, 0)));
+			vs.Add(ConvertUnits.ToSimUnits(new Vector2(dir * 32, -32)));
 
 			PhysicCollider = BodyFactory.CreatePolygon(PhysicsSimulation, vs, 1);
 			PhysicCollider.Position = old;
