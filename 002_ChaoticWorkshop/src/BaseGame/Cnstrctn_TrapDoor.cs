@@ -98,9 +98,10 @@ namespace ChaoticWorkshop.BaseGame
         public override void Update()
         {
             base.Update();
-            // Only the left door is kept awake each frame, so a sleeping door cannot miss its
+            // Both doors are kept awake each frame, so a sleeping door cannot miss its
             // joint being switched on.
             DoorLeft.PhysicCollider.Awake = true;
+            DoorRight.PhysicCollider.Awake = true;
         }
 
         public override void TurnOn()
