@@ -49,9 +49,9 @@ namespace ChaoticWorkshop.BaseGame
             // The position is saved before the body is removed, so the rebuilt body can be put
             // back in the same place.
             var f = this.PhysicCollider.Position;
-            float r = 1.0f;
+            float r = -1.0f;
             // Facing left mirrors every x coordinate of the shape.
-            if (ItemDirection == ItemDirection.Left) r = -1.0f;
+            if (ItemDirection == ItemDirection.Left) r = 1.0f;
 
             PhysicsSimulation.RemoveBody(this.PhysicCollider);
 
