@@ -62,7 +62,7 @@ namespace ChaoticWorkshop.BaseGame
             PhysicCollider.OnCollision += OnEntityCollision;
 
             // The random value is passed to the mapping that treats 0 as 'A'.
-            letter = Number2String((int)vxRandom.GetRandomValue(0, 25), true);
+            letter = Number2String((int)vxRandom.GetRandomValue(0, 26), true);
             colourBorderSource = new Rectangle(1285, 383, 64, 64);
         }
 
