@@ -88,6 +88,7 @@ namespace ChaoticWorkshop.BaseGame
                 v.Dispose();
             }
             spawnedEntities.Clear();
+            itemsToAdd.Clear();
         }
         int addLoop;
         List<itemPosPair> itemsToAdd;
@@ -145,15 +146,17 @@ namespace ChaoticWorkshop.BaseGame
 		{
             if (CurrentLevel.SimulationStatus == SimulationStatus.Running && fixtureB.Body.BodyType != BodyType.Static && Exits.Count > 0 && itemsAdded < maxItems)
             {
-                // The item is not null-checked before use here.
+                // Bodies that do not belong to a sandbox item are ignored.
                 var item = ChaoticBaseSandboxEntity.GetItem(fixtureB.Body);
+                if (item == null)
+                    return true;
 
                 item.Position = Exits[0].Position;
                 Exits[0].OnSpawnNewItem();
                 item.Rotation = 0f;
                 var type = item.GetType();
                 distortion = 1f;
-                for(int i = 1; i < Exits.Count; i++)
+                for(int i = 1; i < Exits.Count && itemsAdded < maxItems; i++)
                 {
                     // Only the type name is queued, so copies are fresh instances and not clones
                     // of the item's state.
