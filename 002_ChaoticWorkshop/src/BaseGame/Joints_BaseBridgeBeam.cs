@@ -135,13 +135,14 @@ namespace ChaoticWorkshop.BaseGame
                             body2 = item.PhysicCollider;
                             CurrentLevel.MessageToUserText = "";
                             this.CreateJoint();
+                            break;
                         }
                     }
                 }
 
                 //did not find end object.
                 //so create one
-                if (body2 == null)
+                if (body2 == null && !CurrentLevel.SandboxItems.Any(i => (i.Position - mouseScreenPosToWorldPos()).Length() < 25))
                 {
                     var item = CurrentLevel.AddNewItem(nameof(Joints_Bridge_PinJoint), mouseScreenPosToWorldPos());
                     body2 = item.PhysicCollider;
