@@ -45,9 +45,9 @@ namespace ChaoticWorkshop.BaseGame
 
 			var world = CurrentLevel.PhysicsSimulation;
 
-			// The distance is in simulation units and is cut to a whole number before it is used.
+			// The distance is in simulation units.
 			Vector2 pos = Vector2.Subtract(body1.Position, body2.Position);
-			int distance = (int)pos.Length();
+			float distance = pos.Length();
 			pos.Normalize();
 			pos = -pos;
 
@@ -73,16 +73,17 @@ namespace ChaoticWorkshop.BaseGame
 			{
 				CurrentLevel.PhysicsSimulation.RemoveJoint(RopeJoint);
 
-				// This clears all electrical links of both items, not only the links made by this
-				// joint.
+				// This removes only the electrical links made by this joint.
 				if (Item1 != null)
 				{
-					Item1.ConnectedElectricalItems.Clear();
+					Item1.ConnectedElectricalItems.Remove(Item2);
+					Item1.ConnectedElectricalItems.Remove(this);
 				}
 
 				if (Item2 != null)
 				{
-					Item2.ConnectedElectricalItems.Clear();
+					Item2.ConnectedElectricalItems.Remove(Item1);
+					Item2.ConnectedElectricalItems.Remove(this);
 				}
 			}
 
