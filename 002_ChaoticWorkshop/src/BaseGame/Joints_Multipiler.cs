@@ -56,16 +56,16 @@ namespace ChaoticWorkshop.BaseGame
                 var world = CurrentLevel.PhysicsSimulation;
 
                 Vector2 diff = Vector2.Subtract(body1.Position, body2.Position);
-                // The length is truncated to whole simulation units before the rope's maximum
-                // length is set.
-                int length = (int)diff.Length();
+                // The length is in simulation units.
+                float length = diff.Length();
                 diff.Normalize();
                 diff = -diff;
 
 
                 _rj = new FarseerPhysics.Dynamics.Joints.RopeJoint(body1, body2, Vector2.Zero, Vector2.Zero, false);
-                // Adding 0.01 keeps the rope from being shorter than the truncated distance.
+                // Adding 0.01 keeps the rope from being shorter than the distance.
                 _rj.MaxLength = length + 0.01f;
+                world.AddJoint(_rj);
                 base.CreateJoint();
             }
             catch (Exception e)
