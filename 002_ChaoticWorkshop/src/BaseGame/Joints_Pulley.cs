@@ -115,6 +115,8 @@ namespace ChaoticWorkshop.BaseGame
 
         public override void Dispose()
         {
+            if (AngleJoint != null)
+                PhysicsSimulation.RemoveJoint(AngleJoint);
 
             base.Dispose();
         }
