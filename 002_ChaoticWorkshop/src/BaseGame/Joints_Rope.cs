@@ -54,10 +54,10 @@ namespace ChaoticWorkshop.BaseGame {
                 ClearJoint();
                 Dispose();
             } else {
-                // Only on the first start is the length taken from the current body distance;
+                // Only on the first start is the length taken from the current anchor distance;
                 // later starts keep the stored or saved length.
                 if (FirstSet && IsJointValid) {
-                    RopeJoint.MaxLength = Vector2.Subtract(body1.Position, body2.Position).Length();
+                    RopeJoint.MaxLength = Vector2.Subtract(RopeJoint.WorldAnchorA, RopeJoint.WorldAnchorB).Length();
                 }
                 // The break distance follows MaxLength, so stretching past the rope's length can
                 // break it.
