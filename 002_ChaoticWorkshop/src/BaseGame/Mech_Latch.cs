@@ -59,15 +59,14 @@ namespace ChaoticWorkshop.BaseGame
             CastRay();
             if (stuckBodyUp != null)
             {
-                // The local anchor on the other body is the latch offset in world space, so the
-                // weld holds the two at their current separation only while that body is
-                // unrotated.
-                WeldJointUp = JointFactory.CreateWeldJoint(PhysicsSimulation, PhysicCollider, stuckBodyUp, Vector2.Zero, PhysicCollider.Position - stuckBodyUp.Position);
+                // The local anchor on the other body is the latch centre in that body's own frame,
+                // so the weld holds the two at their current separation whatever its rotation.
+                WeldJointUp = JointFactory.CreateWeldJoint(PhysicsSimulation, PhysicCollider, stuckBodyUp, Vector2.Zero, stuckBodyUp.GetLocalPoint(PhysicCollider.Position));
             }
 
             if (stuckBodyDown != null)
             {
-                WeldJointDown = JointFactory.CreateWeldJoint(PhysicsSimulation, PhysicCollider, stuckBodyDown, Vector2.Zero, PhysicCollider.Position - stuckBodyDown.Position);
+                WeldJointDown = JointFactory.CreateWeldJoint(PhysicsSimulation, PhysicCollider, stuckBodyDown, Vector2.Zero, stuckBodyDown.GetLocalPoint(PhysicCollider.Position));
             }
 
             if (WeldJointUp != null)

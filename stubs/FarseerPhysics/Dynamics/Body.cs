@@ -275,7 +275,7 @@ namespace FarseerPhysics.Dynamics
             return MathUtils.Mul(ref xf, localPoint);
         }
 
-        internal Vector2 GetLocalPoint(Vector2 worldPoint)
+        public Vector2 GetLocalPoint(Vector2 worldPoint)
         {
             Transform xf = GetTransform();
             return MathUtils.MulT(ref xf, worldPoint);
