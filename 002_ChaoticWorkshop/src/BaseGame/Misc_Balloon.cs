@@ -141,8 +141,8 @@ namespace ChaoticWorkshop.BaseGame
                 // Constant upward lift each frame until popped.
                 PhysicCollider.ApplyForce(new Vector2(0f, -300f));
             }
-            // Heat pops the balloon; this check runs every frame even after it has popped.
-            if (Temperature > 10f)
+            // Heat pops the balloon; this check only applies while it is still intact.
+            if (balloonState == BalloonState.Normal && Temperature > 10f)
             {
                 PopBalloon();
             }
