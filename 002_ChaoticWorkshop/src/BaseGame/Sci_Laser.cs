@@ -97,10 +97,12 @@ namespace ChaoticWorkshop.BaseGame {
         private void CastRay(Vector2 pos, Vector2 dir) {
             float closeness = float.MaxValue;
             Vector2 localHitPoint = Vector2.Zero;
+            Vector2 localHitNormal = Vector2.Zero;
+            Body nearestBody = null;
             // Reset here so that only the last leg's non-optical hit is heated in Update.
             lastHitItem = null;
 
-            // Keeps only the nearest fixture: a hit is handled only when its fraction is below the
+            // Keeps only the nearest fixture: a hit is recorded only when its fraction is below the
             // best so far, and returning that fraction clips the ray there.
             CurrentLevel.PhysicsSimulation.RayCast((fxtr, hitPoint, hitNrml, fr) => {
                 if (fr < closeness) {
@@ -108,16 +110,16 @@ namespace ChaoticWorkshop.BaseGame {
                     finalHitPoint = hitPoint;
                     closeness = fr;
 
-                    Body body = fxtr.Body;
-                    if (body.UserData != null) {
-                        // OnRayHit can run more than once per cast, once for each nearer fixture
-                        // found, so a farther lens or mirror may still recurse before a nearer hit
-                        // turns up.
-                        OnRayHit(SDK.Entities.ChaoticBaseSandboxEntity.GetItem(body), pos, hitPoint, hitNrml);
-                    }
+                    nearestBody = fxtr.Body;
+                    localHitNormal = hitNrml;
                 }
                 return fr;
             }, pos, dir);
+
+            // OnRayHit runs once per cast, for the nearest fixture only.
+            if (nearestBody != null && nearestBody.UserData != null) {
+                OnRayHit(SDK.Entities.ChaoticBaseSandboxEntity.GetItem(nearestBody), pos, localHitPoint, localHitNormal);
+            }
 
             // No hit leaves closeness at float.MaxValue and draws no segment for this leg.
             if (closeness != float.MaxValue) {
