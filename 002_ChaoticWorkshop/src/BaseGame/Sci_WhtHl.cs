@@ -39,7 +39,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             PhysicCollider.FixedRotation = false;
             // Active only while the simulation runs; set back to 0 on stop.
-            GravityController.Strength = 0.5f;
+            GravityController.Strength = -0.5f;
             base.OnSimulationStart();
         }
 
