@@ -89,6 +89,9 @@ namespace ChaoticWorkshop.BaseGame
 
 
             float closeness = float.MaxValue;
+            Fixture closest = null;
+            Vector2 closestPoint = Vector2.Zero;
+            Vector2 closestNormal = Vector2.Zero;
 
             // The callback returns the fraction, so the cast is clipped to each hit and the
             // closest fixture is the one kept.
@@ -100,22 +103,9 @@ namespace ChaoticWorkshop.BaseGame
 
                     closeness = fr;
 
-
-
-                    Body h = fxtr.Body;
-
-                    // Bodies without UserData, such as the gear pin, end the segment but add no
-                    // line and no hit.
-                    if (h.UserData != null)
-                    {
-
-                        vxConsole.WriteToScreen(this, "HIT: " + ((ChaoticBaseSandboxEntity)h.UserData).Name);
-
-                        OnRayHit(ChaoticBaseSandboxEntity.GetItem(h), hitPoint, hitNrml);
-
-                        Lines.Add(new lines(ConvertUnits.ToDisplayUnits(pos),ConvertUnits.ToDisplayUnits(hitPoint)));
-
-                    }
+                    closest = fxtr;
+                    closestPoint = hitPoint;
+                    closestNormal = hitNrml;
                 }
 
                    
@@ -124,6 +114,24 @@ namespace ChaoticWorkshop.BaseGame
 
             },
                         pos,dir);
+
+            if (closest != null)
+            {
+                Body h = closest.Body;
+
+                // Bodies without UserData, such as the gear pin, end the segment but add no
+                // line and no hit.
+                if (h.UserData != null)
+                {
+
+                    vxConsole.WriteToScreen(this, "HIT: " + ((ChaoticBaseSandboxEntity)h.UserData).Name);
+
+                    OnRayHit(ChaoticBaseSandboxEntity.GetItem(h), closestPoint, closestNormal);
+
+                    Lines.Add(new lines(ConvertUnits.ToDisplayUnits(pos),ConvertUnits.ToDisplayUnits(closestPoint)));
+
+                }
+            }
 
         }
 
