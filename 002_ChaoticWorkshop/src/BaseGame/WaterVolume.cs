@@ -80,7 +80,7 @@ namespace ChaoticWorkshop.BaseGame
             AABB Volume = new AABB(ConvertUnits.ToSimUnits(RecBounds.Location.ToVector2() + new Vector2(Width, Height) / 2),
                 ConvertUnits.ToSimUnits(RecBounds.Width),
                 ConvertUnits.ToSimUnits(RecBounds.Height));
-            buoyancy = new vxBuoyancyController(Volume, 1.5f, 1.5f, 1, PhysicsSimulation.Gravity);
+            buoyancy = new vxBuoyancyController(Volume, Density, Viscosity, 1, PhysicsSimulation.Gravity);
             // The controller only acts between start and stop; OnSimulationStop removes this same
             // instance.
             PhysicsSimulation.AddController(buoyancy);
