@@ -1187,7 +1187,7 @@ namespace ChaoticWorkshop.SDK
             DetailWindow.Draw();
 
 
-            if (this.MessageToUserText != "")
+            if (AddItemOnNextClick || this.MessageToUserText != "")
             {
                 string messageText = this.MessageToUserText;
                 if (this.MessageToUserText== "")
