@@ -90,8 +90,9 @@ namespace ChaoticWorkshop.SDK.Entities
                             level.AddSuccessScreen();
                         }
                     }
-                    else
+                    else if (!isResultDisplayed)
                     {
+                        isResultDisplayed = true;
                         level.AddSuccessScreen();
                     }
                 }
