@@ -1518,7 +1518,8 @@ namespace ChaoticWorkshop.SDK.Entities
         {
             if (ItemType != CoreItemType.Item_None.ToString())
             {
-                if (vxEntityRegister.EntityDefinitions.ContainsKey(ItemType))
+                if (vxEntityRegister.EntityDefinitions.ContainsKey(ItemType)
+                    && vxEntityRegister.EntitySpriteSheetRegister.ContainsKey(ItemType))
                 {
                     var scene = (ChaoticBaseLevelScene) Engine.CurrentScene;
 
