@@ -56,7 +56,7 @@ namespace ChaoticWorkshop.SDK
 
             OKButton.Text = "Cancel";
 
-            // This handler removes itself once the first publish result arrives.
+            // This handler removes itself once the first publish result arrives, or when the publish call fails.
             vxPlayerProfileManager.DefaultProfile.ItemPublished += PlayerProfile_ItemPublished;
         }
 
@@ -157,6 +157,7 @@ namespace ChaoticWorkshop.SDK
                     var info = "Error Details:\n" + uploadResult.Info;
                     Message += "\n" + ArtProvider.Font.WrapString(info, (int)ArtProvider.Font.MeasureString(Message).X, 1f);
                     IsFinished = true;
+                    vxPlayerProfileManager.DefaultProfile.ItemPublished -= PlayerProfile_ItemPublished;
                 }
             }
         }
