@@ -24,8 +24,8 @@ namespace ChaoticWorkshop.SDK.Particles
     {
         public Cnstrctn_Wdnpltfrm_Pc(vxGameplayScene2D level, Vector2 position, int index) : base(level, new Rectangle(0, 0, 0, 0), 0, true)
         {
-            // A 64 by 20 body with density 1, placed at Position converted to simulation units.
-            PhysicCollider = BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(64), ConvertUnits.ToSimUnits(20), 1, ConvertUnits.ToSimUnits(Position));
+            // A 64 by 20 body with density 1, placed at position converted to simulation units.
+            PhysicCollider = BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(64), ConvertUnits.ToSimUnits(20), 1, ConvertUnits.ToSimUnits(position));
             PhysicCollider.BodyType = BodyType.Dynamic;
             PhysicCollider.Restitution = 0.25f;
             PhysicCollider.FixedRotation = false;
