@@ -76,9 +76,9 @@ namespace ChaoticWorkshop.SDK
             UIManager = new vxGUIManager(Engine);
             Font = vxGUITheme.Fonts.FontSmall;
 
-            // The mobile caption is used whenever a slide has one, on every platform. Only the
-            // image choice below depends on the platform.
-            Text = Slides[SlideIndex].hasMobileVersion ? Slides[SlideIndex].mobileText : Slides[SlideIndex].text;
+            // The mobile caption is used on Android or iOS whenever a slide has one. The image
+            // choice below also depends on the platform.
+            Text = (vxEngine.PlatformOS == vxPlatformOS.Android || vxEngine.PlatformOS == vxPlatformOS.iOS) && Slides[SlideIndex].hasMobileVersion ? Slides[SlideIndex].mobileText : Slides[SlideIndex].text;
 
             string texture2DName = Slides[SlideIndex].pathToImg;
             
