@@ -91,10 +91,11 @@ namespace ChaoticWorkshop.SDK.UI.Dialogs {
 
             Rectangle iconRect = new Rectangle((int)Position.X, (int)Position.Y, headerHeight, headerHeight);
             vxGraphics.SpriteBatch.Draw(DefaultTexture, iconRect, Color.White);
-            // The group's icon is the icon of its first item. A group with no items would throw
+            // The group's icon is the icon of its first item. A group with no items draws no icon
             // here. LoadContent only creates groups from ItemGroupTypeRegister values, so one that
             // no item maps to stays empty.
-            ChaoticBaseSandboxEntity.DrawIcon(Engine, GroupItems[0].ItemType.ToString(), iconRect.GetBorder(-2), true, scale);
+            if (GroupItems.Count > 0)
+                ChaoticBaseSandboxEntity.DrawIcon(Engine, GroupItems[0].ItemType.ToString(), iconRect.GetBorder(-2), true, scale);
             SpriteBatch.DrawString(font, Text, fontPos + Vector2.One * 2, HasFocus ? Color.Black * 0.75f : Color.Gray * 0.5f, vxLayout.ScaleAvg, vxHorizontalJustification.Left, vxVerticalJustification.Center, 0);
             SpriteBatch.DrawString(font, Text, fontPos, Color.White, vxLayout.ScaleAvg, vxHorizontalJustification.Left, vxVerticalJustification.Center, 0);
             ToggleButton.Draw();
