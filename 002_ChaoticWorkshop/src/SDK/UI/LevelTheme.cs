@@ -206,7 +206,8 @@ namespace ChaoticWorkshop.SDK.UI
             _basicEffect.CurrentTechnique.Passes[0].Apply();
 
             // Render the vertices
-            vxGraphics.GraphicsDevice.DrawUserPrimitives(PrimitiveType.LineList, _gridLines, 0, _gridLines.Length / 2);
+            if (_gridLines.Length >= 2)
+                vxGraphics.GraphicsDevice.DrawUserPrimitives(PrimitiveType.LineList, _gridLines, 0, _gridLines.Length / 2);
         }
 
         public virtual void DrawTheme()
