@@ -2,8 +2,10 @@ using System;
 using System.Linq;
 using ChaoticWorkshop.BaseGame;
 using ChaoticWorkshop.SDK;
+using ChaoticWorkshop.SDK.Commands;
 using ChaoticWorkshop.SDK.Entities;
 using FarseerPhysics;
+using FarseerPhysics.Collision.Shapes;
 using FarseerPhysics.Dynamics.Joints;
 using Microsoft.Xna.Framework;
 using VerticesEngine;
@@ -63,6 +65,14 @@ namespace ChaoticWorkshop.Tests
             var domino = s.Add<Misc_Domino>(200, 60);
             var bodies = new ChaoticBaseSandboxEntity[] { crate, ball, plank, domino };
             var starts = bodies.Select(i => i.Position).ToArray();
+            // Mirroring a slanted platform mirrors its outline.
+            foreach (var slope in new ChaoticBaseSandboxEntity[] { s.Add<Cnstrctn_Stlpltfrm_45>(420, 60), s.Add<Cnstrctn_Wdnpltfrm_45>(620, 60) })
+            {
+                Vector2[] Outline() => ((PolygonShape)slope.PhysicCollider.FixtureList[0].Shape).Vertices.ToArray();
+                var outline = Outline();
+                slope.OnDirectionFlip();
+                Assert.Equal(outline.Select(v => new Vector2(-v.X, v.Y)), Outline());
+            }
 
             s.Run(150);
             // The crate (64 high) lands on the floor, the baseball on the crate, the plank (128 high) and the domino on the floor.
@@ -151,6 +161,12 @@ namespace ChaoticWorkshop.Tests
             s.Stop();
             Assert.False(button.IsOn);
             Assert.Empty(s.Level.SandboxItems.OfType<Misc_Toast>());
+
+            // Deleting the motor's wire leaves the toaster's wire in place.
+            s.Level.CommandManager.Add(new cmdOnItemDelete(s.Level, wire));
+            s.Run(60);
+            Assert.True(toaster.IsOn);
+            Assert.False(motor.IsOn);
         }
 
         [Fact]
@@ -286,6 +302,18 @@ namespace ChaoticWorkshop.Tests
             // The crate on the remote's button switches the RC car on, and it drives off.
             Assert.True(car.IsOn);
             Assert.True(car.Position.X > carStart.X + 40, $"car {carStart} -> {car.Position}");
+        }
+
+        [Fact]
+        public void WhiteHolePushesBodiesAway()
+        {
+            using var s = new Scen(runner);
+            Floor(s);
+            s.Add<Sci_WhtHl>(0, 100);
+            var ball = s.Add<Ball_Baseball>(70, 110);
+            var start = ball.Position;
+            s.Run(60);
+            Assert.True(ball.Position.X > start.X + 8, $"ball {start} -> {ball.Position}");
         }
     }
 }
