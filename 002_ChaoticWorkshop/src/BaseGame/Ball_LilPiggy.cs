@@ -17,7 +17,7 @@ using VerticesEngine.UI;
 using VerticesEngine.UI.Controls;
 using VerticesEngine.UI.Themes;
 using VerticesEngine.Utilities;
-using FarseerIO = FarseerPhysics.ConvertUnits;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -37,7 +37,7 @@ namespace ChaoticWorkshop.BaseGame
             this.isParticle = isParticle;
             // Radius 32 px (half the 64 px sprite) is converted to sim units, but the position is also converted, so both
             // are in the same space; density 7.5 makes it heavy for its size.
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, FarseerIO.ToSimUnits(32f), 7.5f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, ConvertUnits.ToSimUnits(32f), 7.5f, ConvertUnits.ToSimUnits(Position));
             PhysicCollider.Restitution = 0.0f;
             PhysicCollider.OnCollision += new OnCollisionEventHandler(OnEntityCollision);
             // UserData lets collision handlers map the body back to this entity.

@@ -11,7 +11,7 @@ using VerticesEngine.Utilities;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework.Audio;
 using FarseerPhysics.Dynamics.Contacts;
-using FarseerIO = FarseerPhysics.ConvertUnits;
+using FarseerPhysics;
 using VerticesEngine.Input;
 using VerticesEngine.Audio;
 
@@ -23,7 +23,7 @@ namespace ChaoticWorkshop.BaseGame
         public Misc_Hydrant(ChaoticBaseLevelScene level, Vector2 position) :
             base(level, ItemTypes.Misc_Hydrant, position, true)
         {
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, FarseerIO.ToSimUnits(44), FarseerIO.ToSimUnits(64), 1f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(44), ConvertUnits.ToSimUnits(64), 1f, ConvertUnits.ToSimUnits(Position));
             PhysicCollider.Restitution = 0;
             PhysicCollider.OnCollision += new FarseerPhysics.Dynamics.OnCollisionEventHandler(OnEntityCollision);
         }

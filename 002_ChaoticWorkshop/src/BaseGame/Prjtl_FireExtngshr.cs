@@ -13,7 +13,7 @@ using VerticesEngine.Graphics;
 using VerticesEngine.Particles;
 using VerticesEngine.UI;
 using VerticesEngine.Utilities;
-using FarseerIO = FarseerPhysics.ConvertUnits;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -24,7 +24,7 @@ namespace ChaoticWorkshop.BaseGame
         public Prjtl_FireExtngshr_Trigger(ChaoticBaseLevelScene level, Vector2 position) :
             base(level, ItemTypes.Prjtl_FireExtngshr_Trigger, position, true)
         {
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, .25f, 1f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, .25f, 1f, ConvertUnits.ToSimUnits(Position));
             // As a sensor it detects overlaps without pushing anything.
             SetInitialSensorState(true);
             PhysicCollider.Restitution = 0.25f;
@@ -89,7 +89,7 @@ namespace ChaoticWorkshop.BaseGame
             base(level, ItemTypes.Prjtl_FireExtngshr, position)
         {
             SetMaterialType(ItemMaterialType.Metal);
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, FarseerIO.ToSimUnits(38), FarseerIO.ToSimUnits(64), 10f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(38), ConvertUnits.ToSimUnits(64), 10f, ConvertUnits.ToSimUnits(Position));
             PhysicCollider.Restitution = 0.05f;
             PhysicCollider.OnCollision += new OnCollisionEventHandler(OnEntityCollision);
 

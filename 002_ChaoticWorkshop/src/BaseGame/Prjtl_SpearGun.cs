@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 using VerticesEngine;
 using VerticesEngine.Graphics;
 using VerticesEngine.UI;
-using FarseerIO = FarseerPhysics.ConvertUnits;
+using FarseerPhysics;
 using VerticesEngine.Input;
 using FarseerPhysics.Factories;
 using Microsoft.Xna.Framework.Graphics;
@@ -30,7 +30,7 @@ namespace ChaoticWorkshop.BaseGame
         public Prjtl_SpearGun(ChaoticBaseLevelScene level, Vector2 position) :
             base(level, ItemTypes.Prjtl_SpearGun, position)
         {
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, FarseerIO.ToSimUnits(72), FarseerIO.ToSimUnits(16), 1f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(72), ConvertUnits.ToSimUnits(16), 1f, ConvertUnits.ToSimUnits(Position));
             PhysicCollider.Restitution = 0;
 
             HasOnTexture = true;
@@ -115,7 +115,7 @@ namespace ChaoticWorkshop.BaseGame
         {
             this.SpearGun = SpearGun;
             UsesSpriteSheet = true;
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, FarseerIO.ToSimUnits(64), FarseerIO.ToSimUnits(4), 3f, FarseerIO.ToSimUnits(position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateRectangle(PhysicsSimulation, ConvertUnits.ToSimUnits(64), ConvertUnits.ToSimUnits(4), 3f, ConvertUnits.ToSimUnits(position));
             PhysicCollider.BodyType = FarseerPhysics.Dynamics.BodyType.Dynamic;
             PhysicCollider.Restitution = 0;
             PhysicCollider.FixedRotation = true;

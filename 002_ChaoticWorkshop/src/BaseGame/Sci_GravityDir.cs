@@ -9,7 +9,7 @@ using VerticesEngine;
 using VerticesEngine.Audio;
 using VerticesEngine.Graphics;
 using VerticesEngine.Utilities;
-using FarseerIO = FarseerPhysics.ConvertUnits;
+using FarseerPhysics;
 
 namespace ChaoticWorkshop.BaseGame
 {
@@ -27,7 +27,7 @@ namespace ChaoticWorkshop.BaseGame
         public Sci_GravityDir(ChaoticBaseLevelScene level, Vector2 position) :
             base(level, ItemTypes.Sci_GravityDir, position)
         {
-            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, .5f, 1f, FarseerIO.ToSimUnits(Position));
+            PhysicCollider = FarseerPhysics.Factories.BodyFactory.CreateCircle(PhysicsSimulation, .5f, 1f, ConvertUnits.ToSimUnits(Position));
             PhysicCollider.FixedRotation = true;
 
             AdditionalTextureSource = new Rectangle(400 + 72, 832, 72, 72);
