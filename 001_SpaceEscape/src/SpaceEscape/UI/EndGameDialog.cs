@@ -4,22 +4,20 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
 
-using Rec = Microsoft.Xna.Framework.Rectangle;
 using Vector2 = Microsoft.Xna.Framework.Vector2;
 using Vector3 = Microsoft.Xna.Framework.Vector3;
 using Vector4 = Microsoft.Xna.Framework.Vector4;
 
-using vxCore = VerticesEngine;
 using vxMathHelper = VerticesEngine.vxMathHelper;
-using vxAssets = VerticesEngine.vxInternalAssets;
+using vxInternalAssets = VerticesEngine.vxInternalAssets;
 using vxLocalizer = VerticesEngine.vxLocalizer;
 
 using vxAdManager = VerticesEngine.Monetization.Ads.vxAdManager;
 using vxInAppProductManager = VerticesEngine.Monetization.Purchases.vxInAppProductManager;
 
-using vxAppDashManager = VerticesEngine.AppDash.AppDashManager;
-using vxLeaderboardEntry = VerticesEngine.AppDash.LeaderboardEntry;
-using vxLeaderboardResponse = VerticesEngine.AppDash.LeaderboardResponse;
+using AppDashManager = VerticesEngine.AppDash.AppDashManager;
+using LeaderboardEntry = VerticesEngine.AppDash.LeaderboardEntry;
+using LeaderboardResponse = VerticesEngine.AppDash.LeaderboardResponse;
 
 using vxGraphics = VerticesEngine.Graphics.vxGraphics;
 using vxIO = VerticesEngine.Utilities.vxIO;
@@ -37,7 +35,7 @@ using vxDialogBase = VerticesEngine.UI.Dialogs.vxDialogBase;
 using vxScrollPanel = VerticesEngine.UI.Controls.vxScrollPanel;
 using vxScrollPanelItem = VerticesEngine.UI.Dialogs.vxScrollPanelItem;
 
-using vxPlayerIndexEventArgs = VerticesEngine.Input.Events.PlayerIndexEventArgs;
+using PlayerIndexEventArgs = VerticesEngine.Input.Events.PlayerIndexEventArgs;
 using vxPlatformType = VerticesEngine.vxPlatformType;
 using vxEngine = VerticesEngine.vxEngine;
 using vxSettings = VerticesEngine.vxSettings;
@@ -93,7 +91,7 @@ namespace SpaceEscape.UI
 
 
             var btnpos = new Vector2(ArtProvider.FormBounds.Location.X + miner, lblPos.Y);
-            var activity = new vxLeaderboardEntry() { appId = vxEngine.Instance.Game.GetAppGuid(), id = VerticesEngine.Profile.vxPlatform.Player.Id, name = VerticesEngine.Profile.vxPlatform.Player.Name, leaderboard = ID.GlobalLeaderboardAltitude, score = level.GetMaxAltitude(), icon = level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), auxscore = level.ScoreHandler.Score, gameMode = level.GamePlayType.ToString().ToLower() };
+            var activity = new LeaderboardEntry() { appId = vxEngine.Instance.Game.GetAppGuid(), id = VerticesEngine.Profile.vxPlatform.Player.Id, name = VerticesEngine.Profile.vxPlatform.Player.Name, leaderboard = ID.GlobalLeaderboardAltitude, score = level.GetMaxAltitude(), icon = level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), auxscore = level.ScoreHandler.Score, gameMode = level.GamePlayType.ToString().ToLower() };
             GlobalLeaderBoardsBtn = new vxButtonControl("Profile/GlobalLeaderboards", btnpos);
             GlobalLeaderBoardsBtn.Width = ArtProvider.FormBounds.Width - miner * 2;
             GlobalLeaderBoardsBtn.Height = GetScaledSize(48);
@@ -196,7 +194,7 @@ namespace SpaceEscape.UI
             vxPlatform.Player.SubmitLeaderboardScore("ALTITUDE_LEADERBOARD_ID", level.GetMaxAltitude());
             vxPlatform.Player.SubmitLeaderboardScore("TIME_LEADERBOARD_ID", (long)level.ScoreHandler.Time.TotalMilliseconds);
 
-            vxAppDashManager.Instance.AddNewLeaderboardStat("highest_altitude", level.GamePlayType.ToString().ToLower(), (long)level.GetMaxAltitude(), (long)level.ScoreHandler.Score, level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), (obj) =>
+            AppDashManager.Instance.AddNewLeaderboardStat("highest_altitude", level.GamePlayType.ToString().ToLower(), (long)level.GetMaxAltitude(), (long)level.ScoreHandler.Score, level.LocalPlayerShip.LocalPlayerShip.ShipStats.ShipsKeys.ToString(), (obj) =>
             {
                 if (obj.IsNewHightScore && int.TryParse(obj.msg, out int result))
                 {
@@ -221,7 +219,7 @@ namespace SpaceEscape.UI
             base.OnFirstUpdate();
             var ang = PlayerGameProgress.Instance.CheckForNewUnlocks();
             if (ang > -1)
-                vxCore.vxSceneManager.AddScene(new ShipUnlockScreen((ShipsKeys)ang));
+                vxSceneManager.AddScene(new ShipUnlockScreen((ShipsKeys)ang));
 #if ANDROID
             CheckToShowReview();
 #endif
@@ -245,7 +243,7 @@ namespace SpaceEscape.UI
                 || VerticesEngine.vxSettings.ReviewCounter == 24 || (VerticesEngine.vxSettings.ReviewCounter > 24 && VerticesEngine.vxSettings.ReviewCounter % 8 == 0))
             {
                 var msg = new vxMessageBox(vxLocalizer.GetText("Game/Misc/Review/Prompt/Msg"), vxLocalizer.GetText("Game/Misc/Review/Prompt/Title"));
-                vxCore.vxSceneManager.AddScene(msg);
+                vxSceneManager.AddScene(msg);
                 msg.OKButton.SetLocalisedText("Misc/Yes");
                 msg.CancelButton.SetLocalisedText("Misc/No");
                 msg.Accepted += (c, e) =>
@@ -264,7 +262,7 @@ namespace SpaceEscape.UI
     {
         string NewScore;
         string BestScore;
-        Rec iconSource;
+        Rectangle iconSource;
         int OrigWidth;
         int ImgSize = 64;
         public float TotScale = 1;
@@ -290,15 +288,15 @@ namespace SpaceEscape.UI
             Font = VerticesEngine.UI.Themes.vxGUITheme.Fonts.Size16;
             Height = GetScaledSize(72 * TotScale);
             TextOffset = Vector2.UnitX * Height;
-            Width = vxCore.vxMathHelper.Smooth(Width, OrigWidth, 4 * Index);
+            Width = vxMathHelper.Smooth(Width, OrigWidth, 4 * Index);
             cnt += 0.0167f;
             Position += new Vector2(10);
-            SpriteBatch.Draw(vxAssets.Textures.Blank, Bounds, Color.Black * (0.5f));
+            SpriteBatch.Draw(vxInternalAssets.Textures.Blank, Bounds, Color.Black * (0.5f));
 
             Position -= new Vector2(10);
 
-            SpriteBatch.Draw(vxAssets.Textures.Blank, Bounds, Color.Black);
-            SpriteBatch.Draw(vxAssets.Textures.Blank, Bounds.GetBorder(GetScaledSize(-4)), bckgrndClr);
+            SpriteBatch.Draw(vxInternalAssets.Textures.Blank, Bounds, Color.Black);
+            SpriteBatch.Draw(vxInternalAssets.Textures.Blank, Bounds.GetBorder(GetScaledSize(-4)), bckgrndClr);
             vxGraphics.SpriteBatch.DrawString(Font, NewScore, Position + TextOffset + Padding + new Vector2(3)*vxLayout.ScaleAvg, Color.Black, 0, Vector2.Zero, GetScalerAvg * TotScale, SpriteEffects.None, 1);
             vxGraphics.SpriteBatch.DrawString(Font, NewScore, Position + TextOffset + Padding, Color.White, 0, Vector2.Zero, GetScalerAvg * TotScale, SpriteEffects.None, 1);
             var sLoc = new Point((int)(Position.X + Font.LineSpacing * GetScalerAvg * TotScale + Padding.X),
@@ -309,9 +307,9 @@ namespace SpaceEscape.UI
             vxGraphics.SpriteBatch.DrawString(VerticesEngine.UI.Themes.vxGUITheme.Fonts.Size16, $"{vxLocalizer.GetText("Best")}: {BestScore}", sLoc.ToVector2() + TextOffset, Color.White, 0, Vector2.Zero, GetScalerAvg * TotScale, SpriteEffects.None, 1);
 
             var shipOff = (int)Padding.X;
-            SpriteBatch.Draw(DefaultTexture, new Rec((int)Position.X + shipOff, (int)Position.Y + shipOff, Height - 2 * shipOff, Height - 2*shipOff), Color.Lerp(bckgrndClr, Color.White, 0.55f));
+            SpriteBatch.Draw(DefaultTexture, new Rectangle((int)Position.X + shipOff, (int)Position.Y + shipOff, Height - 2 * shipOff, Height - 2*shipOff), Color.Lerp(bckgrndClr, Color.White, 0.55f));
 
-            SpriteBatch.Draw(SpriteSheets.UISpriteSheet, new Rec((int)Position.X + shipOff, (int)Position.Y + shipOff, Height - 2 * shipOff, Height - 2 * shipOff).GetBorder(-2), iconSource, Color.White);
+            SpriteBatch.Draw(SpriteSheets.UISpriteSheet, new Rectangle((int)Position.X + shipOff, (int)Position.Y + shipOff, Height - 2 * shipOff, Height - 2 * shipOff).GetBorder(-2), iconSource, Color.White);
 
 
         }
