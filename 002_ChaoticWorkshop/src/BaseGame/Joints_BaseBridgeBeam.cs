@@ -123,11 +123,13 @@ namespace ChaoticWorkshop.BaseGame
                 // Release without a start body does nothing.
                 if (body1 == null) return;
 
+                bool isNearItem = false;
                 foreach (var item in CurrentLevel.SandboxItems)
                 {
                     var dist = item.Position - mouseScreenPosToWorldPos();
                     if (dist.Length() < 25)
                     {
+                        isNearItem = true;
                         // An end on the same body as the start would give a zero-length beam, so
                         // it is skipped.
                         if (body1 != item.PhysicCollider)
@@ -142,7 +144,7 @@ namespace ChaoticWorkshop.BaseGame
 
                 //did not find end object.
                 //so create one
-                if (body2 == null && !CurrentLevel.SandboxItems.Any(i => (i.Position - mouseScreenPosToWorldPos()).Length() < 25))
+                if (body2 == null && !isNearItem)
                 {
                     var item = CurrentLevel.AddNewItem(nameof(Joints_Bridge_PinJoint), mouseScreenPosToWorldPos());
                     body2 = item.PhysicCollider;
