@@ -119,7 +119,6 @@ namespace SpaceEscape.Entities
             {
                 if (DoWoosh)
                 {
-                    MissileWoosh?.Stop();
                     Level.ScoreHandler.MissileCount++;
                 }
 
