@@ -80,6 +80,13 @@ namespace SpaceEscape.Tests
             Assert.True(level.InitialStage.IsReached);
             int messages = level.UIManager.Items.OfType<InGameMessage>().Count();
 
+            // Below zero altitude the warning and its countdown come up.
+            ship.Position = new Vector2(ship.Position.X, 20000);
+            runner.Frames(120);
+            var warning = level.UIManager.Items.OfType<InGameWarningMessage>().Single();
+            Assert.True((float)typeof(InGameWarningMessage).GetField("mAlpha", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(warning) > 0.9f);
+            Assert.True(level.GetAltitude() < 0);
+
             // Climbing past the insane mode's stages brings their banners and their enemies.
             ship.Position = new Vector2(ship.Position.X, -2 * 26000);
             runner.Frames(2);

@@ -75,6 +75,12 @@ namespace SpaceEscape.UI
             // the screen centre.
             gapsize = (int)(vxLayout.ScaleAvg * Font.MeasureString(Text).X / 2 + 20);
             Scale = vxLayout.ScaleAvg;
+
+            // Counted in frames below zero: the bars grow after half a second, open after another,
+            // and stay open with the text until the countdown runs out.
+            Stage1 = 30;
+            Stage2 = Stage1 + 30;
+            Stage3 = 400;
         }
 
         public override void Draw()
@@ -99,9 +105,7 @@ namespace SpaceEscape.UI
                     ReqBarAlpha = 0;
                 }
 
-                // Stage1, Stage2 and Stage3 are never assigned here, so all three stay zero and
-                // both of these ranges are empty unless set elsewhere; the bars and text then keep
-                // their last requested alpha.
+                // Past Stage3 the bars and text keep their last requested alpha.
                 if (count > Stage1 && count < Stage2)
                 {
                     gap = 2;
