@@ -52,6 +52,18 @@ namespace ChaoticWorkshop.Tests
         }
 
         [Fact]
+        public void DeletedCartsDuctsAndFieldsTakeTheirOtherBodiesWithThem()
+        {
+            using var s = new Scen(runner);
+            int bodies = s.Level.PhysicsSimulation.BodyList.Count;
+            foreach (var key in new[] { "Vehicle_Cart", "Cnstrctn_Duct_90", "Cnstrctn_Duct_Striaght", "Sci_AntiGravField" })
+                s.Level.CommandManager.Add(new cmdOnItemDelete(s.Level, s.Add(key, 0, 60)));
+            runner.Frames(1);
+            Assert.Equal(bodies, s.Level.PhysicsSimulation.BodyList.Count);
+            Assert.Empty(s.Level.SandboxItems.OfType<Cnstrctn_Duct_Edge>());
+        }
+
+        [Fact]
         public void PlainBodiesFallCollideAndRestOnStaticParts()
         {
             using var s = new Scen(runner);
@@ -302,6 +314,24 @@ namespace ChaoticWorkshop.Tests
             // The crate on the remote's button switches the RC car on, and it drives off.
             Assert.True(car.IsOn);
             Assert.True(car.Position.X > carStart.X + 40, $"car {carStart} -> {car.Position}");
+        }
+
+        [Fact]
+        public void GravityDirectionsSwitchedOnTogetherSetTheirAveragePull()
+        {
+            using var s = new Scen(runner);
+            Floor(s);
+            var button = s.Add<Elctrcl_Switch>(-250, 100);
+            var first = s.Add<Sci_GravityDir>(0, -100);
+            var second = s.Add<Sci_GravityDir>(150, -100);
+            s.Link<Joints_ElectCnctn>(button, first, new Vector2(-150, -200));
+            s.Link<Joints_ElectCnctn>(button, second, new Vector2(-100, -250));
+            s.Add<Ball_Baseball>(-250, -40);
+
+            s.Run(60);
+            Assert.True(first.IsOn && second.IsOn);
+            // Both point down, so together they pull down at the full 20.
+            Assert.Equal(new Vector2(0, 20), s.Level.PhysicsSimulation.Gravity);
         }
 
         [Fact]

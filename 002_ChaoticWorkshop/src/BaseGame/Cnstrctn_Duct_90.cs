@@ -23,6 +23,8 @@ namespace ChaoticWorkshop.BaseGame
 
 		public static Texture2D PhysicsTexture;
 
+		Cnstrctn_Duct_Edge edge0, edge1;
+
 		public Cnstrctn_Duct_90(ChaoticBaseLevelScene level, Vector2 position) : base(level, ItemTypes.Cnstrctn_Duct_90, position, false)
 		{
 			// The collider outline comes from PhysicsTexture, so that static texture must be
@@ -41,11 +43,11 @@ namespace ChaoticWorkshop.BaseGame
             // revolute joint; for example, the outer edge sits 20 pixels right of and 20 above the
             // duct centre.
             Vector2 positionOffset = new Vector2(-20f, 20f);
-            var edge0 = new Cnstrctn_Duct_90_OEdge(this, CurrentLevel, position-positionOffset);
+            edge0 = new Cnstrctn_Duct_90_OEdge(this, CurrentLevel, position-positionOffset);
             JointFactory.CreateRevoluteJoint(PhysicsSimulation,edge0.PhysicCollider, PhysicCollider, ConvertUnits.ToSimUnits(positionOffset), ConvertUnits.ToSimUnits(Vector2.Zero), false);
 
             positionOffset = new Vector2(34f, -34f);
-            var edge1 = new Cnstrctn_Duct_90_IEdge(this, CurrentLevel, position-positionOffset);
+            edge1 = new Cnstrctn_Duct_90_IEdge(this, CurrentLevel, position-positionOffset);
             JointFactory.CreateRevoluteJoint(PhysicsSimulation,edge1.PhysicCollider, PhysicCollider, ConvertUnits.ToSimUnits(positionOffset), ConvertUnits.ToSimUnits(Vector2.Zero), false);
 		}
 
@@ -90,6 +92,13 @@ namespace ChaoticWorkshop.BaseGame
 		{
 			Alpha_Req = 1f;
 			CollidingBodiesCount--;
+		}
+
+		public override void Dispose()
+		{
+			edge0.Dispose();
+			edge1.Dispose();
+			base.Dispose();
 		}
 
 		protected override void OnSimulationStart()

@@ -17,6 +17,8 @@ namespace ChaoticWorkshop.BaseGame
 	{
 		private int CollidingBodiesCount = 0;
 
+		Cnstrctn_Duct_Edge edge0, edge1;
+
 		public Cnstrctn_Duct_Striaght(ChaoticBaseLevelScene level, Vector2 position) : base(level, ItemTypes.Cnstrctn_Duct_Striaght, position, false)
 		{
 			// The 80 by 64 pixel sensor box covers the inside of the duct.
@@ -29,9 +31,9 @@ namespace ChaoticWorkshop.BaseGame
 			// joint anchors are offset and minus offset, and the joints then pull them to the top
 			// and bottom walls.
 			var offset = new Vector2(0, -32);
-			var edge0 = new Cnstrctn_Duct_Striaght_Edge(this, CurrentLevel, position-offset);
+			edge0 = new Cnstrctn_Duct_Striaght_Edge(this, CurrentLevel, position-offset);
 			JointFactory.CreateRevoluteJoint(PhysicsSimulation,edge0.PhysicCollider,PhysicCollider, ConvertUnits.ToSimUnits(offset), ConvertUnits.ToSimUnits(Vector2.Zero), false);
-			var edge1 = new Cnstrctn_Duct_Striaght_Edge(this, CurrentLevel, position-offset);
+			edge1 = new Cnstrctn_Duct_Striaght_Edge(this, CurrentLevel, position-offset);
 			JointFactory.CreateRevoluteJoint(PhysicsSimulation,edge1.PhysicCollider,PhysicCollider, ConvertUnits.ToSimUnits(-offset), ConvertUnits.ToSimUnits(Vector2.Zero), false);
 		}
 
@@ -88,6 +90,13 @@ namespace ChaoticWorkshop.BaseGame
 		{
 			IsSensor = true;
 			base.OnSimulationStop();
+		}
+
+		public override void Dispose()
+		{
+			edge0.Dispose();
+			edge1.Dispose();
+			base.Dispose();
 		}
 
 		/// <summary>

@@ -231,6 +231,12 @@ namespace ChaoticWorkshop.BaseGame
             StopAnimation();
         }
 
+        public override void Dispose()
+        {
+            PhysicsSimulation.RemoveBody(detector);
+            base.Dispose();
+        }
+
         protected Rectangle glow = new Rectangle(668, 1436, 64, 64);
 
         public override void PreDraw(string renderpass)

@@ -63,10 +63,9 @@ namespace ChaoticWorkshop.BaseGame
             base.PreDraw(renderpass);
             if (runningCount > 0)
             {
-                // Every instance divides by the same count again, so with several items the sum is
-                // divided once per PreDraw call; the last caller's result is the one kept.
-                runningGravity /= runningCount;
-                PhysicsSimulation.Gravity = runningGravity * 20;
+                // Gravity is the average of the active items' directions, strength 20; every
+                // instance sets the same value.
+                PhysicsSimulation.Gravity = runningGravity / runningCount * 20;
             }
             else
             {

@@ -52,6 +52,12 @@ namespace ChaoticWorkshop.BaseGame
             EdgeBody.Rotation = PhysicCollider.Rotation;
         }
 
+        public override void Dispose()
+        {
+            PhysicsSimulation.RemoveBody(EdgeBody);
+            base.Dispose();
+        }
+
         protected override void OnSimulationStart()
         {
             base.OnSimulationStart();
