@@ -53,17 +53,23 @@ namespace ChaoticWorkshop.Tests
             runner.QuitToMainMenu();
         }
 
-        /// <summary>Saves a new sandbox level, then Share → Publish with a change note; returns the worker once it is done.</summary>
-        UploadWorkerDialog ShareNewLevel(out ChaoticBaseLevelScene level)
+        /// <summary>Saves a new sandbox level, then Share → Publish with a change note (Cancel pressed while it uploads, when asked); returns the worker once it is done.</summary>
+        UploadWorkerDialog ShareNewLevel(out ChaoticBaseLevelScene level, string description = "", bool cancel = false)
         {
             level = runner.OpenSandbox();
             runner.SaveNew("shared");
+            level.Description = description;
             level.UIManager.Items.First(b => b.ToolTip == "Share Level").Select();
             var share = runner.Top<UploadBlueprintDialog>();
             Assert.Equal("Publish", share.OKButton.Text);
             share.InternalGUIManager.Items.OfType<vxTextbox>().Single().Text = "first upload";
             share.OKButton.Select();
             var worker = runner.Top<UploadWorkerDialog>();
+            if (cancel)
+            {
+                Assert.True(runner.RunUntil(() => worker.Message.StartsWith("Uploading")));
+                worker.OKButton.Select();
+            }
             Assert.True(runner.RunUntil(() => worker.Message.Contains("Online!") || worker.Message.Contains("problem"), 1200));
             return worker;
         }
@@ -103,20 +109,28 @@ namespace ChaoticWorkshop.Tests
         }
 
         [Fact]
-        public void UploadWithNoServerShowsTheErrorAndKeepsTheRevision()
+        public void UploadWithNoServerABadDescriptionOrCancelShowsTheErrorAndKeepsTheRevision()
         {
-            Environment.SetEnvironmentVariable("CWS_UPLOAD_URL", GameServer.FreeLoopbackUrl());
-            try
+            using var server = new GameServer();
+            // No server; a description on two lines, which no request header can carry; Cancel pressed.
+            foreach (var (url, description, cancel, error) in new[] { (GameServer.FreeLoopbackUrl(), "", false, "refused"),
+                (server.Url, "two\nlines", false, "Control"), (server.Url, "", true, "Cancelled") })
             {
-                var worker = ShareNewLevel(out var level);
-                Assert.Contains("There was a problem uploading", worker.Message);
-                Assert.StartsWith("A-", level.SandBoxFile.Revision);
+                Environment.SetEnvironmentVariable("CWS_UPLOAD_URL", url);
+                try
+                {
+                    var worker = ShareNewLevel(out var level, description, cancel);
+                    Assert.Contains("There was a problem uploading", worker.Message);
+                    Assert.Contains(error, worker.Message);
+                    Assert.Equal("OK", worker.OKButton.Text);
+                    Assert.StartsWith("A-", level.SandBoxFile.Revision);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("CWS_UPLOAD_URL", null);
+                }
+                runner.QuitToMainMenu();
             }
-            finally
-            {
-                Environment.SetEnvironmentVariable("CWS_UPLOAD_URL", null);
-            }
-            runner.QuitToMainMenu();
         }
     }
 }

@@ -78,6 +78,10 @@ namespace ChaoticWorkshop.SDK
 
         void HandleProgressChangedEventHandler(object sender, ProgressChangedEventArgs e)
         {
+            // Reports and the completion reach the dialog on pool threads, in no set order; a
+            // report handled once the upload has finished would hide its outcome.
+            if (!uploadWorker.IsBusy)
+                return;
             dotcount += 1;
             msg += ".";
             Message = msg + "\n" + new String(' ', 40);
@@ -85,7 +89,9 @@ namespace ChaoticWorkshop.SDK
 
         private void UploadWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is UploadResult result) {
+            // A failure inside the work (a header the request cannot carry, say) is shown as the
+            // upload's problem.
+            if ((e.Error == null ? e.Result : new UploadResult(false, e.Error.Message)) is UploadResult result) {
                 if (result.Sucessfull) {
                     Message = "'" + Level.Title + "' has been Published Online!\n";
                     // The version is raised only after the info and every file upload succeed.
@@ -127,13 +133,14 @@ namespace ChaoticWorkshop.SDK
                 Path.Combine(vxIO.PathToSandbox, Level.FileName + ".sbx"), new string[0], Level.WorkshopID, Level.ChangeLogText);
 
             // Level details go first, and files are sent only if they are accepted. The loop stops
-            // at the first failed file, so result holds the outcome of the last request made.
+            // at the first failed file, or before the next file once Cancel is pressed, so result
+            // holds the outcome of the last request made, or the cancel.
             UploadResult result = UploadInfo();
             uploadWorker.ReportProgress(10);
 
             if (result.Sucessfull) {
                 for (int i = 0; i < filesToUpload.Count; i++) {
-                    result = UploadFile(filesToUpload[i]);
+                    result = uploadWorker.CancellationPending ? new UploadResult(false, "Cancelled") : UploadFile(filesToUpload[i]);
                     // With five files this reports 0, 20, 40, 60 and 80. The handler ignores the
                     // percentage and adds one dot per report, so a full run shows seven dots.
                     uploadWorker.ReportProgress((int)((float)(i * 100) / filesToUpload.Count));
